@@ -1,0 +1,286 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.Collections.Generic;
+
+public class BackgroundBaker : MonoBehaviour
+{
+	public GameObject BackgroundGameObject ;
+	public IList<string> mDecorNames = new List<string>() ;
+
+	public static void Render(int index)
+	{
+		GameObject bg1 = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/BackgroundRT" + index)) as GameObject ; 
+		GameObject cam1 = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/CameraRT" + index)) as GameObject ;
+		EclipseHandler.Instance().RegisterMaterial(bg1.renderer.sharedMaterial) ;
+
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			cam1.camera.RenderDontRestore();	          	
+			// Copy the render target's pixels into the background texture in the material's main texture slot
+			Rect r = cam1.camera.pixelRect;
+			
+			Texture2D newTex = new Texture2D(bg1.renderer.sharedMaterial.mainTexture.width, bg1.renderer.material.mainTexture.height, TextureFormat.RGB24, false);
+			newTex.filterMode = FilterMode.Bilinear;
+			newTex.wrapMode = TextureWrapMode.Clamp;
+			newTex.anisoLevel = 0;
+			
+			newTex.ReadPixels(r, 0, 0, false);
+			newTex.Apply();
+			
+			bg1.renderer.material.mainTexture = newTex;
+		}
+		else
+		{
+			cam1.camera.Render() ;
+		}
+		UnityEngine.Object.Destroy(cam1) ;
+		cam1 = null;
+	}
+	
+	public void OnDecorsLoaded(IList<string> managerList)
+	{
+		StartCoroutine(doRenderLater());
+	}
+	
+	private IEnumerator doRenderLater()
+	{
+		yield return new WaitForEndOfFrame();
+		
+		GameObject background = BackgroundGameObject ;
+		if(background != null)
+		{
+			// Give the world the opportunity to clean up around the black background pack
+			AsyncOperation op = Resources.UnloadUnusedAssets() ;
+			while(!op.isDone)
+			{ yield return 0; }  
+			GC.Collect() ;
+		
+			DateTime startTime = DateTime.Now ;
+			background.layer = LayerMask.NameToLayer("BackgroundAndDecor") ;
+		
+			LevelElementFactory.DecorElements.Sort((l1,l2) => l1.layer.CompareTo(l2.layer)) ;
+			
+			Dictionary<string, Material> materialMap = new Dictionary<string, Material>() ;
+		
+			GameObject decorContainer = new GameObject("DecorContainer") ;
+			decorContainer.layer = LayerMask.NameToLayer("BackgroundAndDecor") ;
+		
+			foreach(var item in LevelElementFactory.DecorElements)
+			{
+				SpriteInfo si = item.spriteInfo ;
+				string materialName = si.ManagerInfo.materialName ;
+			
+				if(materialMap.ContainsKey(materialName) == false)
+				{
+					materialMap[materialName] = si.ManagerInfo.CreateMaterial() ;
+				}
+				
+				Material mat = materialMap[materialName] ;
+			
+				GameObject obj = new GameObject() ;
+				obj.layer = LayerMask.NameToLayer("BackgroundAndDecor") ;
+				obj.transform.parent = decorContainer.transform ;
+			
+				Vector3 pos = new Vector3((float)item.x, (float)-item.y, item.layer * -0.1f) ;
+			
+				if(!PlatformConfig.IsHiDef)
+				{
+					pos.x = Mathf.Floor(pos.x * 0.5f) * 2 ;
+					pos.y = Mathf.Ceil(pos.y * 0.5f) * 2 ;
+				}
+			
+				obj.transform.Translate(pos) ;
+			
+				MeshFilter meshFilter = obj.AddComponent<MeshFilter>() ;
+				MeshRenderer meshRenderer = obj.AddComponent<MeshRenderer>() ;
+			
+				Mesh mesh = meshFilter.mesh ;
+				
+				meshRenderer.castShadows = false ;
+				meshRenderer.receiveShadows = false ;
+	
+				meshRenderer.sharedMaterial = mat ;
+	
+				InitVertexInfo(mesh) ;
+				AddDecorMesh(item, meshRenderer, mesh, obj.transform) ;
+			}
+			
+			bool isIphoneEditor = false;
+			
+			if(Application.isEditor)
+			{
+				if(Application.isEditor)
+				{
+					isIphoneEditor = true;
+				}	
+			}
+			
+			if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android || isIphoneEditor)
+			{
+				if(PlatformConfig.IsHiDef)
+				{
+					Render(1) ;
+					Render(2) ;
+					Render(3) ;
+					Render(4) ;
+				}
+				else
+				{
+					Render(5) ;
+				}
+			}
+			else
+			{
+				RenderTexture rt = new RenderTexture(2048, 2048, 1) ;
+				GameObject cameras = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/CameraRTPC")) as GameObject ;
+				
+				if(GraphicUtils.IsDirect3D)
+				{
+					cameras.transform.Translate(0.5f, 0.5f, 0) ;
+				}
+				
+				cameras.camera.targetTexture = rt ;
+				cameras.camera.RenderDontRestore() ;
+				
+				Rect r = cameras.camera.pixelRect ;
+				
+				GameObject pcBackgound = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundPC")) as GameObject ;
+				Material material = UnityEngine.Object.Instantiate(AssetLoader.Load<Material>("Materials/BackgroundPC")) as Material ;
+	
+				pcBackgound.renderer.sharedMaterial = material ;
+	
+				Texture2D tex = new Texture2D(2048, 2048, TextureFormat.RGB24, false) ;
+				tex.filterMode = FilterMode.Bilinear ;
+				tex.anisoLevel = 0 ;
+				tex.wrapMode = TextureWrapMode.Clamp ;
+	
+				material.mainTexture = tex ;
+	
+				tex.ReadPixels(r, 0, 0, false);
+				tex.Apply();
+				
+				UnityEngine.Object.Destroy(cameras) ;
+				if(Application.platform != RuntimePlatform.WindowsEditor)
+				{
+					RenderTexture.active = null ;
+					UnityEngine.Object.Destroy(rt) ;
+				}
+				else
+				{
+					Debug.LogWarning("A render target was not released on purpose by the background baker in the Windows Editor.");
+				}
+
+				EclipseHandler.Instance().RegisterMaterial(material) ;
+			}
+
+			// Cleanup the decor container
+			UnityEngine.Object.Destroy(decorContainer) ;
+			UnityEngine.Object.Destroy(background) ;
+			UnityEngine.Object.Destroy(gameObject) ;
+			
+			// Give the world the opportunity to clean up around the black background pack
+			op = Resources.UnloadUnusedAssets() ;
+			while(!op.isDone)
+			{ yield return 0; }  
+			
+			GC.Collect() ;
+			DateTime endTime = DateTime.Now ;
+	
+			SpriteSet.DoPreloadInGame();
+		}
+	}
+	
+	void Start()
+	{
+		if (ConfigSwitcher.IsLevelEditor)
+		{
+			UnityEngine.Object.Destroy(gameObject) ;
+		}
+	}
+	
+	private void InitVertexInfo(Mesh mesh)
+	{
+		mesh.vertices = new Vector3[]{new Vector3(), new Vector3(), new Vector3(), new Vector3()};
+		mesh.colors = new Color[]{Color.white, Color.white, Color.white, Color.white} ;
+		mesh.triangles = new int[]{0, 3, 1, 3, 2, 1} ;
+	}
+	
+	private void AddDecorMesh(LevelElementFactory.DecorElement item, MeshRenderer meshRenderer, Mesh mesh, Transform transform)
+	{
+		Texture texture = meshRenderer.sharedMaterial.mainTexture ;
+
+		Spriteoid spriteoid = item.spriteInfo.DefaultAnim.Spriteoids[0] ;
+	
+		Vector3 pivotOffset = Vector3.zero ;
+
+		spriteoid.corner = PixelCoordToUVCoord(texture, spriteoid.pixelUV);
+		spriteoid.size = PixelSpaceToUVSpace(texture, spriteoid.spriteSize);
+		
+		// Base off design of the level editor
+		float scale = item.spriteInfo.ManagerInfo.Scale ;
+		float lw_x = spriteoid.logicalSize.x * scale;
+		float lw_y = spriteoid.logicalSize.y * scale;       
+		
+		float sw_x = spriteoid.logicalToSize.x * lw_x; 
+		float sw_y = spriteoid.logicalToSize.y * lw_y; 
+		
+		float o_x = spriteoid.offset.x ;
+		float o_y = spriteoid.offset.y ;
+		
+		if(spriteoid.flip)
+		{
+			o_x = sw_x - o_x - lw_x ;
+		}
+		
+		float x0 = AlignPoint(-o_x) ;
+		float x1 = AlignPoint(x0 + sw_x) ;
+			
+		float y0 = AlignPoint(o_y) ;
+		float y1 = AlignPoint(y0 - sw_y) ;
+		
+		Vector3 min = new Vector3(x0, y0, 0.0f) ;
+		Vector3 minymaxx = new Vector3(x0, y1, 0.0f) ;
+		Vector3 max = new Vector3(x1, y1, 0.0f) ;
+		Vector3 maxxminy = new Vector3(x1, y0, 0.0f) ;
+	
+		mesh.vertices = new Vector3[]{min + pivotOffset, minymaxx + pivotOffset, max + pivotOffset, maxxminy + pivotOffset};
+		
+		mesh.uv = new Vector2[]{spriteoid.corner + Vector2.up * spriteoid.size.y, spriteoid.corner, spriteoid.corner + Vector2.right * spriteoid.size.x, spriteoid.corner + spriteoid.size} ;
+		
+		mesh.RecalculateBounds() ;
+	}
+	
+	private Vector2 PixelSpaceToUVSpace(Texture texture, Vector2 xy)
+	{
+		float resultX = texture.width ;
+		float resultY = texture.height ;
+		
+		return new Vector2(xy.x / resultX, xy.y / resultY) ;
+	}
+	
+	private Vector2 PixelCoordToUVCoord(Texture texture, Vector2 xy)
+	{
+		Vector2 result = PixelSpaceToUVSpace(texture, xy) ;
+		result.y = 1.0f - result.y ;
+		
+		return result ;
+	}
+	
+	private static float AlignPoint(float v)
+	{
+		if(!PlatformConfig.IsHiDef)
+		{
+			v = v * 0.5f ;
+		}
+		
+		v = Mathf.Floor(v) ;
+		
+		if(!PlatformConfig.IsHiDef)
+		{
+			v = v * 2 ;
+		}
+		
+		return v ;
+	}
+}

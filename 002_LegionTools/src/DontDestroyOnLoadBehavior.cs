@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DontDestroyOnLoadBehavior : MonoBehaviour 
+{
+	// Use this for initialization
+	private void Awake () 
+	{
+		DontDestroyOnLoad(gameObject) ;
+	}
+}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LoadingScreen : MonoBehaviour
+{
+	public interface ILoadingState
+	{
+		void Update(LoadingScreen ls);
+
+		void EnterState(LoadingScreen ls);
+
+		void LeaveState(LoadingScreen ls);
+
+		void UpdateProgress(LoadingScreen ls);
+	}
+
+	public class TipsLoadingState : LoadingScreen.ILoadingState
+	{
+		private LoadingScreenWaitableObject mLoadingTimer;
+
+		public void Update(LoadingScreen ls)
+		{
+			if (this.mLoadingTimer != null && this.mLoadingTimer.IsDoneLoading())
+			{
+				// The next level is loaded before leaving the state, so LeaveState runs only after
+				// the synchronous load and its scenario activation have finished.
+				ls.startFinalLevelLoading();
+				// Passing null calls LeaveState, which pins the tip share at 100 and destroys the
+				// timer object; no state runs after this.
+				ls.ChangeState(null);
+			}
+		}
+
+		public void EnterState(LoadingScreen ls)
+		{
+			// Throws if no object named "LoadingTimer" exists in the scene when the state is
+			// entered.
+			this.mLoadingTimer = GameObject.Find("LoadingTimer").GetComponent<LoadingScreenWaitableObject>();
+		}
+
+		public void LeaveState(LoadingScreen ls)
+		{
+			// Forces this stage to full even if the timer's last reported progress was lower.
+			ls.mTipsPercent = 100f;
+			// Assumes EnterState found a timer; if the "LoadingTimer" object was missing, this
+			// dereferences null.
+			UnityEngine.Object.Destroy(this.mLoadingTimer.gameObject);
+		}
+
+		public void UpdateProgress(LoadingScreen ls)
+		{
+			if (this.mLoadingTimer != null)
+			{
+				ls.mTipsPercent = this.mLoadingTimer.GetProgress();
+			}
+		}
+	}
+
+	public LoadingScreen.ILoadingState mCurrentLoadingState;
+
+	public IList<LoadingScreenWaitableObject> mWaitableObjects = new List<LoadingScreenWaitableObject>();
+
+	public string mNextLevel;
+
+	private float mProgress;
+
+	public float mAssetBundlePercent;
+
+	public float mDefaultTexturesPercent;
+
+	public float mSpecificTexturesPercent;
+
+	public float mTipsPercent;
+
+	public float mFinalLevelLoading;
+
+	public bool mLoadDefaultTextures;
+
+	private Sprite mActivityIndicator;
+
+	private AsyncOperation mFinalLoading;
+
+	public bool mIsLevelLoader = true;
+
+	public float GetProgress()
+	{
+		return this.mProgress;
+	}
+
+	private void Awake()
+	{
+		GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen")) as GameObject;
+		gameObject.name = "BackgroundLoadingScreen";
+	}
+
+	private void Start()
+	{
+		LoadingScreenParams component = GameObject.Find("LoadingScreenParams").GetComponent<LoadingScreenParams>();
+		this.mIsLevelLoader = component.isLevelLoader;
+		this.mWaitableObjects = component.WaitableObjectsList;
+		this.mNextLevel = component.NextLevel;
+		this.mLoadDefaultTextures = component.loadDefaultTexture;
+		this.mProgress = 0f;
+		// The params object is destroyed only after every field is copied, except LoadingText,
+		// which is read from the component after this call in the same frame; Unity defers the
+		// destroy until the frame ends.
+		UnityEngine.Object.Destroy(component.gameObject);
+		this.ChangeState(new LoadingScreen.TipsLoadingState());
+		EtceteraWrapper.showActivityView(LocalizationManager.GetLocalizedText("ACTIVITY_VIEW").str, false);
+		// An empty string skips the tip title and text but still creates the loading labels.
+		this.DisplayTips(component.LoadingText);
+	}
+
+	private void Update()
+	{
+		if (this.mActivityIndicator != null)
+		{
+			this.mActivityIndicator.Transform();
+		}
+		if (this.mCurrentLoadingState != null)
+		{
+			this.mCurrentLoadingState.UpdateProgress(this);
+			this.mCurrentLoadingState.Update(this);
+		}
+		if (this.mFinalLoading != null)
+		{
+			this.mFinalLevelLoading = this.mFinalLoading.progress * 100f;
+		}
+		// Overall progress is the plain mean of five percentages, each expected in 0..100; a stage
+		// that never reports stays at 0 and caps the total, e.g. four stages at 100 and one at 0
+		// give 80.
+		this.mProgress = (this.mSpecificTexturesPercent + this.mAssetBundlePercent + this.mDefaultTexturesPercent + this.mFinalLevelLoading + this.mTipsPercent) / 5f;
+	}
+
+	private void DisplayTips(string text)
+	{
+		if (text.Length > 0)
+		{
+			// Expects "title|text"; a non-empty string with no '|' makes the array[1] read below
+			// throw.
+			string[] array = text.Split(new char[]
+			{
+				'|'
+			});
+			Vector2 vector = new Vector2(240f, -215f);
+			GameObject gameObject = LocalizationManager.CreateTextMeshFromLocale(array[0], "TextLithosBlack");
+			gameObject.renderer.material.color = new Color(0f, 0f, 0f, 1f);
+			gameObject.name = "TIP_TITLE";
+			gameObject.transform.position = new Vector3(vector.x, vector.y + 4.000001f, -800f);
+			gameObject.layer = 11;
+			gameObject.transform.localScale = 1.2f * gameObject.transform.localScale;
+			GameObject gameObject2 = LocalizationManager.CreateTextMeshFromLocale(array[1], "TextLithosBlack");
+			gameObject2.renderer.material.color = new Color(0f, 0f, 0f, 1f);
+			gameObject2.name = "TIP_TEXT";
+			gameObject2.transform.position = new Vector3(vector.x, vector.y - 30f, -800f);
+			gameObject2.transform.localScale = 1.2f * gameObject2.transform.localScale;
+			gameObject2.layer = 11;
+			StringUtils.WrapText(gameObject2.GetComponent<TextMesh>(), 485f);
+		}
+		GameObject gameObject3 = LocalizationManager.CreateTextMeshFromLocale("LOADING", "TextLithosBlack");
+		gameObject3.renderer.material.color = GUIConstant.RED_CONTINUE;
+		gameObject3.name = "LOADING";
+		gameObject3.transform.position = new Vector3(575f, -502f, -800f);
+		gameObject3.layer = 11;
+		string text3 = "LOADING_CONTINUE";
+		// The continue label always uses the "_IOS" localization key.
+		text3 += "_IOS";
+		GameObject gameObject4 = LocalizationManager.CreateTextMeshFromLocale(text3, "TextLithosBlack");
+		gameObject4.renderer.material.color = GUIConstant.RED_CONTINUE;
+		gameObject4.name = "TIP_CLICK";
+		// Created hidden so other code can reveal it later by its name "TIP_CLICK".
+		gameObject4.renderer.enabled = false;
+		gameObject4.transform.position = new Vector3(525f, -502f, -800f);
+		gameObject4.layer = 11;
+	}
+
+	/// <summary>
+	/// Leave always runs on the old state before the new one is assigned and entered; null is
+	/// allowed on either side.
+	/// </summary>
+	public void ChangeState(LoadingScreen.ILoadingState newState)
+	{
+		if (this.mCurrentLoadingState != null)
+		{
+			this.mCurrentLoadingState.LeaveState(this);
+		}
+		this.mCurrentLoadingState = newState;
+		if (this.mCurrentLoadingState != null)
+		{
+			this.mCurrentLoadingState.EnterState(this);
+		}
+	}
+
+	private IEnumerator loadLevel()
+	{
+		RouteEngine.OnLevelWasLoaded(-1);
+		CharacterManager.OnLevelWasLoaded(-1);
+		ObjectiveManager.OnLevelWasLoaded(-1);
+		ZManager.OnLevelWasLoaded(-1);
+		RayCasterManager.OnLevelWasLoaded(-1);
+		AudioManager.OnLevelWasLoaded(-1);
+		BuildingManager.OnLevelWasLoaded(-1);
+		SpriteSet.OnLevelWasLoaded(-1);
+		this.mFinalLoading = Application.LoadLevelAdditiveAsync(this.mNextLevel);
+		yield return this.mFinalLoading;
+		UnityEngine.Object.Destroy(GameObject.Find("ProgressTracker"));
+		UnityEngine.Object.Destroy(GameObject.Find("Loading-AutoAdjustingCamera"));
+		yield return new WaitForSeconds(0f);
+		ParamsObject paramObject = LoadLevelHelper.ParamObject;
+		ScenarioManager.OnLevelWasLoaded(paramObject.mLevelToLoad);
+		ScenarioManager.ActivateScenario();
+		EtceteraWrapper.hideActivityView();
+		UnityEngine.Object.Destroy(base.gameObject);
+		yield break;
+	}
+
+	private IEnumerator OnLevelWasLoadedLater()
+	{
+		yield return new WaitForSeconds(0f);
+		if (this.mIsLevelLoader)
+		{
+			ParamsObject paramObject = LoadLevelHelper.ParamObject;
+			ScenarioManager.OnLevelWasLoaded(paramObject.mLevelToLoad);
+			ScenarioManager.ActivateScenario();
+		}
+		EtceteraWrapper.hideActivityView();
+		UnityEngine.Object.Destroy(base.gameObject);
+		yield break;
+	}
+
+	private IEnumerator OnLevelWasLoadedLaterSync()
+	{
+		// Waiting one frame lets the objects from the additive load finish initializing before
+		// they are looked up by name.
+		yield return new WaitForSeconds(0f);
+		UnityEngine.Object.Destroy(GameObject.Find("ProgressTracker"));
+		UnityEngine.Object.Destroy(GameObject.Find("Loading-AutoAdjustingCamera"));
+		// A missing "CinematicParamObject" starts the level paused behind a LevelStarter;
+		// otherwise the loading visuals are removed and the cinematic continues.
+		if (GameObject.Find("CinematicParamObject") == null)
+		{
+			// Throws if the loaded level has no "AutoAdjustingCamera".
+			Camera camera = GameObject.Find("AutoAdjustingCamera").GetComponent<Camera>();
+			camera.cullingMask = 1073747968;
+			// A time scale of 0 freezes time-based updates until something restores it.
+			Time.timeScale = 0f;
+			PauseManager.Instance().ActivatePause(false);
+			new GameObject("LevelStarter").AddComponent<LevelStarter>();
+		}
+		else
+		{
+			UnityEngine.Object.Destroy(GameObject.Find("Loading-Tween"));
+			UnityEngine.Object.Destroy(GameObject.Find("BackgroundLoadingScreen"));
+		}
+		EtceteraWrapper.hideActivityView();
+		UnityEngine.Object.Destroy(base.gameObject);
+		yield break;
+	}
+
+	/// <summary>
+	/// Every manager is reset with -1 before the blocking additive load, so the new level's objects
+	/// register into empty state.
+	/// </summary>
+	private void loadLevelSync()
+	{
+		RouteEngine.OnLevelWasLoaded(-1);
+		CharacterManager.OnLevelWasLoaded(-1);
+		ObjectiveManager.OnLevelWasLoaded(-1);
+		ZManager.OnLevelWasLoaded(-1);
+		RayCasterManager.OnLevelWasLoaded(-1);
+		AudioManager.OnLevelWasLoaded(-1);
+		BuildingManager.OnLevelWasLoaded(-1);
+		SpriteSet.OnLevelWasLoaded(-1);
+		EclipseHandler.OnLevelWasLoaded(-1);
+		Application.LoadLevelAdditive(this.mNextLevel);
+		ParamsObject paramObject = LoadLevelHelper.ParamObject;
+		// ParamObject's mLevelToLoad picks the scenario; this is independent of mNextLevel, which
+		// picks the scene.
+		ScenarioManager.OnLevelWasLoaded(paramObject.mLevelToLoad);
+		ScenarioManager.ActivateScenario();
+		base.StartCoroutine(this.OnLevelWasLoadedLaterSync());
+	}
+
+	private void startFinalLevelLoading()
+	{
+		this.loadLevelSync();
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+//Animation Pool
+
+public class UVAnimation
+{
+    public string name;
+
+    //if true, play frames backwards when reached the last frame
+    public bool loopReverse;
+
+    //3D half start at bottom left as "0" while 2D start at top left as "0"
+    public bool flipAnimation;
+
+    public bool autoPause;
+    public int pauseDelay;
+    public int pauseFrame;
+    public int minPauseDelay;
+    public int maxPauseDelay;
+
+    public float framerate;
+    protected IList<Spriteoid> frames;
+    protected int curFrame;
+    protected int stepDir = 1;
+    public UVAnimation(SubSprite sprite, AnimationInfo animInfo)
+    {
+        name = animInfo.Name;
+        frames = animInfo.Spriteoids;
+
+        // The flip, pause, delay and framerate settings are read only from the first frame; the
+        // other frames' values are ignored. An animation with no frames throws here.
+        flipAnimation = frames[0].flip;
+        pauseFrame = frames[0].pause;
+        minPauseDelay = frames[0].MinPauseDelay;
+        maxPauseDelay = frames[0].MaxPauseDelay;
+        framerate = frames[0].duration;
+    }
+
+    public void Reset()
+    {
+        curFrame = 0;
+        stepDir = 1; //start forward
+    }
+
+    public void ResetRandom()
+    {
+        Reset();
+        // The upper bound is exclusive for ints, so the last frame is never picked; with 4 frames
+        // the start is 0, 1 or 2. With a single frame the range is (0, 0) and the start is 0.
+        curFrame = UnityEngine.Random.Range(0, frames.Count - 1);
+    }
+
+    public void PlayInReverse()
+    {
+        // Starts at the last frame and steps backward; playback ends when the next step would go
+        // below index 0.
+        stepDir = -1;
+        curFrame = frames.Count-1;
+    }
+
+    public Spriteoid GetCurrentFrame()
+    {
+        if (frames != null && curFrame < frames.Count)
+        {
+            return frames[curFrame];
+        }
+
+        return null;
+    }
+
+    //advances the current frame. If it reaches the end, returns false.
+
+    public  bool GetNextFrame(out Spriteoid spriteoid)
+    {
+        // The bound lets curFrame reach frames.Count. For example, with 3 frames, curFrame 2
+        // returns frames[2] and moves to 3, and frame 3 then passes this check and reads
+        // frames[3].
+        if (curFrame + stepDir > frames.Count || curFrame + stepDir < 0)
+        {
+            // Only a forward step with loopReverse set turns around; a backward run that reaches
+            // the start ends the same way a forward run does.
+            if (stepDir > 0 && loopReverse)
+            {
+                stepDir = -1;
+                curFrame += stepDir;
+                spriteoid = frames[curFrame];
+            }
+            else
+            {
+                // The last frame is returned at the end even when playback was running backward.
+                spriteoid = frames[frames.Count - 1];
+                return false;
+            }
+        }
+        else
+        {
+            spriteoid = frames[curFrame];
+            curFrame += stepDir;
+        }
+        return true;
+    }
+
+    //returns the current frame id
+    public int GetCurrentFrameID()
+    {
+        return curFrame;
+    }
+
+    //sets the frameID
+    public void SetCurrentFrameID(int frameID)
+    {
+        // Only the upper bound is clamped; a negative id is stored as given, and GetCurrentFrame
+        // then reads frames at that negative index.
+        if (frameID >= frames.Count)
+        {
+            frameID = frames.Count - 1;
+        }
+        curFrame = frameID;
+    }
+
+    public int GetFrameCount()
+    {
+        if (frames != null)
+        {
+            return frames.Count;
+        }
+
+        return 0;
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class WorldMapParamObject : MonoBehaviour
+{
+    public string productIdentifier = string.Empty;
+
+    private void Awake()
+    {
+        GameObject.DontDestroyOnLoad(this.gameObject);
+    }
+
+    /// <summary>
+    /// Returns the one carrier found by its type name, creating it on first use; Awake then keeps
+    /// it alive across scene loads so the product identifier reaches the world map.
+    /// </summary>
+    public static WorldMapParamObject GetOrCreate()
+    {
+        GameObject gameObject = GameObject.Find(typeof (WorldMapParamObject).ToString());
+        if (gameObject == null)
+        {
+            gameObject = new GameObject(typeof (WorldMapParamObject).ToString());
+            return gameObject.AddComponent<WorldMapParamObject>();
+        }
+        return gameObject.GetComponent<WorldMapParamObject>();
+    }
+}
