@@ -1,0 +1,7 @@
+/// <summary>
+/// A config entry with a text value: NAME = value.
+/// </summary>
+public class ValueNode : Node
+{
+	public string value;
+}

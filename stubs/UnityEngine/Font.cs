@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: a font (a blank placeholder: no glyphs).
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public Material material;
+    }
+}

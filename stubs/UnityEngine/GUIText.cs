@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: legacy screen text; held, not drawn.
+namespace UnityEngine
+{
+    public class GUIText : Behaviour
+    {
+        public string text = string.Empty;
+        public Material material;
+        public Font font;
+        public int fontSize;
+        public Vector2 pixelOffset;
+        public TextAnchor anchor;
+        public TextAlignment alignment;
+    }
+}

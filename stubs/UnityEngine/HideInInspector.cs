@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: an inspector or editor attribute, which changes nothing at run time.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+}

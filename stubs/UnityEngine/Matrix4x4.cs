@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine: a 4x4 matrix (row major: m[row, column]).
+namespace UnityEngine
+{
+    public struct Matrix4x4
+    {
+        public float m00, m01, m02, m03;
+        public float m10, m11, m12, m13;
+        public float m20, m21, m22, m23;
+        public float m30, m31, m32, m33;
+
+        public static Matrix4x4 identity
+        {
+            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
+        }
+
+        public float this[int row, int column]
+        {
+            get
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
+                    case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
+                    case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
+                    case 12: return m30; case 13: return m31; case 14: return m32; default: return m33;
+                }
+            }
+        }
+
+        /// <summary>Translation, then rotation, then scale, as Unity's TRS.</summary>
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        {
+            Vector3 x = q * new Vector3(s.x, 0, 0);
+            Vector3 y = q * new Vector3(0, s.y, 0);
+            Vector3 z = q * new Vector3(0, 0, s.z);
+            return new Matrix4x4
+            {
+                m00 = x.x, m01 = y.x, m02 = z.x, m03 = pos.x,
+                m10 = x.y, m11 = y.y, m12 = z.y, m13 = pos.y,
+                m20 = x.z, m21 = y.z, m22 = z.z, m23 = pos.z,
+                m33 = 1
+            };
+        }
+
+        public Vector3 MultiplyPoint3x4(Vector3 v)
+        {
+            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine.
+namespace UnityEngine
+{
+    public enum PrimitiveType
+    {
+        Sphere, Capsule, Cylinder, Cube, Plane, Quad = 5
+    }
+}

@@ -1,0 +1,71 @@
+// Stand-in for the Unity engine: holds what is drawn; nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        private Material shared;
+        private bool instanced;
+
+        public bool enabled = true;
+        public bool castShadows;
+        public bool receiveShadows;
+        public int sortingOrder;
+        public int lightmapIndex = -1;
+
+        public Material sharedMaterial
+        {
+            get { return shared; }
+            set
+            {
+                shared = value;
+                instanced = false;
+            }
+        }
+
+        /// <summary>Reading it gives this renderer its own copy of the shared material, as Unity does.</summary>
+        public Material material
+        {
+            get
+            {
+                if (!instanced && shared != null)
+                {
+                    shared = new Material(shared);
+                    instanced = true;
+                }
+                return shared;
+            }
+            set
+            {
+                shared = value;
+                instanced = true;
+            }
+        }
+
+        public Material[] materials
+        {
+            get { return material == null ? new Material[0] : new[] { material }; }
+            set { material = value.Length > 0 ? value[0] : null; }
+        }
+
+        public Material[] sharedMaterials
+        {
+            get { return shared == null ? new Material[0] : new[] { shared }; }
+            set { sharedMaterial = value.Length > 0 ? value[0] : null; }
+        }
+
+        public bool isVisible
+        {
+            get { return enabled && gameObject.activeInHierarchy; }
+        }
+
+        public Bounds bounds
+        {
+            get
+            {
+                MeshFilter filter = GetComponent<MeshFilter>();
+                Bounds local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
+                return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale));
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine.
+namespace UnityEngine
+{
+    public struct Resolution
+    {
+        public int width;
+        public int height;
+        public int refreshRate;
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for the Unity engine: a text file from Resources.
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        private readonly byte[] data;
+
+        public TextAsset()
+        {
+            data = new byte[0];
+        }
+
+        internal TextAsset(byte[] data)
+        {
+            this.data = data;
+        }
+
+        public string text
+        {
+            get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); }
+        }
+
+        public byte[] bytes
+        {
+            get { return data; }
+        }
+    }
+}
