@@ -66,6 +66,18 @@ public static class Metrics {
 		GooglePlayHasPreDownloaded = 0x20d
     }
 
+    /// <summary>
+    /// Metrics sent with a float value; codes go on in the same code space. None are defined yet.
+    /// </summary>
+    public enum Float {
+    }
+
+    /// <summary>
+    /// Metrics sent with a string value; codes go on in the same code space. None are defined yet.
+    /// </summary>
+    public enum String {
+    }
+
     public const int CurrentGroup = 10003;
 
 }

@@ -157,7 +157,7 @@ public class MetricsManagerScript: MonoBehaviour {
 		{
 			{"action","clientConfig"},
 			{"device", GUID},
-			{"group", Groups.current.ToString(CultureInfo.InvariantCulture)},
+			{"group", Metrics.CurrentGroup.ToString(CultureInfo.InvariantCulture)},
 			{"width", Screen.currentResolution.width.ToString(CultureInfo.InvariantCulture)},
 			{"height", Screen.currentResolution.height.ToString(CultureInfo.InvariantCulture)},
 			{"os", "android"}
@@ -351,7 +351,7 @@ public class MetricsManagerScript: MonoBehaviour {
             {"action", "redeemCoupon"},
             {"device", GUID},
             {"code", code },
-            {"group", ((int) Groups.current).ToString()}
+            {"group", ((int) Metrics.CurrentGroup).ToString()}
         };
 
         DataEx.SendData<Dictionary<string,object>>(p, response => {
@@ -408,7 +408,7 @@ public class MetricsManagerScript: MonoBehaviour {
     public static void GetCustomTable(string tableName, string[] fields, string[] constraints, Action<List<object>> callback, Action<string> errorCallback) {
         var p = new Dictionary<string,string>() {
             {"action", "getCustomTable"},
-            {"group", ((int)Groups.current).ToString()},
+            {"group", ((int)Metrics.CurrentGroup).ToString()},
             {"table", tableName}
         };
 
