@@ -25,6 +25,8 @@ namespace UnityEngine
             string root = Path.Combine(Path.GetTempPath(), "unity-standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "persistent"));
             Application.persistentDataPath = Path.Combine(root, "persistent");
+            Screen.Set(1024, 768, 132f);
+            Debug.isDebugBuild = false;
             Restart();
         }
 

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries what the next scene must load (the level, the menu page) across scene loads.
+/// </summary>
+public class ParamsObject : MonoBehaviour
+{
+	public int mLevelToLoad;
+	public string mMenuToLoad = string.Empty;
+
+	private void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+}
