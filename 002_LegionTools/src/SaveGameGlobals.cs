@@ -34,7 +34,7 @@ public class SaveGameGlobals : SavableData
 	/// <summary>
 	/// Reads the global record again, then the profile of each named slot.
 	/// </summary>
-	public static void Reload()
+	internal static void Reload()
 	{
 		mInstance = new SaveGameGlobals();
 		mInstance.Load();
