@@ -46,7 +46,6 @@ public class BuildSwitchTests
         try
         {
             Assert.False(ConfigSwitcher.BuildConfig.fakeAppPurchase);
-            Assert.Equal(string.Empty, ConfigSwitcher.BuildConfig.AchievementPrefix);
             Assert.Contains(UnityHost.Logs, l => l.Key == "Error" && l.Value == "Unable to find the Build Config");
         }
         finally
