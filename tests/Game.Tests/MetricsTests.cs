@@ -24,6 +24,7 @@ public class MetricsTests : IDisposable
     public void Dispose()
     {
         MetricsManagerScript.ClientConfigReceivedEvent -= configEvents.Add;
+        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
         UnityHost.HostMap.Remove("metrics.example");
         server.Dispose();
         DeleteExternalGuid();
@@ -213,5 +214,22 @@ public class MetricsTests : IDisposable
         new MetricsGUID();
 
         Assert.Equal(new[] { "pref-id", "pref-id" }, new[] { File.ReadAllText(appFile), File.ReadAllText(ExternalGuid) });
+    }
+
+    [Fact]
+    public void ConfigCouponForTheFullGameUnlocksItAndSaves()
+    {
+        SaveGames.Init();
+        MetricsManagerScript.ClientConfigReceivedEvent += Coupons.OnClientConfigReceived;
+        server.ClientConfig["couponFlags"] = new Dictionary<string, object> { { "GUESS", 1 } };
+        StartMetrics();
+        Assert.Equal(new[] { 0, 0 }, SaveGameGlobals.Instance.DLCPurchased);
+
+        server.ClientConfig["couponFlags"] = new Dictionary<string, object> { { "CAVEMAN_FULLGAME", 1 } };
+        MetricsManagerScript.RefreshClientConfig();
+        UnityHost.RunFrames(2);
+        UnityHost.Restart();
+        SaveGames.Init();
+        Assert.Equal(new[] { 1, 0 }, SaveGameGlobals.Instance.DLCPurchased);
     }
 }
