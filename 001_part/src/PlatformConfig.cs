@@ -9,4 +9,12 @@ public static class PlatformConfig
 	{
 		get { return Platform.Android; }
 	}
+
+	/// <summary>
+	/// True on the desktop builds (PC or Mac); false here.
+	/// </summary>
+	public static bool IsPCMac
+	{
+		get { return CurrentPlatform == Platform.PC || CurrentPlatform == Platform.Mac; }
+	}
 }

@@ -82,9 +82,10 @@ public static class LocalizationManager
     /// </summary>
     public static GameObject CreateEmptyTextMesh(string fontName, float fontScale)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/" + fontName)) as GameObject;
+        GameObject gameObject = AssetLoader.Load<GameObject>("GUI/" + fontName);
         if (gameObject != null)
         {
+            gameObject = UnityEngine.Object.Instantiate(gameObject) as GameObject;
             TextMesh component = gameObject.GetComponent<TextMesh>();
             component.text = string.Empty;
             gameObject.transform.localScale = Vector3.one * fontScale;
