@@ -404,10 +404,11 @@ public class Sprite
         {
             subSprite.StopAnim();
         }
-        // A missing name is only logged; the lookup that follows then throws KeyNotFoundException.
+        // A missing name is logged, and the sprite is left stopped.
         if(!animations.ContainsKey(name))
         {
             Debug.Log("Anim not found: " + name + " in sprite: " + Name);
+            return;
         }
         // Set the current anim, and transfer some of the settings.
         var newSubSprite = animations[name];

@@ -48,9 +48,8 @@ public class UVAnimation
     public void ResetRandom()
     {
         Reset();
-        // The upper bound is exclusive for ints, so the last frame is never picked; with 4 frames
-        // the start is 0, 1 or 2. With a single frame the range is (0, 0) and the start is 0.
-        curFrame = UnityEngine.Random.Range(0, frames.Count - 1);
+        // The upper bound is exclusive for ints, so any frame can be the start.
+        curFrame = UnityEngine.Random.Range(0, frames.Count);
     }
 
     public void PlayInReverse()
@@ -90,8 +89,8 @@ public class UVAnimation
             }
             else
             {
-                // The last frame is returned at the end even when playback was running backward.
-                spriteoid = frames[frames.Count - 1];
+                // The end frame: the last one going forward, frame 0 going backward.
+                spriteoid = stepDir > 0 ? frames[frames.Count - 1] : frames[0];
                 return false;
             }
         }
