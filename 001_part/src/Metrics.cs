@@ -1,7 +1,7 @@
 public static class Metrics {
     /// <summary>
     /// Codes run without gaps from 0x1d8 to 0x20b, and 0x1dd equals 0x01dd. Integer continues at
-    /// 0x20c, so a new Event code would collide with LevelTime.
+    /// 0x20c, so new Event codes go on after Integer's codes.
     /// </summary>
     public enum Event {
         ContinueYesClicked = 0x01d8,
@@ -55,7 +55,8 @@ public static class Metrics {
         BuyClickedNoNetwork = 0x208,
         BuyClicked = 0x209,
         BannerShown = 0x20a,
-        BannerClicked = 0x20b
+        BannerClicked = 0x20b,
+        WinsLevel = 0x20e
     }
 
     /// <summary>

@@ -44,6 +44,7 @@ public class AchievementManager : MonoBehaviour {
 	/// runs.
 	/// </summary>
 	void Start () {
+		if (AchievementList != null) return; // Instance() already ran it
 		DontDestroyOnLoad (gameObject);
 		AchievementList = new Dictionary<AchievementID, Achievement>
 		{
@@ -437,27 +438,27 @@ public class AchievementManager : MonoBehaviour {
 			switch (EmbelishID)
 			{
 			case BuildingTypeID.EmbelishMin:
-				MetricsManagerScript.Trigger(Metrics.Event.GARDEN_SMALL_BUILT);
+				MetricsManagerScript.Trigger(Metrics.Event.CampFireBuilt);
 				emblishBuilt[0] = 1;
 				break;
 			case BuildingTypeID.Crystal:
-				MetricsManagerScript.Trigger(Metrics.Event.CRYSTAL_BUILT);
+				MetricsManagerScript.Trigger(Metrics.Event.CrystalBuilt);
 				emblishBuilt[1] = 1;
 				break;
 			case BuildingTypeID.Statue:
-				MetricsManagerScript.Trigger(Metrics.Event.STATUE_BUILT);
+				MetricsManagerScript.Trigger(Metrics.Event.StatueBuilt);
 				emblishBuilt[2] = 1;
 				break;
 			case BuildingTypeID.Fountain:
-				MetricsManagerScript.Trigger(Metrics.Event.FOUNTAIN_BUILT);
+				MetricsManagerScript.Trigger(Metrics.Event.FountainBuilt);
 				emblishBuilt[3] = 1;
 				break;
 			case BuildingTypeID.EmbelishMax:
-				MetricsManagerScript.Trigger(Metrics.Event.GARDEN_MAX_BUILT);
+				MetricsManagerScript.Trigger(Metrics.Event.GearsBuilt);
 				emblishBuilt[4] = 1;
 				break;
 			case BuildingTypeID.MusicalHorn:
-				MetricsManagerScript.Trigger(Metrics.Event.MUSIC_HORN_BUILT);
+				MetricsManagerScript.Trigger(Metrics.Event.MusicalHornBuilt);
 				emblishBuilt[5] = 1;
 				break;
 			}
@@ -764,15 +765,19 @@ public class AchievementManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Lazily creates the manager on a new GameObject. Start is called directly so AchievementList
-	/// exists before this returns to a caller that uses it straight away.
+	/// Takes the manager a scene made, or lazily creates one on a new GameObject. Start is called
+	/// directly so AchievementList exists before this returns to a caller that uses it straight away.
 	/// </summary>
 	public static AchievementManager Instance()
 	{
 		if (_instance == null)
 		{
-			GameObject newGameObject = new GameObject ("AchievementManager");
-			_instance = newGameObject.AddComponent<AchievementManager>();
+			_instance = (AchievementManager)FindObjectOfType(typeof(AchievementManager));
+			if (_instance == null)
+			{
+				GameObject newGameObject = new GameObject ("AchievementManager");
+				_instance = newGameObject.AddComponent<AchievementManager>();
+			}
 			_instance.Start ();
 		}
 		return _instance;
@@ -810,7 +815,7 @@ public class AchievementManager : MonoBehaviour {
 	{
 		(AchievementList[AchievementID.ClickedAllAnimals] as AchievementClickedAllAnimals).UpdateAchievement(animal);
 		UpdateCountAchievement(AchievementID.AnimalsClicked, 1);
-		MetricsManagerScript.Trigger(Metrics.Event.SCARAB_CLICKED);
+		MetricsManagerScript.Trigger(Metrics.Event.AnimalClicked);
 	}
 
 	/// <summary>
@@ -879,10 +884,10 @@ public class AchievementManager : MonoBehaviour {
 		UpdateCountAchievement(AchievementID.BuildingsBuilt, 1);
 		if (info.buildingTypeID == BuildingTypeID.Market)
 		{
-			MetricsManagerScript.Trigger(Metrics.Event.MARKET_BUILT);
+			MetricsManagerScript.Trigger(Metrics.Event.MarketBuild);
 		} else if (info.buildingTypeID == BuildingTypeID.smoker)
 		{
-			MetricsManagerScript.Trigger(Metrics.Event.CATAPULT_SMOKE_BUILT);
+			MetricsManagerScript.Trigger(Metrics.Event.TempleBuild);
 		}
 	}
 	
@@ -941,10 +946,10 @@ public class AchievementManager : MonoBehaviour {
         if (!sender.GetBuildingInfo().IsEmbelish && !sender.GetBuildingInfo().IsObstacle)
 		{
 			UpdateCountAchievement(AchievementID.BuildingsDestroyed, 1);
-			MetricsManagerScript.Trigger(Metrics.Event.BUILDING_DESTROYED);
+			MetricsManagerScript.Trigger(Metrics.Event.BuildingDestroyed);
 		} else if (sender.GetBuildingInfo().IsEmbelish)
 		{
-			MetricsManagerScript.Trigger(Metrics.Event.EMBELISH_LOST);
+			MetricsManagerScript.Trigger(Metrics.Event.EmbelishDestroyed);
 		}
 	}
 
@@ -978,7 +983,7 @@ public class AchievementManager : MonoBehaviour {
 		AchievementList[AchievementID.HalfGold].ReportProgress();
 		AchievementList[AchievementID.AllGold].ReportProgress();
 		AchievementList[AchievementID.AllGoldBonus].ReportProgress();
-		MetricsManagerScript.Trigger(Metrics.Event.GOLD_BONUS_OBTAINS);
+		MetricsManagerScript.Trigger(Metrics.Event.GoldScarabObtained);
 	}
 	
 	/// <summary>
@@ -1047,7 +1052,7 @@ public class AchievementManager : MonoBehaviour {
 	public void EventOnKittyPurr()
 	{
 		UpdateCountAchievement(AchievementID.PurrPurrKitty, 1);
-		MetricsManagerScript.Trigger(Metrics.Event.KITTY_CLICKED);
+		MetricsManagerScript.Trigger(Metrics.Event.CatClicked);
 	}
 
 	public void EventOnThiefMoneyTaken(int money)

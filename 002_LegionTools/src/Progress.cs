@@ -153,7 +153,7 @@ public static class ProgressManager
 			if(level == 1)
 				TapjoyWrapper.ActionComplete("TAPJOY_ACTION_ID");
 			
-			MetricsManagerScript.Trigger(Metrics.Integer.GetsLevelTimeWon, levelTime, level);
+			MetricsManagerScript.Trigger(Metrics.Integer.LevelTime, levelTime, level);
 			
 			if(level == 6 && SaveGameGlobals.Instance.isFreemium == 1) 
                 RatingPromptLauncher.ShowPromptRatingOnNextWorldMap = true;
@@ -180,7 +180,7 @@ public static class ProgressManager
 			if (level > HighestLevelCompleted && level <= episode.MaxLevel)
 			{
 				SaveGameGlobals.Instance.CurrentProfile.CurrentEpisode.HighestLevelCompleted = level;
-				MetricsManagerScript.Trigger(Metrics.Event.LevelButtonWin);
+				MetricsManagerScript.Trigger(Metrics.Event.LevelProgression);
 			}
 			
 			// Saved before the stats below, which read HighestLevelCompleted after the update.

@@ -1,0 +1,15 @@
+/// <summary>
+/// Kinds of building; EmbelishMin and EmbelishMax are two of the six embellishments.
+/// </summary>
+public enum BuildingTypeID
+{
+	Market,
+	smoker,
+	Catapult_State4,
+	EmbelishMin,
+	Crystal,
+	Statue,
+	Fountain,
+	EmbelishMax,
+	MusicalHorn
+}
