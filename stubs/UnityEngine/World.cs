@@ -18,6 +18,12 @@ namespace UnityEngine
 
         public static void Clear()
         {
+            // The old world's objects are gone: references kept to them compare equal to null.
+            foreach (GameObject go in Objects)
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             Objects.Clear();
             scripts.Clear();
             pendingDestroy.Clear();
