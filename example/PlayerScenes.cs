@@ -6,13 +6,30 @@ public static class PlayerScenes
 {
     public const string First = "AppInit";
 
-    public static void Register()
+    /// <summary>Registers every scene that the game loads; metricsUrl is where the metrics client posts.</summary>
+    public static void Register(string metricsUrl)
     {
-        UnityHost.RegisterScene("AppInit", () => { });
+        UnityHost.RegisterScene("AppInit", () =>
+        {
+            new GameObject("AppInit").AddComponent<AppInit>();
+            // Created inactive so that the inspector value is in place before Awake, as in a scene.
+            GameObject metrics = new GameObject("MetricsManager");
+            metrics.SetActive(false);
+            metrics.AddComponent<MetricsManagerScript>().URL = metricsUrl;
+            metrics.SetActive(true);
+            new GameObject("AdManager").AddComponent<AdManagerScript>();
+            // The native plugins send their messages to this object by name.
+            new GameObject("LORVOZAManager").AddComponent<LORVOZAManager>();
+        });
+        // The sprite cache scene: its sprites come from SpriteSet here, so it holds no object of its own.
+        UnityHost.RegisterScene("AppInitAdditiveiOS", () => { });
+        // The main menu; its objects come with the menu scripts.
+        UnityHost.RegisterScene("Menu", () => { });
     }
 
-    /// <summary>What the native side does once the boot is done.</summary>
+    /// <summary>What the native splash plugin does once the boot is done: it asks for the main menu.</summary>
     public static void AfterBoot()
     {
+        GameObject.Find("LORVOZAManager").SendMessage("MainMenuNotification", string.Empty);
     }
 }

@@ -19,10 +19,20 @@ public static class Program
         Directory.CreateDirectory(Application.persistentDataPath);
         Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-        PlayerScenes.Register();
+        // The metrics client posts to METRICS_URL, or else to the metrics server stand-in started here.
+        string metricsUrl = Environment.GetEnvironmentVariable("METRICS_URL");
+        MetricsServer server = null;
+        if (string.IsNullOrEmpty(metricsUrl))
+        {
+            server = new MetricsServer { Echo = false }.Start();
+            metricsUrl = server.Url;
+        }
+
+        PlayerScenes.Register(metricsUrl);
         Application.LoadLevel(PlayerScenes.First);
         UnityHost.RunFrames(FramesPerLine);
         PlayerScenes.AfterBoot();
+        UnityHost.RunFrames(FramesPerLine);
         PrintScreen();
 
         string line;
@@ -36,7 +46,8 @@ public static class Program
             switch (words[0])
             {
                 case "quit":
-                    return 0;
+                    line = null;
+                    break;
                 case "click":
                     Input.QueueClick(float.Parse(words[1]), float.Parse(words[2]));
                     UnityHost.RunFrames(FramesPerLine);
@@ -56,7 +67,15 @@ public static class Program
                     Console.WriteLine("unknown input: " + line);
                     continue;
             }
+            if (line == null)
+            {
+                break;
+            }
             PrintScreen();
+        }
+        if (server != null)
+        {
+            server.Dispose();
         }
         return 0;
     }

@@ -307,6 +307,7 @@ namespace UnityEngine
             Action builder;
             if (Builders.TryGetValue(name, out builder))
             {
+                UnityHost.Log("Log", "(stand-in) loading scene " + name + (additive ? " (additive)" : string.Empty));
                 builder();
             }
             else

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class AppStartTests : IDisposable
+{
+    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
+
+    public AppStartTests()
+    {
+        UnityHost.Reset();
+        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        PlayerScenes.Register(server.Url);
+    }
+
+    public void Dispose()
+    {
+        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
+        server.Dispose();
+    }
+
+    private static void WritePurchasedSetting(int purchased)
+    {
+        string folder = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "shared_prefs");
+        Directory.CreateDirectory(folder);
+        File.WriteAllText(Path.Combine(folder, "_GameSettings.xml"),
+            "<?xml version='1.0' encoding='utf-8' standalone='yes' ?>\n<map>\n    <int name=\"_Purchased\" value=\"" + purchased + "\" />\n</map>\n");
+    }
+
+    [Fact]
+    public void BootInitialisesTheGameAndAppliesServerCoupons()
+    {
+        server.ClientConfig["coupons"] = new List<object> { "CAVEMAN_FULLGAME" };
+        Application.LoadLevel(PlayerScenes.First);
+        Assert.NotNull(ProgressManager.CurrentProgress);
+        Assert.NotNull(GameObject.Find("AudioManager"));
+        Assert.NotNull(SpriteSet.InstanciateSprite("top_icon_steak"));
+        Assert.Equal(0, SaveGameGlobals.Instance.DLCPurchased[0]);
+        Assert.False(LocalizationManager.IsLocaleInitialized());
+
+        UnityHost.RunFrame();
+        Assert.Equal("1.0", AppInit.VersionTag);
+        Assert.Equal(1, MetricsManagerScript.Version);
+
+        Assert.True(UnityHost.RunUntil(() => LocalizationManager.IsLocaleInitialized() && SaveGameGlobals.Instance.DLCPurchased[0] == 1, 100));
+        Assert.Equal("LOADING", LocalizationManager.GetLocalizedText("LOADING").str);
+        UnityHost.Restart();
+        SaveGames.Init();
+        Assert.Equal(1, SaveGameGlobals.Instance.DLCPurchased[0]);
+    }
+
+    [Fact]
+    public void StoredPurchaseUnlocksTheGame()
+    {
+        WritePurchasedSetting(0);
+        Application.LoadLevel(PlayerScenes.First);
+        Assert.Equal(0, SaveGameGlobals.Instance.DLCPurchased[0]);
+
+        UnityHost.Reset();
+        PlayerScenes.Register(server.Url);
+        WritePurchasedSetting(1);
+        Application.LoadLevel(PlayerScenes.First);
+        UnityHost.Restart();
+        SaveGames.Init();
+        Assert.Equal(1, SaveGameGlobals.Instance.DLCPurchased[0]);
+    }
+
+    [Fact]
+    public void MainMenuNotificationLoadsTheMenuAndKeepsTheLastingObjects()
+    {
+        Application.LoadLevel(PlayerScenes.First);
+        UnityHost.RunFrames(5);
+        PlayerScenes.AfterBoot();
+        UnityHost.RunFrame();
+        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Null(GameObject.Find("AppInit"));
+        foreach (string kept in new[] { "LORVOZAManager", "MetricsManager", "AdManager", "AudioManager", "IABAndroidManager" })
+        {
+            Assert.NotNull(GameObject.Find(kept));
+        }
+        Assert.True(MetricsManagerScript.IsAvailable);
+    }
+}
