@@ -56,7 +56,8 @@ public static class Metrics {
         BuyClicked = 0x209,
         BannerShown = 0x20a,
         BannerClicked = 0x20b,
-        WinsLevel = 0x20e
+        WinsLevel = 0x20e,
+        CATAPULT_SMOKE_BUILT = 0x20f
     }
 
     /// <summary>

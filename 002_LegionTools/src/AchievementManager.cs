@@ -887,7 +887,7 @@ public class AchievementManager : MonoBehaviour {
 			MetricsManagerScript.Trigger(Metrics.Event.MarketBuild);
 		} else if (info.buildingTypeID == BuildingTypeID.smoker)
 		{
-			MetricsManagerScript.Trigger(Metrics.Event.TempleBuild);
+			MetricsManagerScript.Trigger(Metrics.Event.CATAPULT_SMOKE_BUILT);
 		}
 	}
 	
