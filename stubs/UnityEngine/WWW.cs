@@ -55,9 +55,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                error = e is HttpRequestException && ((HttpRequestException)e).StatusCode != null
-                    ? (int)((HttpRequestException)e).StatusCode + " " + ((HttpRequestException)e).StatusCode
-                    : e.Message;
+                error = e.Message;
                 data = new byte[0];
             }
         }
