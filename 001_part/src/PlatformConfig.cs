@@ -17,4 +17,31 @@ public static class PlatformConfig
 	{
 		get { return CurrentPlatform == Platform.PC || CurrentPlatform == Platform.Mac; }
 	}
+
+	/// <summary>
+	/// True where the high-definition art is used: the HiDef iPhone and Android, which reuses its
+	/// folders (ResourceRootFolders).
+	/// </summary>
+	public static bool IsHiDef
+	{
+		get { return CurrentPlatform == Platform.iPhone_HD || CurrentPlatform == Platform.Android; }
+	}
+
+	/// <summary>
+	/// The layout is made for 4:3; on a 3:2 screen (iPhone) a position moves by the offset given.
+	/// </summary>
+	public static Vector2 Offset3_2(this Vector2 position, Vector2 offset)
+	{
+		return Is3_2 ? position + offset : position;
+	}
+
+	public static Vector3 Offset3_2(this Vector3 position, Vector3 offset)
+	{
+		return Is3_2 ? position + offset : position;
+	}
+
+	private static bool Is3_2
+	{
+		get { return Mathf.Abs((float)Screen.width / Screen.height - 1.5f) < 0.01f; }
+	}
 }

@@ -38,6 +38,7 @@ public class AppInit : MonoBehaviour
 		}
 		
 		AudioManager.Init() ;
+		RayCasterManager.Init() ;
 		ProgressManager.Init() ;
 		SpriteSet.Init() ;
 		
