@@ -6,6 +6,9 @@ public static class PlayerScenes
 {
     public const string First = "AppInit";
 
+    /// <summary>The level scene, which the loading screen loads (LoadingScreenParams.NextLevel).</summary>
+    public const string Level = "Level";
+
     /// <summary>Registers every scene that the game loads; metricsUrl is where the metrics client posts.</summary>
     public static void Register(string metricsUrl)
     {
@@ -25,6 +28,16 @@ public static class PlayerScenes
         UnityHost.RegisterScene("AppInitAdditiveiOS", () => { });
         // The main menu; its objects come with the menu scripts.
         UnityHost.RegisterScene("Menu", () => { });
+        // The level, loaded additively by the loading screen: its background, fitted to the camera's
+        // view, is baked with the level's decor by the BackgroundBaker.
+        UnityHost.RegisterScene(Level, () =>
+        {
+            Camera camera = new GameObject("AutoAdjustingCamera").AddComponent<Camera>();
+            GameObject background = new GameObject("Background");
+            background.AddComponent<MeshRenderer>();
+            background.AddComponent<RectangleScript>().camera = camera;
+            new GameObject("BackgroundBaker").AddComponent<BackgroundBaker>().BackgroundGameObject = background;
+        });
     }
 
     /// <summary>What the native splash plugin does once the boot is done: it asks for the main menu.</summary>

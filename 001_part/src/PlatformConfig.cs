@@ -28,6 +28,27 @@ public static class PlatformConfig
 	}
 
 	/// <summary>
+	/// The size of the view, in screen pixels.
+	/// </summary>
+	public static float ViewW
+	{
+		get { return Screen.width; }
+	}
+
+	public static float ViewH
+	{
+		get { return Screen.height; }
+	}
+
+	/// <summary>
+	/// The screen's own ratio, width over height.
+	/// </summary>
+	public static float RealRatio
+	{
+		get { return (float)Screen.width / Screen.height; }
+	}
+
+	/// <summary>
 	/// The layout is made for 4:3; on a 3:2 screen (iPhone) a position moves by the offset given.
 	/// </summary>
 	public static Vector2 Offset3_2(this Vector2 position, Vector2 offset)

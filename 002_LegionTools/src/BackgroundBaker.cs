@@ -177,7 +177,6 @@ public class BackgroundBaker : MonoBehaviour
 			// Cleanup the decor container
 			UnityEngine.Object.Destroy(decorContainer) ;
 			UnityEngine.Object.Destroy(background) ;
-			UnityEngine.Object.Destroy(gameObject) ;
 			
 			// Give the world the opportunity to clean up around the black background pack
 			op = Resources.UnloadUnusedAssets() ;
@@ -188,6 +187,7 @@ public class BackgroundBaker : MonoBehaviour
 			DateTime endTime = DateTime.Now ;
 	
 			SpriteSet.DoPreloadInGame();
+			UnityEngine.Object.Destroy(gameObject) ;
 		}
 	}
 	

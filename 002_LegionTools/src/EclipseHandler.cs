@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -22,5 +23,12 @@ public class EclipseHandler
 	public static void OnLevelWasLoaded(int level)
 	{
 		instance = null;
+	}
+
+	private List<Material> materials = new List<Material>();
+
+	public void RegisterMaterial(Material material)
+	{
+		materials.Add(material);
 	}
 }

@@ -244,6 +244,7 @@ public class LoadingScreen : MonoBehaviour
 			// Throws if the loaded level has no "AutoAdjustingCamera".
 			Camera camera = GameObject.Find("AutoAdjustingCamera").GetComponent<Camera>();
 			camera.cullingMask = 1073747968;
+			LevelElementFactory.LoadDecor(LoadLevelHelper.ParamObject.mLevelToLoad);
 			// A time scale of 0 freezes time-based updates until something restores it.
 			Time.timeScale = 0f;
 			PauseManager.Instance().ActivatePause(false);

@@ -10,6 +10,10 @@ public class SpriteManagerInfo
     /// In-game sheets are loaded by SpriteSet.DoPreloadInGame and released between levels.
     /// </summary>
     public bool InGame;
+    /// <summary>
+    /// Size of the sheet's art relative to the layout.
+    /// </summary>
+    public float Scale = 1f;
 
     /// <summary>
     /// A new material showing the sheet's texture.

@@ -85,6 +85,8 @@ public static class SpriteSet
             frame.spriteSize = size;
             frame.corner = new Vector2(i / (float)frames, 0f);
             frame.size = new Vector2(1f / frames, 1f);
+            frame.pixelUV = new Vector2(i * size.x, size.y);
+            frame.logicalSize = size;
             anim.Spriteoids.Add(frame);
         }
         return anim;
@@ -201,5 +203,17 @@ public static class SpriteSet
                 managers.Remove(sheet.materialName);
             }
         }
+    }
+
+    /// <summary>
+    /// The first part of a sprite (the one drawn from the first sheet that lists it).
+    /// </summary>
+    public static SpriteInfo GetSpriteInfo(string name)
+    {
+        if (sprites == null)
+        {
+            Init();
+        }
+        return sprites[name][0];
     }
 }

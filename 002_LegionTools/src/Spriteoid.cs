@@ -34,4 +34,17 @@ public class Spriteoid
     /// Size of the frame in pixels (world units).
     /// </summary>
     public Vector2 spriteSize;
+    /// <summary>
+    /// Pixel position on the sheet of the frame's bottom-left corner, from the sheet's top.
+    /// </summary>
+    public Vector2 pixelUV;
+    /// <summary>
+    /// Size of the frame as the level is laid out, and the ratio from it to the drawn size.
+    /// </summary>
+    public Vector2 logicalSize;
+    public Vector2 logicalToSize = Vector2.one;
+    /// <summary>
+    /// Where the frame is drawn from its reference point, in pixels.
+    /// </summary>
+    public Vector2 offset;
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a camera. Nothing is drawn; the orthographic screen-to-world maths is computed.
+// Stand-in for the Unity engine: a camera. Nothing is drawn (a render is recorded); the orthographic screen-to-world maths is computed.
 using System.Linq;
 
 namespace UnityEngine
@@ -83,12 +83,17 @@ namespace UnityEngine
             return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward);
         }
 
+        /// <summary>Nothing is drawn: the render is recorded ("Render name").</summary>
         public void Render()
         {
+            UnityHost.Record("Render " + name);
         }
 
+        /// <summary>As Render, and the camera's target stays the active render target.</summary>
         public void RenderDontRestore()
         {
+            Render();
+            RenderTexture.active = targetTexture;
         }
     }
 }

@@ -1,9 +1,12 @@
 // Stand-in for the Unity engine: Resources.Load from the Resources folder beside the program.
 // Text files give a TextAsset; a .prefab (one component type name a line) gives a template GameObject;
 // a blank placeholder (.mat, .png, .ttf, ...) gives a blank Material, Texture2D or Font. No file: null.
+// An asset that refers to another has a line "member = path" (in a prefab "Type.member = path"), the
+// path from the Resources folder: e.g. "MeshRenderer.sharedMaterial = Some/Material", "mainTexture = Some/Texture".
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -50,6 +53,13 @@ namespace UnityEngine
                 template.isTemplate = true;
                 foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
                 {
+                    string[] reference = line.Split('=');
+                    if (reference.Length == 2)
+                    {
+                        string[] member = reference[0].Trim().Split('.');
+                        SetReference(template.GetComponent(member[0]), member[1], reference[1]);
+                        continue;
+                    }
                     Type type = TypeFinder.Find(line);
                     if (type == null)
                     {
@@ -66,6 +76,10 @@ namespace UnityEngine
             else if (ext == ".mat")
             {
                 asset = new Material((Shader)null);
+                foreach (string[] reference in File.ReadAllLines(file).Select(l => l.Split('=')).Where(r => r.Length == 2))
+                {
+                    SetReference(asset, reference[0], reference[1]);
+                }
             }
             else if (ext == ".ttf" || ext == ".fontsettings")
             {
@@ -81,6 +95,21 @@ namespace UnityEngine
             }
             asset.name = name;
             return asset;
+        }
+
+        /// <summary>Sets a field or property of an asset or component to the asset at a path.</summary>
+        private static void SetReference(object target, string member, string path)
+        {
+            Object value = Load(path.Trim());
+            FieldInfo field = target.GetType().GetField(member.Trim());
+            if (field != null)
+            {
+                field.SetValue(target, value);
+            }
+            else
+            {
+                target.GetType().GetProperty(member.Trim()).SetValue(target, value);
+            }
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -23,6 +23,11 @@ namespace UnityEngine
             get { return RuntimeInformation.OSDescription; }
         }
 
+        public static string graphicsDeviceVersion
+        {
+            get { return "OpenGL ES 2.0"; }
+        }
+
         public static string deviceModel
         {
             get { return "Unity stand-in (" + RuntimeInformation.OSArchitecture + ")"; }
