@@ -23,8 +23,21 @@ public static class PlayerScenes
         });
         // The sprite cache scene: its sprites come from SpriteSet here, so it holds no object of its own.
         UnityHost.RegisterScene("AppInitAdditiveiOS", () => { });
-        // The main menu; its objects come with the menu scripts.
-        UnityHost.RegisterScene("Menu", () => { });
+        // The main menu: its camera, the container of its 3D assets, and the menu.
+        UnityHost.RegisterScene("Menu", () =>
+        {
+            NewCamera("AutoAdjustingCamera");
+            new GameObject("3DObjectContainer");
+            new GameObject("MenuManager").AddComponent<MenuManager>();
+        });
+    }
+
+    /// <summary>A camera on the game's screen: 1024 x 768 units, y going down from 0.</summary>
+    private static void NewCamera(string name)
+    {
+        Camera camera = new GameObject(name).AddComponent<Camera>();
+        camera.orthographicSize = 384f;
+        camera.transform.position = new Vector3(512f, -384f, -1000f);
     }
 
     /// <summary>What the native splash plugin does once the boot is done: it asks for the main menu.</summary>

@@ -1,7 +1,9 @@
 // The start: plays the Unity player's part. It sets the screen and the data folders, registers a builder
 // for each scene that the game loads, loads the first scene, runs frames and reads input lines:
 //   click X Y | key NAME | text STRING | wait SECONDS | quit
-// After each line it prints what the screen would show.
+// After each line it prints what the screen would show, with screen positions in pixels from the bottom
+// left (as click takes them). It plays the native dialogs too: an open alert is answered by a click on its
+// printed button, an open text prompt by a text line (or a click on its cancel button).
 using System;
 using System.IO;
 using System.Linq;
@@ -49,7 +51,7 @@ public static class Program
                     line = null;
                     break;
                 case "click":
-                    Input.QueueClick(float.Parse(words[1]), float.Parse(words[2]));
+                    Click(float.Parse(words[1]), float.Parse(words[2]));
                     UnityHost.RunFrames(FramesPerLine);
                     break;
                 case "key":
@@ -57,7 +59,14 @@ public static class Program
                     UnityHost.RunFrames(FramesPerLine);
                     break;
                 case "text":
-                    Input.QueueText(line.Trim().Substring(5));
+                    if (EtceteraWrapper.Prompt != null)
+                    {
+                        EtceteraWrapper.AnswerPrompt(line.Trim().Substring(5));
+                    }
+                    else
+                    {
+                        Input.QueueText(line.Trim().Substring(5));
+                    }
                     UnityHost.RunFrames(FramesPerLine);
                     break;
                 case "wait":
@@ -80,22 +89,121 @@ public static class Program
         return 0;
     }
 
-    /// <summary>The active text meshes and drawn objects, by name and text.</summary>
+    /// <summary>Where the native dialogs' buttons are: the one of an alert or the cancel button of a prompt.</summary>
+    private static readonly Rect DialogButton = new Rect(412, 275, 200, 50);
+
+    /// <summary>A click goes to an open native dialog, which takes every click; else to the game.</summary>
+    private static void Click(float x, float y)
+    {
+        bool onButton = DialogButton.Contains(new Vector2(x, y));
+        if (EtceteraWrapper.Alert != null)
+        {
+            if (onButton)
+            {
+                EtceteraWrapper.AnswerAlert();
+            }
+        }
+        else if (EtceteraWrapper.Prompt != null)
+        {
+            if (onButton)
+            {
+                EtceteraWrapper.CancelPrompt();
+            }
+        }
+        else
+        {
+            Input.QueueClick(x, y);
+        }
+    }
+
+    /// <summary>
+    /// What the screen shows: the visible texts, buttons (with where to click them) and sprites of the
+    /// active objects, the GUI labels, and the native views.
+    /// </summary>
     private static void PrintScreen()
     {
         Console.WriteLine("--- screen (scene " + Application.loadedLevelName + ", frame " + Time.frameCount + ") ---");
-        foreach (GameObject go in UnityHost.Objects().Where(o => o.activeInHierarchy))
+        Camera camera = Camera.allCameras.FirstOrDefault();
+        GameObject[] objects = UnityHost.Objects().Where(o => o.activeInHierarchy).ToArray();
+        foreach (GameObject go in objects)
         {
+            BoxCollider box = go.GetComponent<BoxCollider>();
             TextMesh text = go.GetComponent<TextMesh>();
             Renderer renderer = go.GetComponent<Renderer>();
-            if (text != null)
+            if (box != null && box.enabled)
             {
-                Console.WriteLine("text   " + go.name + ": " + text.text.Replace("\n", " / "));
+                string label = string.Join(" / ", go.GetComponentsInChildren<TextMesh>().Where(Visible).Select(t => t.text.Replace("\n", " / ")));
+                Button button = go.GetComponent<Button>();
+                if (label.Length == 0)
+                {
+                    label = button != null && button.NormalButtonSprite != null ? button.NormalButtonSprite.Name : go.name;
+                }
+                Console.WriteLine("button " + label + Where(camera, go.transform.TransformPoint(box.center)));
             }
-            else if (renderer != null && renderer.enabled)
+            else if (text != null)
             {
-                Console.WriteLine("sprite " + go.name);
+                if (Visible(text) && InButton(go) == null)
+                {
+                    Console.WriteLine("text   " + go.transform.root.name + ": " + text.text.Replace("\n", " / ") + Where(camera, renderer.bounds.center));
+                }
+            }
+            else if (renderer != null && renderer.enabled && InButton(go) == null)
+            {
+                Console.WriteLine("sprite " + go.name + Where(camera, renderer.bounds.center));
             }
         }
+        foreach (var label in GUI.Labels)
+        {
+            Console.WriteLine("label  " + label.Value + " at (" + Mathf.RoundToInt(label.Key.center.x) + ", " + Mathf.RoundToInt(Screen.height - label.Key.center.y) + ")");
+        }
+        string where = " at (" + DialogButton.center.x + ", " + DialogButton.center.y + ")";
+        if (EtceteraWrapper.ActivityView != null)
+        {
+            Console.WriteLine("activity view: " + EtceteraWrapper.ActivityView);
+        }
+        if (EtceteraWrapper.Alert != null)
+        {
+            Console.WriteLine("alert  " + EtceteraWrapper.Alert[0] + ": " + EtceteraWrapper.Alert[1].Replace("\n", " / "));
+            Console.WriteLine("button " + EtceteraWrapper.Alert[2] + where + " (alert)");
+        }
+        if (EtceteraWrapper.Prompt != null)
+        {
+            Console.WriteLine("prompt " + EtceteraWrapper.Prompt[0] + " (answer with a text line: " + EtceteraWrapper.Prompt[1] + ")");
+            Console.WriteLine("button " + EtceteraWrapper.Prompt[2] + where + " (prompt)");
+        }
+        if (TouchScreenKeyboard.visible)
+        {
+            Console.WriteLine("keyboard open (type with a text line)");
+        }
+    }
+
+    private static bool Visible(TextMesh text)
+    {
+        Renderer renderer = text.GetComponent<Renderer>();
+        return text.text.Length > 0 && renderer != null && renderer.enabled && (renderer.sharedMaterial == null || renderer.sharedMaterial.color.a > 0f);
+    }
+
+    /// <summary>The object, or its nearest parent, that has an enabled collider, or null.</summary>
+    private static GameObject InButton(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            BoxCollider box = t.GetComponent<BoxCollider>();
+            if (box != null && box.enabled)
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
+    }
+
+    private static string Where(Camera camera, Vector3 world)
+    {
+        if (camera == null)
+        {
+            return string.Empty;
+        }
+        Vector3 screen = camera.WorldToScreenPoint(world);
+        return " at (" + Mathf.RoundToInt(screen.x) + ", " + Mathf.RoundToInt(screen.y) + ")";
     }
 }

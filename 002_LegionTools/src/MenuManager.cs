@@ -539,7 +539,7 @@ public class MenuManager : MonoBehaviour
         /// </summary>
         private void OnProfileSelect(Button button)
         {
-            MetricsManagerScript.Trigger(Metrics.Event.ProfileSelected);
+            MetricsManagerScript.Trigger(Metrics.Event.ProfileChanged);
             int currentProfile = SaveGames.GetCurrentProfile();
             int profile = profileOfSelectButton[button];
             SaveGames.SetCurrentProfile(profile);
@@ -1397,7 +1397,7 @@ public class MenuManager : MonoBehaviour
         protected override void OnYesClicked(Button button)
         {
             mm.StartCoroutine(WaitForSoundToPlayYES());
-            MetricsManagerScript.Trigger(Metrics.Event.ContinueGameYes);
+            MetricsManagerScript.Trigger(Metrics.Event.ContinueYesClicked);
         }
 
         /// <summary>
@@ -1426,7 +1426,7 @@ public class MenuManager : MonoBehaviour
         protected override void OnNoClicked(Button button)
         {
             mm.StartCoroutine(WaitForSoundToPlayNO());
-            MetricsManagerScript.Trigger(Metrics.Event.ContinueGameNo);
+            MetricsManagerScript.Trigger(Metrics.Event.ContinueNoClicked);
         }
 
         private void OnBackClicked(Button button)
@@ -1611,7 +1611,7 @@ public class MenuManager : MonoBehaviour
 
         private void OnSettingsClicked(Button button)
         {
-            MetricsManagerScript.Trigger(Metrics.Event.SettingsOpened);
+            MetricsManagerScript.Trigger(Metrics.Event.SettingClicked);
             LORVOZAAdBinding.Stop();
             mm.ChangeState(new Settings());
         }
@@ -1974,7 +1974,7 @@ public class MenuManager : MonoBehaviour
         {
             Application.OpenURL("market://details?id=" + AndroidUtils.BundleIdentifier);
             FlurryLibBinding.LogEvent("RatePrompt_Shown");
-            MetricsManagerScript.Trigger(Metrics.Event.RateNowClicked);
+            MetricsManagerScript.Trigger(Metrics.Event.RatePromptWillOpenMarket);
             SaveGameGlobals.Instance.HasRatedGame = 1;
             SaveGameGlobals.Instance.Save();
             mm.ChangeState(backstate);
@@ -2712,7 +2712,7 @@ public class MenuManager : MonoBehaviour
         private void OnMusicUpClicked(Button button)
         {
             AudioManager.IncreaseMusicVolume();
-            MetricsManagerScript.Trigger(Metrics.Event.MusicVolumeChanged);
+            MetricsManagerScript.Trigger(Metrics.Event.MusicVolumeAdjusted);
             AudioManager.PlaySFX("001_menu_button_click");
             musicBox.GetComponent<Button>().textLabel.Text = AudioManager.GetMusicVolume().ToString();
         }
@@ -2720,7 +2720,7 @@ public class MenuManager : MonoBehaviour
         private void OnMusicDownClicked(Button button)
         {
             AudioManager.DecreaseMusicVolume();
-            MetricsManagerScript.Trigger(Metrics.Event.MusicVolumeChanged);
+            MetricsManagerScript.Trigger(Metrics.Event.MusicVolumeAdjusted);
             AudioManager.PlaySFX("001_menu_button_click");
             musicBox.GetComponent<Button>().textLabel.Text = AudioManager.GetMusicVolume().ToString();
         }
@@ -2728,7 +2728,7 @@ public class MenuManager : MonoBehaviour
         private void OnSoundUpClicked(Button button)
         {
             AudioManager.IncreaseSoundVolume();
-            MetricsManagerScript.Trigger(Metrics.Event.SoundVolumeChanged);
+            MetricsManagerScript.Trigger(Metrics.Event.SoundVolumeAdjusted);
             AudioManager.PlaySFX("001_menu_button_click");
             soundBox.GetComponent<Button>().textLabel.Text = AudioManager.GetSoundVolume().ToString();
         }
@@ -2736,7 +2736,7 @@ public class MenuManager : MonoBehaviour
         private void OnSoundDownClicked(Button button)
         {
             AudioManager.DecreaseSoundVolume();
-            MetricsManagerScript.Trigger(Metrics.Event.SoundVolumeChanged);
+            MetricsManagerScript.Trigger(Metrics.Event.SoundVolumeAdjusted);
             AudioManager.PlaySFX("001_menu_button_click");
             soundBox.GetComponent<Button>().textLabel.Text = AudioManager.GetSoundVolume().ToString();
         }
@@ -3013,7 +3013,7 @@ public class MenuManager : MonoBehaviour
 
         private void OnCreditsClicked(Button button)
         {
-            MetricsManagerScript.Trigger(Metrics.Event.CreditsOpened);
+            MetricsManagerScript.Trigger(Metrics.Event.CreditsClicked);
             mm.ChangeState(new Credits());
         }
 
@@ -3273,7 +3273,7 @@ public class MenuManager : MonoBehaviour
         int hasPreDownloaded = PlayerPrefs.GetInt("GooglePlay.HasPreDownloaded", -1);
         if (hasSentMetric == 0 && hasPreDownloaded > -1)
         {
-            MetricsManagerScript.Trigger(Metrics.Integer.GooglePlayPreDownloaded, hasPreDownloaded);
+            MetricsManagerScript.Trigger(Metrics.Integer.GooglePlayHasPreDownloaded, hasPreDownloaded);
             PlayerPrefs.SetInt("GooglePlay.HasSentMetric", 1);
             PlayerPrefs.Save();
         }

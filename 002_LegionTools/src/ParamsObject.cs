@@ -12,4 +12,8 @@ public class ParamsObject : MonoBehaviour
 	{
 		DontDestroyOnLoad(gameObject);
 	}
+
+	public bool mCameFromWorldMap;
+	public bool mGameFinished;
+	public bool mContinueGame;
 }

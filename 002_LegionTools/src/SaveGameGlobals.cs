@@ -137,4 +137,11 @@ public class SaveGameGlobals : SavableData
 		LORVOZAConfig.SetInt("PlayerWantsGameCenter", PlayerWantsGameCenter);
 		LORVOZAConfig.SetInt("HasRatedGame", HasRatedGame);
 	}
+
+	/// <summary>
+	/// The music and sound volume steps (AudioManager).
+	/// </summary>
+	public int MusicVolume = 10;
+
+	public int SoundVolume = 10;
 }

@@ -11,4 +11,15 @@ public static class FacebookWrapper
         Calls.Add("Init " + appId);
         Debug.Log("(Facebook stand-in) Init " + appId);
     }
+
+    public static bool IsSessionValid()
+    {
+        return false;
+    }
+
+    public static void Logout()
+    {
+        Calls.Add("Logout");
+        Debug.Log("(Facebook stand-in) Logout");
+    }
 }

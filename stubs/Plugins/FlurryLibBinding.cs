@@ -16,6 +16,12 @@ public class FlurryLibBinding
         Record("Init");
     }
 
+    public static void LogEvent(string eventName)
+    {
+        Events.Add(new KeyValuePair<string, Hashtable>(eventName, null));
+        Record("LogEvent " + eventName);
+    }
+
     public static void LogEventWithParameters(string eventName, Hashtable parameters)
     {
         Events.Add(new KeyValuePair<string, Hashtable>(eventName, parameters));

@@ -1,4 +1,5 @@
 // Stand-in for the Game Center plugin binding: records each call in Calls and logs it; not signed in unless a test sets SignedIn.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,6 +28,31 @@ public class GameCenterBinding
         {
             Percents[achievementId] = percentComplete;
         }
+    }
+
+    public static bool isGameCenterAvailable()
+    {
+        return true;
+    }
+
+    public static bool isPlayerAuthenticated()
+    {
+        return SignedIn;
+    }
+
+    public static void authenticateLocalPlayer()
+    {
+        Record("authenticateLocalPlayer");
+    }
+
+    public static void showAchievements()
+    {
+        Record("showAchievements");
+    }
+
+    public static void showLeaderboardWithTimeScope(Enum timeScope)
+    {
+        Record("showLeaderboardWithTimeScope " + timeScope);
     }
 
     static void Record(string call)

@@ -5,6 +5,8 @@ using UnityEngine;
 public class GameCenterManager
 {
     public static event Action<string> reportAchievementFinished;
+    public static event Action playerAuthenticated;
+    public static event Action<string> playerFailedToAuthenticate;
 
     /// <summary>Stand-in only: the service's answer that a report of the achievement was done.</summary>
     public static void RaiseReportAchievementFinished(string achievementId)

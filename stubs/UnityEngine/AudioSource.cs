@@ -30,5 +30,9 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
         }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
             queued.Enqueue(new KeyValuePair<KeyCode, bool>(key, false));
         }
 
-        /// <summary>Stand-in only: typed text for the next frame.</summary>
+        /// <summary>Stand-in only: typed text for the next frame; it replaces the text of an open on-screen keyboard.</summary>
         public static void QueueText(string text)
         {
             nextInputString += text;
@@ -53,6 +53,7 @@ namespace UnityEngine
             }
             mousePosition = Vector3.zero;
             inputString = nextInputString = string.Empty;
+            TouchScreenKeyboard.Reset();
         }
 
         internal static void BeginFrame()
@@ -79,6 +80,7 @@ namespace UnityEngine
             }
             inputString = nextInputString;
             nextInputString = string.Empty;
+            TouchScreenKeyboard.Type(inputString);
         }
 
         internal static void EndFrame()

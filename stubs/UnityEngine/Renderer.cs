@@ -63,7 +63,8 @@ namespace UnityEngine
             get
             {
                 MeshFilter filter = GetComponent<MeshFilter>();
-                Bounds local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
+                TextMesh text = GetComponent<TextMesh>();
+                Bounds local = text != null ? text.LocalBounds() : filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.zero);
                 return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale));
             }
         }

@@ -1,9 +1,12 @@
 // Stand-in for the Unity engine: Resources.Load from the Resources folder beside the program.
 // Text files give a TextAsset; a .prefab (one component type name a line) gives a template GameObject;
+// a line may go on with settings "field=value" (numbers, enums, vectors "x,y,z"), as the Inspector sets them;
 // a blank placeholder (.mat, .png, .ttf, ...) gives a blank Material, Texture2D or Font. No file: null.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -50,15 +53,19 @@ namespace UnityEngine
                 template.isTemplate = true;
                 foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
                 {
-                    Type type = TypeFinder.Find(line);
+                    string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    Type type = TypeFinder.Find(words[0]);
                     if (type == null)
                     {
-                        Debug.LogError("The prefab " + name + " names a missing script " + line);
+                        Debug.LogError("The prefab " + name + " names a missing script " + words[0]);
                         continue;
                     }
-                    if (template.GetComponent(type) == null)
+                    Component component = template.GetComponent(type) ?? template.AddComponent(type);
+                    foreach (string setting in words.Skip(1))
                     {
-                        template.AddComponent(type);
+                        string[] pair = setting.Split('=');
+                        FieldInfo field = type.GetField(pair[0]);
+                        field.SetValue(component, Parse(pair[1], field.FieldType));
                     }
                 }
                 asset = template;
@@ -81,6 +88,20 @@ namespace UnityEngine
             }
             asset.name = name;
             return asset;
+        }
+
+        private static object Parse(string text, Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, text);
+            }
+            float[] v = text.Split(',').Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray();
+            if (type == typeof(Vector3))
+            {
+                return new Vector3(v[0], v[1], v[2]);
+            }
+            return Convert.ChangeType(v[0], type, CultureInfo.InvariantCulture);
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -239,6 +239,7 @@ namespace UnityEngine
             }
             StepCoroutines(false);
             SendAll("LateUpdate", s => s.started);
+            GUI.Labels.Clear();
             SendAll("OnGUI", s => s.started);
             StepCoroutines(true);
             foreach (KeyValuePair<Object, float> entry in pendingDestroy.Where(e => e.Value <= Time.time).ToArray())

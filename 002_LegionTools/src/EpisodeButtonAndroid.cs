@@ -1,0 +1,6 @@
+/// <summary>
+/// The BUY button on Android: Google Play billing.
+/// </summary>
+public class EpisodeButtonAndroid : EpisodeButton
+{
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// The newsletter: Subscribe asks the player's e-mail address in a native prompt and registers it
+/// with the metrics server; the subscription is kept in PlayerPrefs.
+/// </summary>
+public class Newsletter : NewsletterInstance
+{
+	private const string SubscribedKey = "Newsletter.Subscribed";
+
+	private static Newsletter instance;
+
+	public static NewsletterInstance Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = new Newsletter();
+			}
+			return instance;
+		}
+	}
+
+	public void Subscribe()
+	{
+		EtceteraWrapper.promptFinishedWithTextEvent += OnAddressEntered;
+		EtceteraWrapper.promptCancelledEvent += OnCancelled;
+		EtceteraWrapper.showField(LocalizationManager.GetLocalizedText("NEWSLETTER_QUESTION").str, string.Empty, string.Empty, string.Empty, LocalizationManager.GetLocalizedText("OK").str, LocalizationManager.GetLocalizedText("Cancel_button_title").str);
+	}
+
+	public bool IsSubscribed()
+	{
+		return PlayerPrefs.GetInt(SubscribedKey, 0) == 1;
+	}
+
+	private void OnAddressEntered(string address)
+	{
+		OnCancelled();
+		MetricsManagerScript.RegisterNewsletter(address);
+		PlayerPrefs.SetInt(SubscribedKey, 1);
+		PlayerPrefs.Save();
+	}
+
+	private void OnCancelled()
+	{
+		EtceteraWrapper.promptFinishedWithTextEvent -= OnAddressEntered;
+		EtceteraWrapper.promptCancelledEvent -= OnCancelled;
+	}
+}
