@@ -132,7 +132,7 @@ public static class Program
             Renderer renderer = go.GetComponent<Renderer>();
             if (box != null && box.enabled)
             {
-                string label = string.Join(" / ", go.GetComponentsInChildren<TextMesh>().Where(Visible).Select(t => t.text.Replace("\n", " / ")));
+                string label = string.Join(" / ", go.GetComponentsInChildren<TextMesh>().Where(t => Visible(t) && InButton(t.gameObject) == go).Select(t => t.text.Replace("\n", " / ")));
                 Button button = go.GetComponent<Button>();
                 if (label.Length == 0)
                 {
