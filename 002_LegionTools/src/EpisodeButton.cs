@@ -2,11 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The behaviour of a BUY button: a click on its Button buys gamecontent (the store's part is in
-/// the platform's subclass); the other buttons of the screen are disabled meanwhile, and
-/// reloadDelegate runs once the content is bought.
+/// The behaviour of a BUY button: a click on its Button buys gamecontent through the platform's
+/// store (the subclass), with the other buttons of the screen disabled until the store answers.
+/// Once bought, the content is marked purchased and saved, and reloadDelegate runs; a failure is
+/// shown in an alert. Without network, nothing is asked of the store.
 /// </summary>
-public class EpisodeButton : MonoBehaviour
+public abstract class EpisodeButton : MonoBehaviour
 {
 	public delegate void ReloadDelegate();
 
@@ -18,5 +19,49 @@ public class EpisodeButton : MonoBehaviour
 
 	public void Init()
 	{
+		GetComponent<Button>().OnButtonClicked += OnBuyClicked;
+	}
+
+	/// <summary>
+	/// Asks the store for gamecontent; the answer comes to OnPurchaseSucceeded or OnPurchaseFailed.
+	/// </summary>
+	protected abstract void Purchase();
+
+	private void OnBuyClicked(Button button)
+	{
+		if (!NetworkUtils.isNetworkAvailable())
+		{
+			MetricsManagerScript.Trigger(Metrics.Event.BuyClickedNoNetwork);
+			EtceteraWrapper.showAlertWithTitleMessageAndButton(LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_TITLE").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BODY").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BUTTON").str);
+			return;
+		}
+		MetricsManagerScript.Trigger(Metrics.Event.BuyClicked);
+		SetButtonsEnabled(false);
+		Purchase();
+	}
+
+	protected void OnPurchaseSucceeded()
+	{
+		SaveGameGlobals.Instance.DLCPurchased[gamecontent.SaveGameIndex] = 1;
+		SaveGameGlobals.Instance.Save();
+		SetButtonsEnabled(true);
+		if (reloadDelegate != null)
+		{
+			reloadDelegate();
+		}
+	}
+
+	protected void OnPurchaseFailed(string error)
+	{
+		SetButtonsEnabled(true);
+		EtceteraWrapper.showAlertWithTitleMessageAndButton(LocalizationManager.GetLocalizedText("PURCHASE_FAILED_TITLE").str, error, LocalizationManager.GetLocalizedText("OK").str);
+	}
+
+	private void SetButtonsEnabled(bool enabled)
+	{
+		foreach (Button button in buttons)
+		{
+			button.SetEnabled(enabled);
+		}
 	}
 }

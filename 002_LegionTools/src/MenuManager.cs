@@ -2411,6 +2411,8 @@ public class MenuManager : MonoBehaviour
             }
             restorationCompleted = RestorationStatus.None;
             EtceteraWrapper.hideActivityView();
+            SetButtonsEnable(enable: true);
+            restorationTimer.stopTime();
             IABAndroidManager.transactionsRestoredEvent -= TransactionRestorationSucceeded;
             IABAndroidManager.transactionRestoreFailedEvent -= TransactionRestorationFailed;
             if (SaveGameGlobals.Instance.DLCPurchased[dlc.SaveGameIndex] == 1)

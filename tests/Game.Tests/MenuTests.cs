@@ -17,6 +17,8 @@ public class MenuTests : IDisposable
         EtceteraWrapper.Prompt = null;
         FlurryLibBinding.Events.Clear();
         GameCenterBinding.Calls.Clear();
+        IABAndroid.Calls.Clear();
+        StoreKitBinding.SavedTransactions.Clear();
         PlayerScenes.Register(server.Url);
     }
 
@@ -55,12 +57,12 @@ public class MenuTests : IDisposable
     }
 
     /// <summary>Clicks the middle of a collider through the menu's camera, then runs the frames the menu needs.</summary>
-    private static void ClickAt(Component target)
+    private static void ClickAt(Component target, int frames = 6)
     {
         BoxCollider box = target.GetComponent<BoxCollider>();
         Vector3 screen = Camera.allCameras[0].WorldToScreenPoint(box.transform.TransformPoint(box.center));
         Input.QueueClick(screen.x, screen.y);
-        UnityHost.RunFrames(6);
+        UnityHost.RunFrames(frames);
     }
 
     private static void Click(string label)
@@ -311,5 +313,107 @@ public class MenuTests : IDisposable
 
         EtceteraManager.FinishMailComposer("Sent");
         Assert.Contains(FlurryLibBinding.Events, e => e.Key == "TellFriend_sent");
+    }
+
+    /// <summary>Clicks the button and stops on the frame the click reaches the store, before its answer.</summary>
+    private static void ClickToStore(string label)
+    {
+        int calls = IABAndroid.Calls.Count;
+        ClickAt(Buttons().First(b => b.textLabel.Text == label), 0);
+        Assert.True(UnityHost.RunUntil(() => IABAndroid.Calls.Count > calls, 5));
+    }
+
+    /// <summary>Makes the current profile one that has completed 8 levels: the demo is over.</summary>
+    private static void CompleteEightLevels()
+    {
+        ProgressManager.SetCurrentEpisode("game.episode.default");
+        SaveGameGlobals.Instance.CurrentProfile.CurrentEpisode.HighestLevelCompleted = 8;
+    }
+
+    [Fact]
+    public void MenuStartRestoresTheSavedStoreTransactions()
+    {
+        StoreKitBinding.SavedTransactions.Add(new StoreKitTransaction { productIdentifier = "game.episode.fullgame" });
+        StoreKitBinding.SavedTransactions.Add(new StoreKitTransaction { productIdentifier = "other.product" });
+        StartMenu();
+        Assert.Equal(new[] { 0, 1 }, SaveGameGlobals.Instance.DLCPurchased);
+        UnityHost.Restart();
+        SaveGames.Init();
+        Assert.Equal(new[] { 0, 1 }, SaveGameGlobals.Instance.DLCPurchased);
+    }
+
+    [Fact]
+    public void MainMenuBuyFailsUnpaidAndAStoreSuccessThanksAndUnlocks()
+    {
+        StartMenuWithProfile();
+        Click("BUY");
+        Assert.Equal(new[] { "purchaseProduct game.episode.default" }, IABAndroid.Calls);
+        Assert.Equal(new[] { "Purchase failed", "Billing is not available on this device.", "OK" }, EtceteraWrapper.Alert);
+        Assert.Equal(0, SaveGameGlobals.Instance.DLCPurchased[0]);
+
+        ClickToStore("BUY");
+        GameObject.Find("IABAndroidManager").SendMessage("purchaseSucceeded", "game.episode.default");
+        UnityHost.RunFrames(3);
+        Assert.StartsWith("Thank you for", Texts("Text")[0]);
+        Click("Continue");
+        Assert.Equal("MAIN MENU", Title);
+        UnityHost.Restart();
+        SaveGames.Init();
+        Assert.Equal(1, SaveGameGlobals.Instance.DLCPurchased[0]);
+    }
+
+    [Fact]
+    public void PlayAfterTheDemoOpensThePurchaseScreen()
+    {
+        StartMenuWithProfile();
+        CompleteEightLevels();
+        Click("Play");
+        Assert.Equal(new[] { "Full game" }, Texts("TitleRating"));
+        Assert.False(GameObject.Find("ProfileLabel").GetComponentInChildren<Renderer>().enabled);
+        Assert.True(SaveGameGlobals.Instance.CurrentProfile.WentToPurchaseScreen);
+        Button[] others = { Buttons().First(b => b.textLabel.Text == "Already bought"), Buttons().First(b => b.textLabel.Text == "Main menu") };
+
+        ClickToStore("BUY");
+        Assert.All(others, b => Assert.Equal("button_main_big_disable", VisibleSprite(b)));
+        UnityHost.RunFrames(2);
+        Assert.Equal("Purchase failed", EtceteraWrapper.Alert[0]);
+        Assert.All(others, b => Assert.Equal("button_main_big_normal", VisibleSprite(b)));
+
+        Click("Already bought");
+        Assert.Equal("Restore failed", EtceteraWrapper.Alert[0]);
+        Assert.Null(EtceteraWrapper.ActivityView);
+        EtceteraWrapper.Alert = null;
+        UnityHost.RunSeconds(16f);
+        Assert.Null(EtceteraWrapper.Alert);
+        Click("Main menu");
+        Assert.Equal("MAIN MENU", Title);
+
+        SaveGameGlobals.Instance.CurrentProfile.GameSaved = "Level";
+        SaveGameGlobals.Instance.CurrentProfile.IsValidResume = true;
+        Click("Play");
+        Click("Play the demo");
+        Assert.Equal("Continue", Title);
+    }
+
+    private static string VisibleSprite(Button button)
+    {
+        return button.GetComponentsInChildren<MeshRenderer>().Single(r => r.enabled && r.GetComponent<TextMesh>() == null).gameObject.name;
+    }
+
+    [Fact]
+    public void EpisodesScreenOpensOwnedEpisodesAndOffersTheOthers()
+    {
+        StartMenuWithProfile();
+        SaveGameGlobals.Instance.isFreemium = 0;
+        Click("Play");
+        Assert.Equal("EPISODES", Title);
+        Assert.Contains(Buttons(), b => b.textLabel.Text == "The first episode\n0%");
+        Click("The full game");
+        Assert.Equal(new[] { "Full game" }, Texts("TitleRating"));
+        Assert.Contains(Texts("Text"), t => t.StartsWith("Unlock this episode"));
+        Click("Main menu");
+        Assert.Equal("EPISODES", Title);
+        Click("The first episode\n0%");
+        Assert.Equal("EpisodeInit", Application.loadedLevelName);
     }
 }
