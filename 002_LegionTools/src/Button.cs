@@ -74,7 +74,7 @@ public class Button : MonoBehaviour
 	/// strings and the number blank), so those arguments change nothing; no rollover sprite is
 	/// shown on a touch screen.
 	/// </summary>
-	public void Init(string normalSprite, string downSprite, string rolloverSprite, string disabledSprite, Vector2 position, string name, int id, bool readOnly, bool isCheckBox, bool isRadioButton, string group, string tooltip, TextLabel label)
+	public void Init(string normalSprite, string downSprite, string rolloverSprite, string disabledSprite, Vector2 position, string action, int id, bool readOnly, bool isCheckBox, bool isRadioButton, string group, string tooltip, TextLabel label)
 	{
 		mNormal = SpriteSet.InstanciateSprite(normalSprite);
 		mDown = CreateHiddenSprite(downSprite);
