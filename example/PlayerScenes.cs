@@ -25,6 +25,35 @@ public static class PlayerScenes
         UnityHost.RegisterScene("AppInitAdditiveiOS", () => { });
         // The main menu; its objects come with the menu scripts.
         UnityHost.RegisterScene("Menu", () => { });
+        // The loading screen: it loads the scene that LoadingScreenParams names into itself.
+        UnityHost.RegisterScene("Loading", () =>
+        {
+            NewCamera("Loading-AutoAdjustingCamera");
+            new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
+            new GameObject("LoadingTimer").AddComponent<LoadingTimer>();
+            GameObject tracker = new GameObject("ProgressTracker");
+            tracker.AddComponent<GUIText>();
+            tracker.AddComponent<ProgressTracker>();
+        });
+        // The level; its content comes with the level's scripts.
+        UnityHost.RegisterScene("LevelLoader", () => NewCamera("AutoAdjustingCamera"));
+        // The episode's entry: a new cinematic, the village or the world map.
+        UnityHost.RegisterScene("EpisodeInit", () => new GameObject("EpisodeInitState").AddComponent<EpisodeInitState>());
+        // The scenes whose scripts are not here: they load with nothing in them.
+        UnityHost.RegisterScene("WorldMap", () => { });
+        UnityHost.RegisterScene("MetaGoal", () => { });
+        for (int i = 1; i <= 10; i++)
+        {
+            UnityHost.RegisterScene("Cinematic" + i, () => { });
+        }
+    }
+
+    /// <summary>A camera on the game's screen: 1024 x 768 units, y going down from 0.</summary>
+    private static void NewCamera(string name)
+    {
+        Camera camera = new GameObject(name).AddComponent<Camera>();
+        camera.orthographicSize = 384f;
+        camera.transform.position = new Vector3(512f, -384f, -1000f);
     }
 
     /// <summary>What the native splash plugin does once the boot is done: it asks for the main menu.</summary>

@@ -57,7 +57,8 @@ public static class Metrics {
         BannerShown = 0x20a,
         BannerClicked = 0x20b,
         WinsLevel = 0x20e,
-        CATAPULT_SMOKE_BUILT = 0x20f
+        CATAPULT_SMOKE_BUILT = 0x20f,
+        LEVEL_CINEMATIC_CHOSEN = 0x210
     }
 
     /// <summary>

@@ -21,4 +21,11 @@ public class AudioManager : MonoBehaviour
 		gameObject.AddComponent<AudioSource>();
 		instance = gameObject.AddComponent<AudioManager>();
 	}
+
+	/// <summary>
+	/// Holds no sound of a level yet, so a new level has nothing to stop.
+	/// </summary>
+	public static void OnLevelWasLoaded(int level)
+	{
+	}
 }

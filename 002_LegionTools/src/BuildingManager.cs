@@ -33,4 +33,12 @@ public class BuildingManager
 		}
 		return found;
 	}
+
+	/// <summary>
+	/// A new level starts with a new manager.
+	/// </summary>
+	public static void OnLevelWasLoaded(int level)
+	{
+		instance = null;
+	}
 }

@@ -9,4 +9,23 @@ public static class ScenarioManager
 	/// True while the player is skipping the scenario.
 	/// </summary>
 	public static bool IsSkipping;
+
+	private static int mLevel;
+
+	private static bool mActive;
+
+	/// <summary>
+	/// Chooses the scenario of that level; it starts with ActivateScenario.
+	/// </summary>
+	public static void OnLevelWasLoaded(int level)
+	{
+		mLevel = level;
+		mActive = false;
+		IsSkipping = false;
+	}
+
+	public static void ActivateScenario()
+	{
+		mActive = true;
+	}
 }

@@ -12,7 +12,7 @@ public class EtceteraWrapper
     /// <summary>The text of the activity view on screen, or null when none is.</summary>
     public static string ActivityView;
 
-    public static void showActivityView(string label)
+    public static void showActivityView(string label, bool deterministic = false)
     {
         ActivityView = label;
         Record("showActivityView " + label);

@@ -45,7 +45,8 @@ namespace UnityEngine
             }
             if (waitingOn is WaitForSeconds)
             {
-                return Time.time >= resumeTime;
+                // Never in the frame that yielded it, even for 0 seconds.
+                return Time.frameCount > yieldFrame && Time.time >= resumeTime;
             }
             if (waitingOn is Coroutine)
             {

@@ -4,7 +4,7 @@ namespace UnityEngine
     public class GUIText : Behaviour
     {
         public string text = string.Empty;
-        public Material material;
+        public Material material = new Material((Shader)null);
         public Font font;
         public int fontSize;
         public Vector2 pixelOffset;

@@ -61,6 +61,11 @@ namespace UnityEngine
                         template.AddComponent(type);
                     }
                 }
+                // A prefab's renderers have their material: the art is missing, so a blank one.
+                foreach (Renderer renderer in template.GetComponents<Renderer>().Where(r => r.sharedMaterial == null))
+                {
+                    renderer.sharedMaterial = new Material((Shader)null);
+                }
                 asset = template;
             }
             else if (ext == ".mat")
