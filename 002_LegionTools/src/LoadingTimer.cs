@@ -36,9 +36,7 @@ public class LoadingTimer : MonoBehaviour
         }
         else
         {
-            // The progress here is a fraction from 0 to 1, while completion sets 100, so the two
-            // scales differ.
-            base.GetComponent<LoadingScreenWaitableObject>().SetProgress(this.mTimer.getTime() / this.MIN_LOADING_TIME);
+            base.GetComponent<LoadingScreenWaitableObject>().SetProgress(this.mTimer.getTime() / this.MIN_LOADING_TIME * 100f);
         }
     }
 }

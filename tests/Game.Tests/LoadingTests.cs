@@ -50,7 +50,7 @@ public class LoadingTests : IDisposable
 
         UnityHost.RunSeconds(2.4f);
         Assert.False(Loaded("LevelLoader"));
-        Assert.InRange(GameObject.Find("LoadingScreen").GetComponent<LoadingScreen>().GetProgress(), 0.1f, 0.2f);
+        Assert.InRange(GameObject.Find("LoadingScreen").GetComponent<LoadingScreen>().GetProgress(), 19f, 20f);
         Assert.True(UnityHost.RunUntil(() => GameObject.Find("LevelStarter") != null, 20));
         Assert.True(Loaded("LevelLoader"));
         Assert.NotSame(characters, CharacterManager.Instance());
