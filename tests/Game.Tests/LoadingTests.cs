@@ -37,7 +37,7 @@ public class LoadingTests : IDisposable
     [Fact]
     public void ALevelLoadsBehindItsTipPausedUntilAClick()
     {
-        LoadLevelHelper.ParamObject.mLevelToLoad = 5;
+        LoadLevelHelper.ParamObject.mLevelToLoad = 1;
         CharacterManager characters = CharacterManager.Instance();
         LoadLevelHelper.LoadLevel("LevelLoader", new List<LoadingScreenWaitableObject>(), true);
         Assert.Equal("Loading", Application.loadedLevelName);
