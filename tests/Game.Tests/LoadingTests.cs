@@ -16,6 +16,7 @@ public class LoadingTests : IDisposable
         UnityHost.Reset();
         typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         EtceteraWrapper.Calls.Clear();
+        ProgressManager.Episodes.Clear();
         server.ClientConfig["metrics"] = new List<object> { (long)Metrics.Event.LEVEL_CINEMATIC_CHOSEN };
         PlayerScenes.Register(server.Url);
         Application.LoadLevel(PlayerScenes.First);
