@@ -7,7 +7,7 @@ public static class PlayerScenes
     public const string First = "AppInit";
 
     /// <summary>The level scene, which the loading screen loads (LoadingScreenParams.NextLevel).</summary>
-    public const string Level = "Level";
+    public const string Level = "LevelLoader";
 
     /// <summary>Registers every scene that the game loads; metricsUrl is where the metrics client posts.</summary>
     public static void Register(string metricsUrl)
@@ -33,24 +33,44 @@ public static class PlayerScenes
             new GameObject("3DObjectContainer");
             new GameObject("MenuManager").AddComponent<MenuManager>();
         });
+        // The loading screen: it loads the scene that LoadingScreenParams names into itself.
+        UnityHost.RegisterScene("Loading", () =>
+        {
+            NewCamera("Loading-AutoAdjustingCamera");
+            new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
+            new GameObject("LoadingTimer").AddComponent<LoadingTimer>();
+            GameObject tracker = new GameObject("ProgressTracker");
+            tracker.AddComponent<GUIText>();
+            tracker.AddComponent<ProgressTracker>();
+        });
         // The level, loaded additively by the loading screen: its background, fitted to the camera's
         // view, is baked with the level's decor by the BackgroundBaker.
         UnityHost.RegisterScene(Level, () =>
         {
-            Camera camera = new GameObject("AutoAdjustingCamera").AddComponent<Camera>();
+            Camera camera = NewCamera("AutoAdjustingCamera");
             GameObject background = new GameObject("Background");
             background.AddComponent<MeshRenderer>();
             background.AddComponent<RectangleScript>().camera = camera;
             new GameObject("BackgroundBaker").AddComponent<BackgroundBaker>().BackgroundGameObject = background;
         });
+        // The episode's entry: a new cinematic, the village or the world map.
+        UnityHost.RegisterScene("EpisodeInit", () => new GameObject("EpisodeInitState").AddComponent<EpisodeInitState>());
+        // The scenes whose scripts are not here: they load with nothing in them.
+        UnityHost.RegisterScene("WorldMap", () => { });
+        UnityHost.RegisterScene("MetaGoal", () => { });
+        for (int i = 1; i <= 10; i++)
+        {
+            UnityHost.RegisterScene("Cinematic" + i, () => { });
+        }
     }
 
     /// <summary>A camera on the game's screen: 1024 x 768 units, y going down from 0.</summary>
-    private static void NewCamera(string name)
+    private static Camera NewCamera(string name)
     {
         Camera camera = new GameObject(name).AddComponent<Camera>();
         camera.orthographicSize = 384f;
         camera.transform.position = new Vector3(512f, -384f, -1000f);
+        return camera;
     }
 
     /// <summary>What the native splash plugin does once the boot is done: it asks for the main menu.</summary>

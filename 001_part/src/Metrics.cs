@@ -58,6 +58,7 @@ public static class Metrics {
         BannerClicked = 0x20b,
         WinsLevel = 0x20e,
         CATAPULT_SMOKE_BUILT = 0x20f,
+        LEVEL_CINEMATIC_CHOSEN = 0x210,
         MainMenuShown = 0x211
     }
 

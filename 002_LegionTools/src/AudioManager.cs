@@ -144,4 +144,11 @@ public class AudioManager : MonoBehaviour
 		mFadeVolume = Mathf.MoveTowards(mFadeVolume, mFadeTarget, mFadeSpeed * Time.deltaTime);
 		GetComponent<AudioSource>().volume = mFadeVolume * mVolumeMultiplier;
 	}
+
+	/// <summary>
+	/// Holds no sound of a level yet, so a new level has nothing to stop.
+	/// </summary>
+	public static void OnLevelWasLoaded(int level)
+	{
+	}
 }

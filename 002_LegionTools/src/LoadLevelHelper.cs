@@ -54,4 +54,13 @@ public static class LoadLevelHelper
 	{
 		LoadLevel("EpisodeInit");
 	}
+
+	/// <summary>
+	/// Loads that cinematic's scene through the loading screen.
+	/// </summary>
+	public static void PlayCinematic(int cinematic)
+	{
+		new GameObject("CinematicParamObject").AddComponent<CinematicParamsObject>();
+		LoadLevel("Cinematic" + cinematic, new List<LoadingScreenWaitableObject>(), false);
+	}
 }

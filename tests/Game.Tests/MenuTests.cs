@@ -155,7 +155,7 @@ public class MenuTests : IDisposable
         Assert.Contains("authenticateLocalPlayer", GameCenterBinding.Calls);
 
         Click("Play");
-        Assert.Equal("EpisodeInit", Application.loadedLevelName);
+        Assert.Contains(UnityHost.Logs, l => l.Value == "(stand-in) loading scene EpisodeInit");
     }
 
     [Fact]
@@ -169,14 +169,14 @@ public class MenuTests : IDisposable
         Assert.Equal("Continue", Title);
         Assert.Equal(new[] { "Continue your game", "at level 5?" }, Texts("CONTINUE_QUESTION")[0].Split('\n'));
         Click("No");
-        Assert.Equal("EpisodeInit", Application.loadedLevelName);
+        Assert.Contains(UnityHost.Logs, l => l.Value == "(stand-in) loading scene EpisodeInit");
 
         Application.LoadLevel("Menu");
         UnityHost.RunFrames(3);
         Click("Play");
         Click("Yes");
         Assert.Equal("Loading", Application.loadedLevelName);
-        Assert.Equal("LevelLoader", GameObject.Find("LoadingScreenParams").GetComponent<LoadingScreenParams>().NextLevel);
+        Assert.True(UnityHost.RunUntil(() => UnityHost.Logs.Any(l => l.Value == "(stand-in) loading scene LevelLoader (additive)"), 300));
         Assert.Equal(5, LoadLevelHelper.ParamObject.mLevelToLoad);
         Assert.True(LoadLevelHelper.ParamObject.mContinueGame);
     }
@@ -414,6 +414,6 @@ public class MenuTests : IDisposable
         Click("Main menu");
         Assert.Equal("EPISODES", Title);
         Click("The first episode\n0%");
-        Assert.Equal("EpisodeInit", Application.loadedLevelName);
+        Assert.Contains(UnityHost.Logs, l => l.Value == "(stand-in) loading scene EpisodeInit");
     }
 }
