@@ -5,7 +5,7 @@ using UnityEngine;
 /// The behaviour of a BUY button: a click on its Button buys gamecontent through the platform's
 /// store (the subclass), with the other buttons of the screen disabled until the store answers.
 /// Once bought, the content is marked purchased and saved, and reloadDelegate runs; a failure is
-/// shown in an alert. Without network, nothing is asked of the store.
+/// shown in an alert.
 /// </summary>
 public abstract class EpisodeButton : MonoBehaviour
 {
@@ -29,13 +29,6 @@ public abstract class EpisodeButton : MonoBehaviour
 
 	private void OnBuyClicked(Button button)
 	{
-		if (!NetworkUtils.isNetworkAvailable())
-		{
-			MetricsManagerScript.Trigger(Metrics.Event.BuyClickedNoNetwork);
-			EtceteraWrapper.showAlertWithTitleMessageAndButton(LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_TITLE").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BODY").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BUTTON").str);
-			return;
-		}
-		MetricsManagerScript.Trigger(Metrics.Event.BuyClicked);
 		SetButtonsEnabled(false);
 		Purchase();
 	}
