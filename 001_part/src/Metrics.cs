@@ -57,7 +57,9 @@ public static class Metrics {
         BannerShown = 0x20a,
         BannerClicked = 0x20b,
         WinsLevel = 0x20e,
-        CATAPULT_SMOKE_BUILT = 0x20f
+        CATAPULT_SMOKE_BUILT = 0x20f,
+        OP_MARKET_BOUGHT = 0x210,
+        OP_SMOKER_BOUGHT = 0x211
     }
 
     /// <summary>

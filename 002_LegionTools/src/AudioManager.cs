@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -20,5 +21,42 @@ public class AudioManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		gameObject.AddComponent<AudioSource>();
 		instance = gameObject.AddComponent<AudioManager>();
+	}
+
+	/// <summary>
+	/// Plays the sound effect Sounds/name once.
+	/// </summary>
+	public static void PlaySFX(string name)
+	{
+		instance.audio.PlayOneShot(AssetLoader.Load<AudioClip>("Sounds/" + name));
+	}
+
+	/// <summary>
+	/// Plays the sound effect Sounds/name in a loop, on a source of its own, until it is faded out.
+	/// </summary>
+	public static AudioSource PlayLoopingSFX(string name)
+	{
+		AudioSource source = instance.gameObject.AddComponent<AudioSource>();
+		source.clip = AssetLoader.Load<AudioClip>("Sounds/" + name);
+		source.loop = true;
+		source.Play();
+		return source;
+	}
+
+	public static void FadeOutAndDestroyLoopingSFX(AudioSource source, float seconds)
+	{
+		instance.StartCoroutine(FadeOutAndDestroy(source, seconds));
+	}
+
+	private static IEnumerator FadeOutAndDestroy(AudioSource source, float seconds)
+	{
+		float start = source.volume;
+		for (float time = 0.0f; time < seconds; time += Time.deltaTime)
+		{
+			source.volume = start * (1.0f - time / seconds);
+			yield return null;
+		}
+		source.Stop();
+		Destroy(source);
 	}
 }

@@ -33,4 +33,13 @@ public class BuildingManager
 		}
 		return found;
 	}
+
+	/// <summary>
+	/// The level's big cavern, where the characters live; null if the level has none.
+	/// </summary>
+	public static Building GetBigCavern()
+	{
+		List<Building> caverns = Instance().GetBuildingsOfType(BuildingTypeID.BigCavern, true);
+		return caverns.Count > 0 ? caverns[0] : null;
+	}
 }

@@ -11,5 +11,17 @@ public enum BuildingTypeID
 	Statue,
 	Fountain,
 	EmbelishMax,
-	MusicalHorn
+	MusicalHorn,
+	BuildSite,
+	EmbelishSite,
+	House01_State1,
+	House01_State2,
+	BigCavern,
+	FoodEgg,
+	StoneEgg,
+	FastUnknownEgg,
+	SlowUnknownEgg,
+	Treasure,
+	CarnivorousPlant,
+	Rock
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,4 +10,43 @@ public static class ScenarioManager
 	/// True while the player is skipping the scenario.
 	/// </summary>
 	public static bool IsSkipping;
+
+	/// <summary>
+	/// Something the level tells the scenario, which may wait for it.
+	/// </summary>
+	public class ScenarioTrigger
+	{
+		public class BuildingActionDone : ScenarioTrigger
+		{
+			public Building Building;
+
+			public BuildingActionDone(Building building)
+			{
+				Building = building;
+			}
+		}
+
+		public class ObstacleRemoved : ScenarioTrigger
+		{
+			/// <summary>
+			/// The sprite of the obstacle, which names it in the scenario.
+			/// </summary>
+			public string SpriteName;
+
+			public ObstacleRemoved(string spriteName)
+			{
+				SpriteName = spriteName;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The triggers sent, oldest first, for the scenario to read.
+	/// </summary>
+	public static readonly List<ScenarioTrigger> SentTriggers = new List<ScenarioTrigger>();
+
+	public static void SendTrigger(ScenarioTrigger trigger)
+	{
+		SentTriggers.Add(trigger);
+	}
 }

@@ -1,0 +1,85 @@
+using System.Text;
+using UnityEngine;
+
+public partial class Building
+{
+	/// <summary>
+	/// Construction: the building that the transition data names fades in over the build site, over
+	/// its build time scaled by the character speed-up; an egg is shown at once instead.
+	/// </summary>
+	public partial class DefaultConstructionState : BaseBuildingState
+	{
+		#region Parameters
+		private BuildingInfo mBuildingInfo;
+		private float mActionDuration;
+		private Timer mBuildingTimer = new Timer();
+		#endregion
+
+		#region Constructors
+		public DefaultConstructionState(Building Owner) : base(Owner)
+		{
+			mBuildingStateID = BuildingStateID.Construction_Default;
+			mBuildingStateFamilyID = BuildingStateFamilyID.Construction;
+		}
+		#endregion
+
+		// in: (-^)
+		public override string Serialize()
+		{
+			const char MainSep = '@';
+			StringBuilder s = new StringBuilder(256); // Size is arbitrary
+			s.Append(base.Serialize());
+			s.Append(MainSep);
+			s.Append(mBuildingTimer.Serialize());
+			return s.ToString();
+		}
+
+		// in: base($) @ mBuildingTimer
+		protected override void RestoreValues(string s)
+		{
+			const char MainSep = '@';
+			base.RestoreValues(s);
+			string[] parameters = s.Split(MainSep);
+			mBuildingTimer.Deserialize(parameters[2]);
+		}
+
+		public override float GetProgress()
+		{
+			return Mathf.Clamp01(mBuildingTimer.getTime() / mActionDuration);
+		}
+
+		public override BuildingInfo GetPendingBuildingInfo()
+		{
+			return mBuildingInfo;
+		}
+
+		#region override
+		public override void EnterState()
+		{
+			base.EnterState();
+			StandardTransitionData StdTr = mTransitionData as StandardTransitionData;
+			mBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(StdTr.myPendingBuildingInfos);
+			mActionDuration = CharacterManager.Instance().GetCharacterTypeSpeedup() * mBuildingInfo.TimeToBuildInSeconds;
+			if (!mBuildingTimer.IsTimerRunning())
+			{
+				mBuildingTimer.startTime();
+			}
+
+			if (mBuildingInfo.IsEgg)
+			{
+				mOwner.InstanciateCurrentSprite(mBuildingInfo);
+			}
+			else
+			{
+				mOwner.InstantiateConstructingSprite(true, mBuildingInfo);
+			}
+		}
+
+		public override void ExitState()
+		{
+			base.ExitState();
+			Exit();
+		}
+		#endregion
+	}
+}

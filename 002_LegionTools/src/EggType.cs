@@ -1,0 +1,7 @@
+public enum EggType
+{
+	FoodEgg,
+	FastUnknownEgg,
+	SlowUnknownEgg,
+	StoneEgg
+}
