@@ -59,7 +59,9 @@ public static class Metrics {
         WinsLevel = 0x20e,
         CATAPULT_SMOKE_BUILT = 0x20f,
         LEVEL_CINEMATIC_CHOSEN = 0x210,
-        MainMenuShown = 0x211
+        MainMenuShown = 0x211,
+        OP_MARKET_BOUGHT = 0x212,
+        OP_SMOKER_BOUGHT = 0x213
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -27,5 +28,44 @@ public static class ScenarioManager
 	public static void ActivateScenario()
 	{
 		mActive = true;
+	}
+
+	/// <summary>
+	/// Something the level tells the scenario, which may wait for it.
+	/// </summary>
+	public class ScenarioTrigger
+	{
+		public class BuildingActionDone : ScenarioTrigger
+		{
+			public Building Building;
+
+			public BuildingActionDone(Building building)
+			{
+				Building = building;
+			}
+		}
+
+		public class ObstacleRemoved : ScenarioTrigger
+		{
+			/// <summary>
+			/// The sprite of the obstacle, which names it in the scenario.
+			/// </summary>
+			public string SpriteName;
+
+			public ObstacleRemoved(string spriteName)
+			{
+				SpriteName = spriteName;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The triggers sent, oldest first, for the scenario to read.
+	/// </summary>
+	public static readonly List<ScenarioTrigger> SentTriggers = new List<ScenarioTrigger>();
+
+	public static void SendTrigger(ScenarioTrigger trigger)
+	{
+		SentTriggers.Add(trigger);
 	}
 }
