@@ -41,4 +41,13 @@ public class BuildingManager
 	{
 		instance = null;
 	}
+
+	/// <summary>
+	/// The level's big cavern, where the characters live; null if the level has none.
+	/// </summary>
+	public static Building GetBigCavern()
+	{
+		List<Building> caverns = Instance().GetBuildingsOfType(BuildingTypeID.BigCavern, true);
+		return caverns.Count > 0 ? caverns[0] : null;
+	}
 }
