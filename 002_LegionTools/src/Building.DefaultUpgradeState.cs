@@ -153,9 +153,7 @@ public partial class Building
 			else
 			{
 				float Factor = 0.0f;
-				// The fade uses the unscaled build time, not mActionDuration, so with a speed-up
-				// below 1 the switch happens before the fade ends.
-				Factor = Mathf.Clamp01(mUpgradeTimer.getTime() / mNextBuildingInfo.TimeToBuildInSeconds);
+				Factor = Mathf.Clamp01(mUpgradeTimer.getTime() / mActionDuration);
 				mOwner.mConstructingSprite.SetColor(new Color(0, 0, 0, Factor));
 				mOwner.mCurrentSprite.SetColor(new Color(0, 0, 0, Mathf.Clamp01(1.0f - Factor + 0.25f)));
 			}

@@ -152,6 +152,7 @@ public class BuildingStateTests
     [Fact]
     public void AnUpgradingHouseKeepsEarningRentFasterWithJoyAndCarriesItIntoIdle()
     {
+        CharacterManager.Instance().SpruceAllCharacters(SpruceType.SpruceType_FirstSet);
         Place(BuildingTypeID.Crystal, 100);
         ResourceManager.Instance().UpdateJoyAmount();
         Building house = Place(BuildingTypeID.House01_State1, 300);
@@ -161,17 +162,18 @@ public class BuildingStateTests
         rent.myTransitionTimerValue = 18f;
         BuildingStateMachine.SwitchState(BuildingStateFamilyID.Upgrade, house, rent);
 
-        // Joy 20 of 100 with a modifier of 0.5: the rent runs at 1.1.
-        UnityHost.RunSeconds(1f);
+        // 0.75 x the new house's 4 s. Joy 20 of 100 with a modifier of 0.5: the rent runs at 1.1.
+        UnityHost.RunSeconds(1.5f);
         Building.BaseBuildingState upgrade = house.GetCurrentState();
         Assert.Equal(BuildingStateID.Upgrade_Default, upgrade.GetBuildingStateID());
         Assert.Same(BuildingsInfoLoader.GetBuildingInfo(BuildingTypeID.House01_State2), upgrade.GetPendingBuildingInfo());
-        Assert.Equal(0.25f, upgrade.GetProgress(), 0.005f);
-        Assert.Equal(19.1f / 20f, upgrade.GetRentProgress(), 0.005f);
+        Assert.Equal(0.5f, upgrade.GetProgress(), 0.005f);
+        Assert.Equal(0.5f, Alpha("house01_state2"), 0.02f);
+        Assert.Equal(19.65f / 20f, upgrade.GetRentProgress(), 0.005f);
 
-        // 18 + 4 x 1.1 = 22.4, less the 20 s cycle: 2.4 s into the new house's 16 s cycle.
-        Assert.True(UnityHost.RunUntil(() => StateOf(house) == BuildingStateID.Idle_Default, 200));
-        Assert.Equal(2.4f / 16f, house.GetCurrentState().GetProgress(), 0.005f);
+        // 18 + 3 x 1.1 = 21.3, less the 20 s cycle: 1.3 s into the new house's 16 s cycle.
+        Assert.True(UnityHost.RunUntil(() => StateOf(house) == BuildingStateID.Idle_Default, 100));
+        Assert.Equal(1.3f / 16f, house.GetCurrentState().GetProgress(), 0.005f);
         Assert.Equal(2, house.GetUpgradeLevel());
         Assert.True(Shown("house01_state2"));
         Assert.True(Reported("BuildingsBuilt 0.4"));
