@@ -58,8 +58,8 @@ public static class Metrics {
         BannerClicked = 0x20b,
         WinsLevel = 0x20e,
         CATAPULT_SMOKE_BUILT = 0x20f,
-        OP_MARKET_BOUGHT = 0x210,
-        OP_SMOKER_BOUGHT = 0x211
+        OP_MARKET_BOUGHT = 0x212,
+        OP_SMOKER_BOUGHT = 0x213
     }
 
     /// <summary>
