@@ -1,7 +1,8 @@
 // The start: plays the Unity player's part. It sets the screen and the data folders, registers a builder
 // for each scene that the game loads, loads the first scene, runs frames and reads input lines:
 //   click X Y | key NAME | text STRING | wait SECONDS | quit
-// After each line it prints what the screen would show.
+// After each line it prints what the screen would show. It quits as the player does at `quit`, at the end of
+// input or when the game calls Application.Quit.
 using System;
 using System.IO;
 using System.Linq;
@@ -36,7 +37,7 @@ public static class Program
         PrintScreen();
 
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!UnityHost.HasQuit && (line = Console.ReadLine()) != null)
         {
             string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
@@ -73,6 +74,7 @@ public static class Program
             }
             PrintScreen();
         }
+        UnityHost.Quit();
         if (server != null)
         {
             server.Dispose();

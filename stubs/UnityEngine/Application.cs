@@ -81,6 +81,7 @@ namespace UnityEngine
         public static void Quit()
         {
             UnityHost.Record("Quit");
+            UnityHost.Quit();
         }
 
         public static void CaptureScreenshot(string filename)

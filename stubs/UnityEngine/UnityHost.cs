@@ -19,6 +19,9 @@ namespace UnityEngine
         /// <summary>Prints each log line to the console when true.</summary>
         public static bool Echo = true;
 
+        /// <summary>True once the player has quit (Application.Quit or the host's Quit); the host then stops.</summary>
+        public static bool HasQuit { get; private set; }
+
         /// <summary>A fresh start: no objects, empty PlayerPrefs, new data folders, frame count zero.</summary>
         public static void Reset()
         {
@@ -39,7 +42,20 @@ namespace UnityEngine
             Input.Reset();
             Logs.Clear();
             Recorded.Clear();
+            HasQuit = false;
             Application.SetLoadedLevel(string.Empty, -1);
+        }
+
+        /// <summary>Quits as the player does: OnApplicationQuit to every script, then PlayerPrefs saved. Once only.</summary>
+        public static void Quit()
+        {
+            if (HasQuit)
+            {
+                return;
+            }
+            HasQuit = true;
+            World.SendToAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
         }
 
         public static void RegisterScene(string name, Action builder)

@@ -83,4 +83,32 @@ public class AppStartTests : IDisposable
         }
         Assert.True(MetricsManagerScript.IsAvailable);
     }
+
+    private static void StartAndQuit(string metricsUrl)
+    {
+        Environment.SetEnvironmentVariable("METRICS_URL", metricsUrl);
+        Console.SetIn(new StringReader("quit\n"));
+        Program.Main(new string[0]);
+    }
+
+    [Fact]
+    public void QuitKeepsTheClientConfigForAStartWithTheServerDown()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA", Application.persistentDataPath);
+        try
+        {
+            StartAndQuit(server.Url);
+            Assert.Contains(UnityHost.Logs, l => l.Value == "Got client config from server");
+            UnityHost.Restart();
+            MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
+            server.Dispose();
+            StartAndQuit(server.Url);
+            Assert.Contains(UnityHost.Logs, l => l.Value == "Got client config from cache");
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA", null);
+            Environment.SetEnvironmentVariable("METRICS_URL", null);
+        }
+    }
 }
