@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the player application (an Android build).
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -34,7 +35,14 @@ namespace UnityEngine
             get { return World.SceneOrder.Count; }
         }
 
-        public static SystemLanguage systemLanguage = SystemLanguage.English;
+        /// <summary>The machine's UI language (LC_ALL, LC_MESSAGES, LANG), as the player takes the device's; Unknown for one it does not name.</summary>
+        public static SystemLanguage systemLanguage = ParseLanguage(CultureInfo.CurrentUICulture.EnglishName);
+
+        private static SystemLanguage ParseLanguage(string name)
+        {
+            SystemLanguage language;
+            return Enum.TryParse(name.Split(' ')[0], out language) ? language : SystemLanguage.Unknown;
+        }
 
         public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 

@@ -22,13 +22,14 @@ namespace UnityEngine
         /// <summary>True once the player has quit (Application.Quit or the host's Quit); the host then stops.</summary>
         public static bool HasQuit { get; private set; }
 
-        /// <summary>A fresh start: no objects, empty PlayerPrefs, new data folders, frame count zero.</summary>
+        /// <summary>A fresh start on an English device: no objects, empty PlayerPrefs, new data folders, frame count zero.</summary>
         public static void Reset()
         {
             string root = Path.Combine(Path.GetTempPath(), "unity-standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "persistent"));
             Application.persistentDataPath = Path.Combine(root, "persistent");
             Screen.Set(1024, 768, 132f);
+            Application.systemLanguage = SystemLanguage.English;
             Debug.isDebugBuild = false;
             Restart();
         }

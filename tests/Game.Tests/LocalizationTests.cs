@@ -10,7 +10,6 @@ public class LocalizationTests
     {
         UnityHost.Reset();
         SaveGames.Init();
-        Application.systemLanguage = SystemLanguage.English;
         // The locale stays installed for the whole run; each test starts without one.
         typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
@@ -40,19 +39,16 @@ public class LocalizationTests
     [Fact]
     public void InitTakesTheDeviceLanguageOnlyWhenTheBuildSupportsIt()
     {
-        try
-        {
-            Application.systemLanguage = SystemLanguage.French;
-            LocalizationManager.Init();
-            Assert.Equal("French", LocalizationManager.Language);
-            Application.systemLanguage = SystemLanguage.German;
-            LocalizationManager.Init();
-            Assert.Equal("English", LocalizationManager.Language);
-        }
-        finally
-        {
-            Application.systemLanguage = SystemLanguage.English;
-        }
+        Application.systemLanguage = SystemLanguage.French;
+        LocalizationManager.Init();
+        Assert.Equal("French", LocalizationManager.Language);
+        Assert.True(UnityHost.RunUntil(LocalizationManager.IsLocaleInitialized, 10));
+        Assert.Equal("CHARGEMENT", LocalizationManager.GetLocalizedText("LOADING").str);
+        Assert.Equal("Le jeu vous plaît ?\nNotez-le !", LocalizationManager.GetLocalizedText("RATE_SCREEN_TEXT").str);
+        Assert.Equal("TOUCHEZ POUR CONTINUER", LocalizationManager.GetLocalizedText("LOADING_CONTINUE_IOS").str);
+        Application.systemLanguage = SystemLanguage.German;
+        LocalizationManager.Init();
+        Assert.Equal("English", LocalizationManager.Language);
     }
 
     [Fact]
