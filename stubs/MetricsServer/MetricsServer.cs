@@ -42,17 +42,13 @@ public class MetricsServer : IDisposable
         get { return "http://127.0.0.1:" + Port + "/metrics.php"; }
     }
 
-    /// <summary>Listens on 127.0.0.1 at the port, or at a free one when it is 0.</summary>
-    public MetricsServer Start(int port = 0)
+    /// <summary>Listens on 127.0.0.1 at a free port.</summary>
+    public MetricsServer Start()
     {
-        if (port == 0)
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
-        Port = port;
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
         listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + Port + "/");
         listener.Start();
