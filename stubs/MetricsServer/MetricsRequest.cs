@@ -5,8 +5,8 @@ public class MetricsRequest
 {
     public string Action { get; private set; }
 
-    /// <summary>The form fields, or the fields of the sealed payload once opened.</summary>
-    public Dictionary<string, string> Fields { get; private set; }
+    // The form fields, or the fields of the sealed payload once opened.
+    private readonly Dictionary<string, string> fields;
 
     /// <summary>True when the fields came sealed with the session key.</summary>
     public bool Sealed { get; private set; }
@@ -14,7 +14,7 @@ public class MetricsRequest
     public MetricsRequest(string action, Dictionary<string, string> fields, bool isSealed)
     {
         Action = action;
-        Fields = fields;
+        this.fields = fields;
         Sealed = isSealed;
     }
 
@@ -23,7 +23,7 @@ public class MetricsRequest
         get
         {
             string value;
-            return Fields.TryGetValue(field, out value) ? value : null;
+            return fields.TryGetValue(field, out value) ? value : null;
         }
     }
 }

@@ -1,13 +1,10 @@
-// Stand-in for the Flurry analytics plugin binding: records each call in Calls and each event in Events, and logs it; sends nothing.
+// Stand-in for the Flurry analytics plugin binding: records each event in Events and logs each call; sends nothing.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class FlurryLibBinding
 {
-    /// <summary>The calls made, e.g. "Init" or "LogEventWithParameters LEVEL_1_10"; tests read and clear it.</summary>
-    public static readonly List<string> Calls = new List<string>();
-
     /// <summary>The events logged, by name with their parameters.</summary>
     public static readonly List<KeyValuePair<string, Hashtable>> Events = new List<KeyValuePair<string, Hashtable>>();
 
@@ -24,7 +21,6 @@ public class FlurryLibBinding
 
     static void Record(string call)
     {
-        Calls.Add(call);
         Debug.Log("FlurryLibBinding." + call);
     }
 }

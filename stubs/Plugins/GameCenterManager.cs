@@ -1,18 +1,7 @@
-// Stand-in for the Game Center plugin's event holder: events fire only when a test or the host raises them.
+// Stand-in for the Game Center plugin's event holder: no player is signed in, so its events never fire.
 using System;
-using UnityEngine;
 
 public class GameCenterManager
 {
     public static event Action<string> reportAchievementFinished;
-
-    /// <summary>Stand-in only: the service's answer that a report of the achievement was done.</summary>
-    public static void RaiseReportAchievementFinished(string achievementId)
-    {
-        Debug.Log("GameCenterManager.reportAchievementFinished " + achievementId);
-        if (reportAchievementFinished != null)
-        {
-            reportAchievementFinished(achievementId);
-        }
-    }
 }

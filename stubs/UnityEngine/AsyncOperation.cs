@@ -14,9 +14,5 @@ namespace UnityEngine
         {
             get { return isDone ? 1f : 0f; }
         }
-
-        public bool allowSceneActivation = true;
-
-        public int priority;
     }
 }

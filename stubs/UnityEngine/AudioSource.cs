@@ -3,31 +3,7 @@ namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-
-        public bool isPlaying { get; private set; }
-
-        public void Play()
-        {
-            isPlaying = clip != null;
-        }
-
         public void Stop()
-        {
-            isPlaying = false;
-        }
-
-        public void Pause()
-        {
-            isPlaying = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
         {
         }
     }

@@ -11,18 +11,12 @@ namespace UnityEngine
         private object waitingOn;
         private int yieldFrame;
         private float resumeTime;
-        internal string methodName;
         internal bool finished;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             stack.Push(routine);
-        }
-
-        internal bool Runs(IEnumerator routine)
-        {
-            return stack.Count > 0 && stack.ToArray()[stack.Count - 1] == routine;
         }
 
         internal void Stop()

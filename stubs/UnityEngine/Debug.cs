@@ -13,19 +13,9 @@ namespace UnityEngine
             UnityHost.Log("Log", Convert.ToString(message));
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             UnityHost.Log("Warning", Convert.ToString(message));
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
         }
 
         public static void LogError(object message)
@@ -33,22 +23,9 @@ namespace UnityEngine
             UnityHost.Log("Error", Convert.ToString(message));
         }
 
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
-
         public static void LogException(Exception exception)
         {
             UnityHost.Log("Exception", exception.ToString());
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
-        }
-
-        public static void Break()
-        {
         }
     }
 }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
     public enum DeviceOrientation
     {
-        Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown
     }
 }

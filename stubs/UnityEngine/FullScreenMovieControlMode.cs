@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public enum FullScreenMovieControlMode
     {
-        Full, Minimal, CancelOnInput, Hidden
+        CancelOnInput = 2
     }
 }

@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public enum FullScreenMovieScalingMode
     {
-        None, AspectFit, AspectFill, Fill
+        AspectFit = 1
     }
 }

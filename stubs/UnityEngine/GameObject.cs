@@ -49,11 +49,6 @@ namespace UnityEngine
             get { return ownTransform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return activeFlag; }
@@ -97,15 +92,6 @@ namespace UnityEngine
             activeSelf = value;
         }
 
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (Transform child in ownTransform.children.ToArray())
-            {
-                child.gameObject.SetActiveRecursively(value);
-            }
-            activeSelf = value;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -131,11 +117,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component AddComponent(string className)
-        {
-            return AddComponent(TypeFinder.Find(className));
-        }
-
         public T GetComponent<T>() where T : class
         {
             return GetComponent(typeof(T)) as T;
@@ -144,11 +125,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
-        }
-
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
         }
 
         public T[] GetComponents<T>() where T : class
@@ -180,19 +156,9 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -211,28 +177,10 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            foreach (Component c in GetComponentsInChildren<Component>())
-            {
-                if (c is MonoBehaviour)
-                {
-                    Messages.Send(c, methodName, value, true);
-                }
-            }
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.DontRequireReceiver);
-        }
-
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
         /// <summary>The first active object of that name, or a path "Parent/Child".</summary>
         public static GameObject Find(string name)
@@ -257,25 +205,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return World.Objects.Where(go => !go.destroyed && go.activeInHierarchy && go.tag == tag).ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            GameObject go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>().mesh = new Mesh();
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
         }
 
         internal void Activate()

@@ -8,10 +8,5 @@ namespace UnityEngine
             UnityHost.Record("PlayFullScreenMovie " + path);
             return true;
         }
-
-        public static void Vibrate()
-        {
-            UnityHost.Record("Vibrate");
-        }
     }
 }

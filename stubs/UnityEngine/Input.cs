@@ -5,19 +5,15 @@ namespace UnityEngine
 {
     public static class Input
     {
-        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         private static readonly Queue<KeyValuePair<KeyCode, bool>> queued = new Queue<KeyValuePair<KeyCode, bool>>();
         private static readonly bool[] mouseHeld = new bool[3];
         private static readonly bool[] mouseDown = new bool[3];
-        private static readonly bool[] mouseUp = new bool[3];
         private static readonly Queue<KeyValuePair<int, bool>> mouseQueue = new Queue<KeyValuePair<int, bool>>();
 
         public static Vector3 mousePosition;
         public static string inputString = string.Empty;
         private static string nextInputString = string.Empty;
-        public static bool multiTouchEnabled;
 
         /// <summary>Stand-in only: the mouse moves there, the button goes down next frame and up the frame after.</summary>
         public static void QueueClick(float x, float y)
@@ -42,14 +38,12 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            held.Clear();
             down.Clear();
-            up.Clear();
             queued.Clear();
             mouseQueue.Clear();
             for (int i = 0; i < 3; i++)
             {
-                mouseHeld[i] = mouseDown[i] = mouseUp[i] = false;
+                mouseHeld[i] = mouseDown[i] = false;
             }
             mousePosition = Vector3.zero;
             inputString = nextInputString = string.Empty;
@@ -60,21 +54,14 @@ namespace UnityEngine
             if (mouseQueue.Count > 0)
             {
                 KeyValuePair<int, bool> m = mouseQueue.Dequeue();
-                mouseHeld[m.Key] = m.Value;
-                (m.Value ? mouseDown : mouseUp)[m.Key] = true;
+                mouseHeld[m.Key] = mouseDown[m.Key] = m.Value;
             }
             if (queued.Count > 0)
             {
                 KeyValuePair<KeyCode, bool> k = queued.Dequeue();
                 if (k.Value)
                 {
-                    held.Add(k.Key);
                     down.Add(k.Key);
-                }
-                else
-                {
-                    held.Remove(k.Key);
-                    up.Add(k.Key);
                 }
             }
             inputString = nextInputString;
@@ -84,40 +71,15 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
             for (int i = 0; i < 3; i++)
             {
-                mouseDown[i] = mouseUp[i] = false;
+                mouseDown[i] = false;
             }
             inputString = string.Empty;
         }
 
-        /// <summary>Stand-in only: true while input waits for coming frames.</summary>
-        public static bool HasQueuedInput
-        {
-            get { return queued.Count > 0 || mouseQueue.Count > 0; }
-        }
-
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-        public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-
-        public static bool anyKeyDown
-        {
-            get { return down.Count > 0 || mouseDown[0] || mouseDown[1] || mouseDown[2]; }
-        }
-
-        public static bool anyKey
-        {
-            get { return held.Count > 0 || mouseHeld[0] || mouseHeld[1] || mouseHeld[2]; }
-        }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
     }
 }

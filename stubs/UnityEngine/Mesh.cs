@@ -5,9 +5,7 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
-        public Vector2[] uv2 = new Vector2[0];
         public Color[] colors = new Color[0];
-        public Vector3[] normals = new Vector3[0];
         public int[] triangles = new int[0];
         public Bounds bounds;
 
@@ -26,24 +24,6 @@ namespace UnityEngine
                 max = Vector3.Max(max, v);
             }
             bounds = new Bounds((min + max) / 2f, max - min);
-        }
-
-        public void RecalculateNormals()
-        {
-            normals = new Vector3[vertices.Length];
-        }
-
-        public void Clear()
-        {
-            vertices = new Vector3[0];
-            uv = new Vector2[0];
-            colors = new Color[0];
-            triangles = new int[0];
-        }
-
-        public int vertexCount
-        {
-            get { return vertices.Length; }
         }
     }
 }

@@ -45,12 +45,6 @@ namespace UnityEngine
             return true;
         }
 
-        public static object Invoke(Component target, string name, object value)
-        {
-            MethodInfo method = Find(target.GetType(), name, value != null);
-            return method == null ? null : Call(target, method, value);
-        }
-
         private static object Call(Component target, MethodInfo method, object value)
         {
             object[] args = method.GetParameters().Length == 0 ? new object[0] : new object[] { value };

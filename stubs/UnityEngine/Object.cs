@@ -18,11 +18,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return instanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";
@@ -65,18 +60,6 @@ namespace UnityEngine
             return Cloner.Clone(original);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object clone = Cloner.Clone(original);
-            Transform t = clone is GameObject ? ((GameObject)clone).transform : clone is Component ? ((Component)clone).transform : null;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Clone(original);
@@ -90,11 +73,6 @@ namespace UnityEngine
         public static void Destroy(Object obj, float delay)
         {
             World.Destroy(obj, delay);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            World.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -127,11 +105,6 @@ namespace UnityEngine
                 found.AddRange(go.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
             }
             return found.ToArray();
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
         }
     }
 }

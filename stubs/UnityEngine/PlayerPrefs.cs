@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Each value is stored as its type letter ("i", "f", "s") and its text.
+        // Each value is stored as its type letter ("i", "s") and its text.
         private static Dictionary<string, string[]> values;
 
         private static string FilePath
@@ -51,11 +51,6 @@ namespace UnityEngine
             Values.Remove(key);
         }
 
-        public static void DeleteAll()
-        {
-            Values.Clear();
-        }
-
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -67,36 +62,15 @@ namespace UnityEngine
             Values[key] = new[] { "i", value.ToString(CultureInfo.InvariantCulture) };
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Values[key] = new[] { "f", value.ToString("R", CultureInfo.InvariantCulture) };
-        }
-
         public static void SetString(string key, string value)
         {
             Values[key] = new[] { "s", value ?? string.Empty };
-        }
-
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
         }
 
         public static int GetInt(string key, int defaultValue)
         {
             string text = Get(key, "i");
             return text == null ? defaultValue : int.Parse(text, CultureInfo.InvariantCulture);
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string text = Get(key, "f");
-            return text == null ? defaultValue : float.Parse(text, CultureInfo.InvariantCulture);
         }
 
         public static string GetString(string key)

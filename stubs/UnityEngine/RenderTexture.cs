@@ -5,22 +5,10 @@ namespace UnityEngine
     {
         public static RenderTexture active;
 
-        public int depth;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
-        }
-
-        public bool Create()
-        {
-            return true;
-        }
-
-        public void Release()
-        {
         }
     }
 }

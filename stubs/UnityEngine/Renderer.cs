@@ -10,7 +10,6 @@ namespace UnityEngine
         public bool castShadows;
         public bool receiveShadows;
         public int sortingOrder;
-        public int lightmapIndex = -1;
 
         public Material sharedMaterial
         {
@@ -39,23 +38,6 @@ namespace UnityEngine
                 shared = value;
                 instanced = true;
             }
-        }
-
-        public Material[] materials
-        {
-            get { return material == null ? new Material[0] : new[] { material }; }
-            set { material = value.Length > 0 ? value[0] : null; }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return shared == null ? new Material[0] : new[] { shared }; }
-            set { sharedMaterial = value.Length > 0 ? value[0] : null; }
-        }
-
-        public bool isVisible
-        {
-            get { return enabled && gameObject.activeInHierarchy; }
         }
 
         public Bounds bounds

@@ -25,17 +25,6 @@ namespace UnityEngine
             return file == null ? null : LoadFile(file, Path.GetFileName(path));
         }
 
-        public static Object Load(string path, Type type)
-        {
-            Object asset = Load(path);
-            return type.IsInstanceOfType(asset) ? asset : null;
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
-        }
-
         private static Object LoadFile(string file, string name)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
@@ -86,10 +75,6 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets()
         {
             return new AsyncOperation { doneFrame = Time.frameCount + 1 };
-        }
-
-        public static void UnloadAsset(Object asset)
-        {
         }
     }
 }

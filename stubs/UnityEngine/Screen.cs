@@ -11,8 +11,6 @@ namespace UnityEngine
         public static bool autorotateToPortraitUpsideDown;
         public static bool autorotateToLandscapeLeft = true;
         public static bool autorotateToLandscapeRight = true;
-        public static int sleepTimeout;
-        public static bool fullScreen = true;
 
         public static Resolution currentResolution
         {
@@ -24,13 +22,6 @@ namespace UnityEngine
             width = w;
             height = h;
             dpi = d;
-        }
-
-        public static void SetResolution(int w, int h, bool full)
-        {
-            width = w;
-            height = h;
-            fullScreen = full;
         }
     }
 }

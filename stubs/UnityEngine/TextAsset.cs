@@ -21,10 +21,5 @@ namespace UnityEngine
         {
             get { return new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF'); }
         }
-
-        public byte[] bytes
-        {
-            get { return data; }
-        }
     }
 }

@@ -4,15 +4,5 @@ namespace UnityEngine
     public sealed class TextMesh : Component
     {
         public string text = string.Empty;
-        public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
-        public float characterSize = 1f;
-        public float lineSpacing = 1f;
-        public float offsetZ;
-        public float tabSize = 4f;
-        public Color color = Color.white;
-        public TextAnchor anchor;
-        public TextAlignment alignment;
     }
 }

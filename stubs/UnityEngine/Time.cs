@@ -10,8 +10,6 @@ namespace UnityEngine
         private static double realTime;
 
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = Step;
-        public static float maximumDeltaTime = 0.3333333f;
 
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
@@ -21,19 +19,9 @@ namespace UnityEngine
             get { return (float)scaledTime; }
         }
 
-        public static float fixedTime
-        {
-            get { return (float)fixedClock; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)realTime; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)scaledTime; }
         }
 
         internal static void Reset()
@@ -42,7 +30,6 @@ namespace UnityEngine
             fixedClock = 0;
             realTime = 0;
             timeScale = 1f;
-            fixedDeltaTime = Step;
             deltaTime = 0f;
             frameCount = 0;
         }
@@ -58,11 +45,11 @@ namespace UnityEngine
         /// <summary>True while a FixedUpdate is due to catch up with the scaled time.</summary>
         internal static bool NextFixedStep()
         {
-            if (fixedDeltaTime <= 0f || fixedClock + fixedDeltaTime > scaledTime + 1e-6)
+            if (fixedClock + Step > scaledTime + 1e-6)
             {
                 return false;
             }
-            fixedClock += fixedDeltaTime;
+            fixedClock += Step;
             return true;
         }
     }

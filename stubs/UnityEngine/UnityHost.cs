@@ -16,9 +16,6 @@ namespace UnityEngine
         /// <summary>Maps a host that the code names ("metrics.example") to one on this machine ("127.0.0.1:5000").</summary>
         public static readonly Dictionary<string, string> HostMap = new Dictionary<string, string>();
 
-        /// <summary>Prints each log line to the console when true.</summary>
-        public static bool Echo = true;
-
         /// <summary>True once the player has quit (Application.Quit or the host's Quit); the host then stops.</summary>
         public static bool HasQuit { get; private set; }
 
@@ -44,7 +41,7 @@ namespace UnityEngine
             Logs.Clear();
             Recorded.Clear();
             HasQuit = false;
-            Application.SetLoadedLevel(string.Empty, -1);
+            Application.SetLoadedLevel(string.Empty);
         }
 
         /// <summary>Quits as the player does: OnApplicationQuit to every script, then PlayerPrefs saved. Once only.</summary>
@@ -124,10 +121,7 @@ namespace UnityEngine
         internal static void Log(string level, string text)
         {
             Logs.Add(new KeyValuePair<string, string>(level, text));
-            if (Echo)
-            {
-                Console.WriteLine("[" + level + "] " + text);
-            }
+            Console.WriteLine("[" + level + "] " + text);
         }
 
         internal static void Record(string action)

@@ -2,7 +2,6 @@
 // (hosts listed in UnityHost.HostMap are sent to this machine instead). The request is made at once; it reads
 // as done from the next frame on, as a download in Unity is never done in the frame that started it.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
@@ -16,15 +15,9 @@ namespace UnityEngine
         private readonly int startFrame;
         private byte[] data = new byte[0];
 
-        public string url { get; private set; }
         public string error { get; private set; }
-        public Dictionary<string, string> responseHeaders { get; private set; }
 
-        public WWW(string url) : this(url, null, (Dictionary<string, string>)null)
-        {
-        }
-
-        public WWW(string url, byte[] postData) : this(url, postData, (Dictionary<string, string>)null)
+        public WWW(string url) : this(url, null, null)
         {
         }
 
@@ -32,15 +25,9 @@ namespace UnityEngine
         {
         }
 
-        public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, ToDictionary(headers))
+        private WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-        }
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
-        {
-            this.url = url;
             startFrame = Time.frameCount;
-            responseHeaders = new Dictionary<string, string>();
             try
             {
                 if (url.StartsWith("http://") || url.StartsWith("https://"))
@@ -58,19 +45,6 @@ namespace UnityEngine
                 error = e.Message;
                 data = new byte[0];
             }
-        }
-
-        private static Dictionary<string, string> ToDictionary(Hashtable headers)
-        {
-            Dictionary<string, string> result = new Dictionary<string, string>();
-            if (headers != null)
-            {
-                foreach (DictionaryEntry entry in headers)
-                {
-                    result[entry.Key.ToString()] = Convert.ToString(entry.Value);
-                }
-            }
-            return result;
         }
 
         private static string MapHost(string url)
@@ -104,10 +78,6 @@ namespace UnityEngine
             }
             HttpResponseMessage response = client.Send(request);
             data = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-            foreach (KeyValuePair<string, IEnumerable<string>> header in response.Headers)
-            {
-                responseHeaders[header.Key.ToUpperInvariant()] = string.Join(",", header.Value);
-            }
             if (!response.IsSuccessStatusCode)
             {
                 error = (int)response.StatusCode + " " + response.ReasonPhrase;
@@ -119,29 +89,9 @@ namespace UnityEngine
             get { return Time.frameCount > startFrame; }
         }
 
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
         public string text
         {
             get { return isDone ? new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF') : string.Empty; }
-        }
-
-        public byte[] bytes
-        {
-            get { return isDone ? data : new byte[0]; }
-        }
-
-        public static string EscapeURL(string s)
-        {
-            return Uri.EscapeDataString(s);
-        }
-
-        public static string UnEscapeURL(string s)
-        {
-            return Uri.UnescapeDataString(s);
         }
 
         public void Dispose()

@@ -18,11 +18,6 @@ namespace UnityEngine
             body.Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value ?? string.Empty));
         }
 
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
-        }
-
         public byte[] data
         {
             get { return Encoding.UTF8.GetBytes(body.ToString()); }

@@ -229,14 +229,6 @@ namespace UnityEngine
                 SendAll("FixedUpdate", s => s.started);
             }
             SendAll("Update", s => s.started);
-            foreach (MonoBehaviour s in Running())
-            {
-                foreach (KeyValuePair<string, float> invoke in s.invokes.Where(i => i.Value <= Time.time).ToArray())
-                {
-                    s.invokes.Remove(invoke);
-                    Messages.Send(s, invoke.Key, null, false);
-                }
-            }
             StepCoroutines(false);
             SendAll("LateUpdate", s => s.started);
             SendAll("OnGUI", s => s.started);
@@ -302,7 +294,7 @@ namespace UnityEngine
                     }
                 }
                 pendingDestroy.RemoveAll(e => e.Key.destroyed);
-                Application.SetLoadedLevel(name, index);
+                Application.SetLoadedLevel(name);
             }
             Action builder;
             if (Builders.TryGetValue(name, out builder))

@@ -1,8 +1,0 @@
-// Stand-in for the Unity engine.
-namespace UnityEngine
-{
-    public enum TextAlignment
-    {
-        Left, Center, Right
-    }
-}
