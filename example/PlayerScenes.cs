@@ -6,6 +6,9 @@ public static class PlayerScenes
 {
     public const string First = "AppInit";
 
+    /// <summary>The level scene, which the loading screen loads (LoadingScreenParams.NextLevel).</summary>
+    public const string Level = "Level";
+
     /// <summary>Registers every scene that the game loads; metricsUrl is where the metrics client posts.</summary>
     public static void Register(string metricsUrl)
     {
@@ -23,8 +26,18 @@ public static class PlayerScenes
         });
         // The sprite cache scene: its sprites come from SpriteSet here, so it holds no object of its own.
         UnityHost.RegisterScene("AppInitAdditiveiOS", () => { });
-        // The main menu; its objects come with the menu scripts.
-        UnityHost.RegisterScene("Menu", () => { });
+        // The main menu; its objects come with the menu scripts. Here too are the store link and the
+        // survey button of review builds (in other builds its watchdog removes it).
+        UnityHost.RegisterScene("Menu", () =>
+        {
+            new GameObject("AppStoreLinker").AddComponent<AppStoreLinker>();
+            GameObject survey = new GameObject("Survey");
+            survey.AddComponent<SurveyWatchDog>();
+            survey.AddComponent<SurveyClick>();
+        });
+        // The level, loaded additively by the loading screen; started with the argument "screenshot", it
+        // takes its own screenshot.
+        UnityHost.RegisterScene(Level, () => new GameObject("DelayedScreenshot").AddComponent<DelayedScreenshot>());
     }
 
     /// <summary>What the native splash plugin does once the boot is done: it asks for the main menu.</summary>

@@ -260,7 +260,14 @@ public static class ConfigSwitcher {
     public static readonly string AssetServer_Pwd = "<ASSET_SERVER_PASSWORD>";
     public static readonly string AssetServer_Project = "caveman__3_5_";
 
-    public static readonly bool IsPellaRaReviewBuild = false;
+    public static bool IsPellaRaReviewBuild {
+        get {
+            if (!mIsInit) {
+                InitCustomConfig();
+            }
+            return _IsPellaRaReviewBuild;
+        }
+    }
     public static readonly bool IsTranslatedLanguageOnly = true;
     public static readonly bool IsCinematicDisabled = false;
     /// <summary>
@@ -280,6 +287,7 @@ public static class ConfigSwitcher {
 
     private static bool _IsCheatEnabled = false;
     private static bool _IsScenarioDisabled = false;
+    private static bool _IsPellaRaReviewBuild = false;
     private static string _VersionTag = String.Empty;
     public static bool _isDisplayBuildingColliderBox = false;
     public static bool _simulate_iPhoneScreenSpace = false;
@@ -368,6 +376,9 @@ public static class ConfigSwitcher {
                         break;
                     case "ISSCENARIODISABLED":
                         _IsScenarioDisabled = (node as BoolNode).boolValue;
+                        break;
+                    case "ISPELLARAREVIEWBUILD":
+                        _IsPellaRaReviewBuild = (node as BoolNode).boolValue;
                         break;
                     case "VERSIONTAG":
                         _VersionTag = (node as ValueNode).value;
