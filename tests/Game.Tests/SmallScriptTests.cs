@@ -5,12 +5,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 public class SmallScriptTests : IDisposable
 {
+    // The player's command line, which a test sets as the player would be started.
     private static readonly FieldInfo CommandLine = typeof(Environment).GetField("s_commandLineArgs", BindingFlags.NonPublic | BindingFlags.Static);
     private static readonly FieldInfo SwitchesRead = typeof(ConfigSwitcher).GetField("mIsInit", BindingFlags.NonPublic | BindingFlags.Static);
     private readonly string[] commandLine = Environment.GetCommandLineArgs();
@@ -43,13 +44,12 @@ public class SmallScriptTests : IDisposable
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
-        new Thread(() =>
+        listener.GetContextAsync().ContinueWith(request =>
         {
-            HttpListenerContext context = listener.GetContext();
             byte[] body = Encoding.UTF8.GetBytes(text);
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
-        }) { IsBackground = true }.Start();
+            request.Result.Response.OutputStream.Write(body, 0, body.Length);
+            request.Result.Response.Close();
+        }, TaskContinuationOptions.OnlyOnRanToCompletion);
         UnityHost.HostMap["dev.studio.example"] = "127.0.0.1:" + port;
         return listener;
     }
@@ -106,7 +106,6 @@ public class SmallScriptTests : IDisposable
         UnityHost.RunFrames(50);
         Assert.Empty(UnityHost.Recorded);
 
-        // The player's command line as `game screenshot` starts it.
         CommandLine.SetValue(null, new[] { "game", "screenshot" });
         Application.LoadLevelAdditive(PlayerScenes.Level);
         UnityHost.RunFrames(40);
