@@ -11,5 +11,7 @@ namespace UnityEngine
             this.center = center;
             this.size = size;
         }
+
+        public Vector3 extents { get { return size / 2f; } set { size = value * 2f; } }
     }
 }

@@ -48,6 +48,16 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
+        public T[] GetComponentsInChildren<T>() where T : class
+        {
+            return owner.GetComponentsInChildren<T>();
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            owner.SendMessage(methodName, value);
+        }
+
         public Renderer renderer { get { return owner.renderer; } }
         public Collider collider { get { return owner.collider; } }
         public GUIText guiText { get { return owner.guiText; } }

@@ -127,6 +127,11 @@ namespace UnityEngine
             return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         }
 
+        public Component GetComponent(string type)
+        {
+            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
+        }
+
         public T[] GetComponents<T>() where T : class
         {
             return components.Where(c => !c.destroyed).OfType<T>().ToArray();
@@ -159,6 +164,11 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            SendMessage(methodName, null, options);
         }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)

@@ -8,6 +8,11 @@ namespace UnityEngine
         public float m20, m21, m22, m23;
         public float m30, m31, m32, m33;
 
+        public static Matrix4x4 identity
+        {
+            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
+        }
+
         /// <summary>Translation, then rotation, then scale, as Unity's TRS.</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {

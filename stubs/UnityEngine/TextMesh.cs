@@ -4,5 +4,10 @@ namespace UnityEngine
     public sealed class TextMesh : Component
     {
         public string text = string.Empty;
+        public Font font;
+        public int fontSize;
+        public float characterSize = 1f;
+        public float lineSpacing = 1f;
+        public TextAnchor anchor;
     }
 }

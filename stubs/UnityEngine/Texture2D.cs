@@ -3,6 +3,8 @@ namespace UnityEngine
 {
     public sealed class Texture2D : Texture
     {
+        public TextureFormat format { get; private set; }
+
         public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true)
         {
         }
@@ -11,6 +13,7 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
+            this.format = format;
         }
 
         /// <summary>Reads from the active render target; with nothing drawn, the pixels come back blank.</summary>
