@@ -1,5 +1,5 @@
 // Stand-in for the Android in-app billing plugin's event holder (the object the native side sends its
-// messages to). Billing answers unpaid: no message comes, so its events never fire.
+// messages to). Billing answers unpaid: its events fire only when a test or the host sends the message.
 using System;
 using UnityEngine;
 
@@ -12,5 +12,21 @@ public class IABAndroidManager : MonoBehaviour
     {
         gameObject.name = GetType().ToString();
         DontDestroyOnLoad(gameObject);
+    }
+
+    public void transactionsRestored(string empty)
+    {
+        if (transactionsRestoredEvent != null)
+        {
+            transactionsRestoredEvent();
+        }
+    }
+
+    public void transactionRestoreFailed(string error)
+    {
+        if (transactionRestoreFailedEvent != null)
+        {
+            transactionRestoreFailedEvent(error);
+        }
     }
 }

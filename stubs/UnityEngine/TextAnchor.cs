@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperCenter = 1
+        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
     }
 }

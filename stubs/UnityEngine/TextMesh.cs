@@ -9,5 +9,6 @@ namespace UnityEngine
         public float characterSize = 1f;
         public float lineSpacing = 1f;
         public TextAnchor anchor;
+        public TextAlignment alignment;
     }
 }
