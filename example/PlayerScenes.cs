@@ -26,12 +26,17 @@ public static class PlayerScenes
         });
         // The sprite cache scene: its sprites come from SpriteSet here, so it holds no object of its own.
         UnityHost.RegisterScene("AppInitAdditiveiOS", () => { });
-        // The main menu: its camera, the container of its 3D assets, and the menu.
+        // The main menu: its camera, the container of its 3D assets, and the menu. Here too are the store
+        // link and the survey button of review builds (in other builds its watchdog removes it).
         UnityHost.RegisterScene("Menu", () =>
         {
             NewCamera("AutoAdjustingCamera");
             new GameObject("3DObjectContainer");
             new GameObject("MenuManager").AddComponent<MenuManager>();
+            new GameObject("AppStoreLinker").AddComponent<AppStoreLinker>();
+            GameObject survey = new GameObject("Survey");
+            survey.AddComponent<SurveyWatchDog>();
+            survey.AddComponent<SurveyClick>();
         });
         // The loading screen: it loads the scene that LoadingScreenParams names into itself.
         UnityHost.RegisterScene("Loading", () =>
@@ -44,7 +49,8 @@ public static class PlayerScenes
             tracker.AddComponent<ProgressTracker>();
         });
         // The level, loaded additively by the loading screen: its background, fitted to the camera's
-        // view, is baked with the level's decor by the BackgroundBaker.
+        // view, is baked with the level's decor by the BackgroundBaker; started with the argument
+        // "screenshot", it takes its own screenshot.
         UnityHost.RegisterScene(Level, () =>
         {
             Camera camera = NewCamera("AutoAdjustingCamera");
@@ -52,6 +58,7 @@ public static class PlayerScenes
             background.AddComponent<MeshRenderer>();
             background.AddComponent<RectangleScript>().camera = camera;
             new GameObject("BackgroundBaker").AddComponent<BackgroundBaker>().BackgroundGameObject = background;
+            new GameObject("DelayedScreenshot").AddComponent<DelayedScreenshot>();
         });
         // The episode's entry: a new cinematic, the village or the world map.
         UnityHost.RegisterScene("EpisodeInit", () => new GameObject("EpisodeInitState").AddComponent<EpisodeInitState>());

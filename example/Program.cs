@@ -4,6 +4,7 @@
 // After each line it prints what the screen would show, with screen positions in pixels from the bottom
 // left (as click takes them). It plays the native dialogs too: an open alert is answered by a click on its
 // printed button, an open text prompt by a text line (or a click on its cancel button).
+// It quits as the player does at `quit`, at the end of input or when the game calls Application.Quit.
 using System;
 using System.IO;
 using System.Linq;
@@ -38,7 +39,7 @@ public static class Program
         PrintScreen();
 
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!UnityHost.HasQuit && (line = Console.ReadLine()) != null)
         {
             string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
@@ -82,6 +83,7 @@ public static class Program
             }
             PrintScreen();
         }
+        UnityHost.Quit();
         if (server != null)
         {
             server.Dispose();

@@ -16,16 +16,17 @@ namespace UnityEngine
         /// <summary>Maps a host that the code names ("metrics.example") to one on this machine ("127.0.0.1:5000").</summary>
         public static readonly Dictionary<string, string> HostMap = new Dictionary<string, string>();
 
-        /// <summary>Prints each log line to the console when true.</summary>
-        public static bool Echo = true;
+        /// <summary>True once the player has quit (Application.Quit or the host's Quit); the host then stops.</summary>
+        public static bool HasQuit { get; private set; }
 
-        /// <summary>A fresh start: no objects, empty PlayerPrefs, new data folders, frame count zero.</summary>
+        /// <summary>A fresh start on an English device: no objects, empty PlayerPrefs, new data folders, frame count zero.</summary>
         public static void Reset()
         {
             string root = Path.Combine(Path.GetTempPath(), "unity-standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "persistent"));
             Application.persistentDataPath = Path.Combine(root, "persistent");
             Screen.Set(1024, 768, 132f);
+            Application.systemLanguage = SystemLanguage.English;
             Debug.isDebugBuild = false;
             Restart();
         }
@@ -39,7 +40,20 @@ namespace UnityEngine
             Input.Reset();
             Logs.Clear();
             Recorded.Clear();
-            Application.SetLoadedLevel(string.Empty, -1);
+            HasQuit = false;
+            Application.SetLoadedLevel(string.Empty);
+        }
+
+        /// <summary>Quits as the player does: OnApplicationQuit to every script, then PlayerPrefs saved. Once only.</summary>
+        public static void Quit()
+        {
+            if (HasQuit)
+            {
+                return;
+            }
+            HasQuit = true;
+            World.SendToAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
         }
 
         public static void RegisterScene(string name, Action builder)
@@ -107,10 +121,7 @@ namespace UnityEngine
         internal static void Log(string level, string text)
         {
             Logs.Add(new KeyValuePair<string, string>(level, text));
-            if (Echo)
-            {
-                Console.WriteLine("[" + level + "] " + text);
-            }
+            Console.WriteLine("[" + level + "] " + text);
         }
 
         internal static void Record(string action)
