@@ -52,11 +52,22 @@ public static class PlayerScenes
             background.AddComponent<MeshRenderer>();
             background.AddComponent<RectangleScript>().camera = camera;
             new GameObject("BackgroundBaker").AddComponent<BackgroundBaker>().BackgroundGameObject = background;
+            // The tutorial's dialog, whose tween fades its text in, and its arrow.
+            GameObject dialog = (GameObject)Object.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+            dialog.name = "ScenarioDisplay";
+            dialog.GetComponent<TextMesh>().anchor = TextAnchor.MiddleCenter;
+            dialog.AddComponent<UnityTween>().alphas = new[] { new TweenAlphaObject { totalTime = 0.75f, tweenValue = 1f } };
+            dialog.AddComponent<ScenarioDisplay>().FontColor = new Color(43f / 255f, 43f / 255f, 38f / 255f);
+            new GameObject("TutorialAnimation").AddComponent<TutorialAnimation>();
         });
         // The episode's entry: a new cinematic, the village or the world map.
         UnityHost.RegisterScene("EpisodeInit", () => new GameObject("EpisodeInitState").AddComponent<EpisodeInitState>());
-        // The scenes whose scripts are not here: they load with nothing in them.
-        UnityHost.RegisterScene("WorldMap", () => { });
+        // The scenes whose scripts are not here: they load with what the code here finds in them.
+        UnityHost.RegisterScene("WorldMap", () =>
+        {
+            NewCamera("AutoAdjustingCamera_menu");
+            new GameObject("WorldMapGui").AddComponent<WorldMapGUI>();
+        });
         UnityHost.RegisterScene("MetaGoal", () => { });
         for (int i = 1; i <= 10; i++)
         {

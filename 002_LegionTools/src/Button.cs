@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A push button (the prefab "GUI/Button"): its sprites, its text, and a box collider over the
 /// normal sprite. A click (OnHitByRayCast from RayCasterManager) on an enabled, visible button
-/// raises OnButtonClicked, then sends OnButtonClicked to the scripts of its object. While the press
+/// raises OnButtonClicked, then sends OnButtonClicked to the scripts of its object; a tutorial dialog
+/// does not take that click as a click to continue (ContinueScript.ClickingOnMenu). While the press
 /// lasts, the down sprite shows, unless OverEnabled is off.
 /// </summary>
 public class Button : MonoBehaviour
@@ -207,6 +208,7 @@ public class Button : MonoBehaviour
 		}
 		mPressed = OverEnabled;
 		ShowSprite();
+		ContinueScript.ClickingOnMenu = true;
 		if (OnButtonClicked != null)
 		{
 			OnButtonClicked(this);

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the level that the loading screen left paused: it shows the "click to continue" label in
-/// place of "loading", and the player's click ends the pause and removes the loading visuals.
+/// place of "loading", and the player's click ends the pause, removes the loading visuals and starts
+/// the level's scenario.
 /// </summary>
 public class LevelStarter : MonoBehaviour
 {
@@ -22,6 +23,7 @@ public class LevelStarter : MonoBehaviour
 		GameObject.Find("AutoAdjustingCamera").camera.cullingMask = -1;
 		Time.timeScale = ConfigSwitcher.TimeScale;
 		PauseManager.Instance().DeactivatePause();
+		ScenarioManager.StartScenario();
 		foreach (string name in new string[] { "BackgroundLoadingScreen", "Loading-Tween", "TIP_TITLE", "TIP_TEXT", "LOADING", "TIP_CLICK" })
 		{
 			Destroy(GameObject.Find(name));

@@ -184,7 +184,6 @@ public class ScenarioDisplay : MonoBehaviour
             {
                 mTempTopSprite = SpriteSet.InstanciateSprite(mTopSpriteNames[(int)chr]);
                 mTempTopSprite.SetDrawLayer(-1);
-                mTempTopSprite.clientTransform.parent = gameObject.transform;
                 mTempTopSprite.SetPosition(textPosX, textPosY - mTempTopSprite.height);
                 mTempTopSprite.SetZ(-730);
                 mTempTopSprite.hidden = false;
