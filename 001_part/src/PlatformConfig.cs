@@ -65,4 +65,18 @@ public static class PlatformConfig
 	{
 		get { return Mathf.Abs((float)Screen.width / Screen.height - 1.5f) < 0.01f; }
 	}
+
+	/// <summary>
+	/// The screen's shape, as the layout knows it: 4:3 (the layout's own) or 3:2.
+	/// </summary>
+	public enum PlatformRatio
+	{
+		Ratio4_3,
+		Ratio3_2,
+	}
+
+	public static PlatformRatio RatioEnum
+	{
+		get { return Is3_2 ? PlatformRatio.Ratio3_2 : PlatformRatio.Ratio4_3; }
+	}
 }

@@ -181,4 +181,13 @@ public class AudioManager : MonoBehaviour
 	public static void OnLevelWasLoaded(int level)
 	{
 	}
+
+	/// <summary>
+	/// Stops a sound effect that PlayLoopingSFX started, and drops its source.
+	/// </summary>
+	public static void StopLoopingSFX(AudioSource source)
+	{
+		source.Stop();
+		Destroy(source);
+	}
 }

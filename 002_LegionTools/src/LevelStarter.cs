@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Starts the level that the loading screen left paused: it shows the "click to continue" label in
 /// place of "loading", and the player's click ends the pause, removes the loading visuals and starts
-/// the level's scenario.
+/// the level: its resources and objectives, its HUD and its scenario.
 /// </summary>
 public class LevelStarter : MonoBehaviour
 {
@@ -23,6 +23,10 @@ public class LevelStarter : MonoBehaviour
 		GameObject.Find("AutoAdjustingCamera").camera.cullingMask = -1;
 		Time.timeScale = ConfigSwitcher.TimeScale;
 		PauseManager.Instance().DeactivatePause();
+		int level = LevelLoader.Instance.GetCurrentLevel();
+		ResourceManager.Instance().Init(level);
+		ObjectiveManager.Init(level);
+		new GameObject("ResourceGUI").AddComponent<ResourceGUI>().Init();
 		ScenarioManager.StartScenario();
 		foreach (string name in new string[] { "BackgroundLoadingScreen", "Loading-Tween", "TIP_TITLE", "TIP_TEXT", "LOADING", "TIP_CLICK" })
 		{

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -5,10 +7,39 @@ using UnityEngine;
 /// </summary>
 public static class ObjectiveManager
 {
+	private static List<Objective> mObjectives = new List<Objective>();
+
+	public static IEnumerable<Objective> Objectives
+	{
+		get { return mObjectives; }
+	}
+
 	/// <summary>
-	/// Holds no objective of a level yet, so a new level has nothing to drop.
+	/// True once every objective of the level is completed.
+	/// </summary>
+	public static bool LevelCompleted
+	{
+		get { return mObjectives.Count > 0 && mObjectives.TrueForAll(o => o.IsCompleted()); }
+	}
+
+	/// <summary>
+	/// A new level has no objectives until its start.
 	/// </summary>
 	public static void OnLevelWasLoaded(int level)
 	{
+		mObjectives = new List<Objective>();
+	}
+
+	/// <summary>
+	/// The objectives of the level's data, one a line of [Objectives]: the event it counts, how many
+	/// times, and its description's locale key.
+	/// </summary>
+	public static void Init(int level)
+	{
+		foreach (string line in LevelElementFactory.ReadSection(level, "Objectives"))
+		{
+			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			mObjectives.Add(new Objective(words[0], int.Parse(words[1]), words[2]));
+		}
 	}
 }

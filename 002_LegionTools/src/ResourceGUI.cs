@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using LegionTools.Tutorial;
 using UnityEngine;
 
 /// <summary>
@@ -55,7 +56,7 @@ public class ResourceGUI : MonoBehaviour
 	bool mInitialized = false;
 	bool mBeetleTweenStarted = false;
 	
-	private SpruceType mCurrentSpruceUpIcon = SpruceType.SpruceType_Normal;
+	private SpruceType mCurrentSpruceUpIcon = SpruceType.SpruceType_None;
 	
 	/// <summary>
 	/// Init builds the whole HUD and must run before Update does anything. It reads
@@ -468,7 +469,7 @@ public class ResourceGUI : MonoBehaviour
 			mWorkerSprite.FreeSprite();
 			mPriestSprite.FreeSprite();
 
-			if( mCurrentSpruceUpIcon == SpruceType.SpruceType_Normal )
+			if( mCurrentSpruceUpIcon == SpruceType.SpruceType_None )
 			{
 				mWorkerSprite = SpriteSet.InstanciateSprite("top_icon_man");
 				mPriestSprite = SpriteSet.InstanciateSprite("top_icon_woman");

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -57,6 +59,94 @@ public class ResourceManager : MonoBehaviour
 			{
 				mJoy += building.GetBuildingInfo().Joy;
 			}
+		}
+	}
+
+	private int mBuilders;
+	private int mAvailableBuilders;
+	private int mPriests;
+	private int mAvailablePriests;
+
+	/// <summary>
+	/// The level's time and how long it has run, in seconds, and how long before its end the
+	/// warning starts.
+	/// </summary>
+	private float mTimeLimit;
+	private float mTime;
+	private float mWarningTime;
+
+	/// <summary>
+	/// Starts the level with the resources and the time of its data: the line of [Resources] (gold,
+	/// stone, builders, priests) and the one of [Time] (the time, the warning).
+	/// </summary>
+	public void Init(int level)
+	{
+		string[] resources = LevelElementFactory.ReadSection(level, "Resources")[0].Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		mGold = int.Parse(resources[0]);
+		mStone = int.Parse(resources[1]);
+		mBuilders = mAvailableBuilders = int.Parse(resources[2]);
+		mPriests = mAvailablePriests = int.Parse(resources[3]);
+		string[] time = LevelElementFactory.ReadSection(level, "Time")[0].Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		mTimeLimit = float.Parse(time[0], CultureInfo.InvariantCulture);
+		mWarningTime = float.Parse(time[1], CultureInfo.InvariantCulture);
+	}
+
+	public int GetBuilders()
+	{
+		return mBuilders;
+	}
+
+	public int GetAvailableBuilders()
+	{
+		return mAvailableBuilders;
+	}
+
+	public int GetPriests()
+	{
+		return mPriests;
+	}
+
+	public int GetAvailablePriests()
+	{
+		return mAvailablePriests;
+	}
+
+	/// <summary>
+	/// The eggs the level's nests have given, of every kind.
+	/// </summary>
+	public int GetAllEggCount()
+	{
+		ObjectiveEventManager events = ObjectiveEventManager.Instance();
+		return events.GetCount("FoodEggProduced") + events.GetCount("FastEggProduced") + events.GetCount("SlowEggProduced") + events.GetCount("StoneEggProduced");
+	}
+
+	/// <summary>
+	/// How much of the level's time has gone, from 0 to 1 (time over).
+	/// </summary>
+	public float GetProgress()
+	{
+		return mTime / mTimeLimit;
+	}
+
+	/// <summary>
+	/// The time runs until it is over, except while a tutorial dialog is shown or once the level is
+	/// completed.
+	/// </summary>
+	public bool IsTimeRunning()
+	{
+		return mTime < mTimeLimit && !ScenarioManager.ScenarioDisplayed && !ObjectiveManager.LevelCompleted;
+	}
+
+	public bool IsSoundThresholdReached()
+	{
+		return mTimeLimit - mTime <= mWarningTime;
+	}
+
+	private void Update()
+	{
+		if (IsTimeRunning())
+		{
+			mTime += Time.deltaTime;
 		}
 	}
 }
