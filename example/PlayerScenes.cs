@@ -55,9 +55,18 @@ public static class PlayerScenes
         });
         // The episode's entry: a new cinematic, the village or the world map.
         UnityHost.RegisterScene("EpisodeInit", () => new GameObject("EpisodeInitState").AddComponent<EpisodeInitState>());
-        // The scenes whose scripts are not here: they load with nothing in them.
-        UnityHost.RegisterScene("WorldMap", () => { });
-        UnityHost.RegisterScene("MetaGoal", () => { });
+        // The village: its camera, the unlock's beetle (its fairy dust off until the unlock) and the screen.
+        UnityHost.RegisterScene("MetaGoal", () =>
+        {
+            NewCamera("AutoAdjustingCamera");
+            GameObject unlock = new GameObject("MetaGoalUnlockAnimation");
+            unlock.AddComponent<ParticleEmitter>().emit = false;
+            unlock.AddComponent<MetaGoalAnimation>();
+            new GameObject("MetaGoalGUI").AddComponent<MetaGoalGUI>();
+        });
+        // The world map, whose scripts are not here: it holds only the object that the rating prompt looks for.
+        UnityHost.RegisterScene("WorldMap", () => new GameObject("WorldMapGui"));
+        // The cinematics, whose scripts are not here: they load with nothing in them.
         for (int i = 1; i <= 10; i++)
         {
             UnityHost.RegisterScene("Cinematic" + i, () => { });

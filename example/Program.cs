@@ -96,7 +96,16 @@ public static class Program
     private static void Click(float x, float y)
     {
         bool onButton = DialogButton.Contains(new Vector2(x, y));
-        if (EtceteraWrapper.Alert != null)
+        if (EtceteraWrapper.Review != null)
+        {
+            // The review request's buttons lie one under another, from the dialog button down.
+            int answer = Mathf.FloorToInt((DialogButton.yMax - y) / DialogButton.height);
+            if (x >= DialogButton.xMin && x < DialogButton.xMax && answer >= 0 && answer < EtceteraWrapper.ReviewAnswers.Length)
+            {
+                EtceteraWrapper.AnswerReview(EtceteraWrapper.ReviewAnswers[answer]);
+            }
+        }
+        else if (EtceteraWrapper.Alert != null)
         {
             if (onButton)
             {
@@ -165,6 +174,14 @@ public static class Program
         {
             Console.WriteLine("alert  " + EtceteraWrapper.Alert[0] + ": " + EtceteraWrapper.Alert[1].Replace("\n", " / "));
             Console.WriteLine("button " + EtceteraWrapper.Alert[2] + where + " (alert)");
+        }
+        if (EtceteraWrapper.Review != null)
+        {
+            Console.WriteLine("review " + EtceteraWrapper.Review[0] + ": " + EtceteraWrapper.Review[1]);
+            for (int i = 0; i < EtceteraWrapper.ReviewAnswers.Length; i++)
+            {
+                Console.WriteLine("button " + EtceteraWrapper.ReviewAnswers[i] + " at (" + DialogButton.center.x + ", " + (DialogButton.center.y - i * DialogButton.height) + ") (review)");
+            }
         }
         if (EtceteraWrapper.Prompt != null)
         {

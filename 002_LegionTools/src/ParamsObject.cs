@@ -16,4 +16,5 @@ public class ParamsObject : MonoBehaviour
 	public bool mCameFromWorldMap;
 	public bool mGameFinished;
 	public bool mContinueGame;
+	public string mSceneToLoad = string.Empty;
 }

@@ -17,7 +17,7 @@ public class RateApp : MonoBehaviour {
         {
 			EtceteraWrapper.askForReviewNow(LocalizationManager.GetLocalizedText("RATE_TITLE").str, LocalizationManager.GetLocalizedText("RATE_MESSAGE").str, AndroidUtils.BundleIdentifier, string.Empty);
 			
-			SaveGameGlobals.Instance.Save(); MetricsManagerScript.Trigger(Metrics.Event.OpenedRatingPopup);
+			SaveGameGlobals.Instance.Save(); MetricsManagerScript.Trigger(Metrics.Event.RatePromptShown);
 			
 			Shown = true;
 		}
@@ -44,20 +44,20 @@ public class RateApp : MonoBehaviour {
     /// </summary>
     void askForReviewWillOpenMarket()
     {
-        MetricsManagerScript.Trigger(Metrics.Event.ClickedRateApp);
+        MetricsManagerScript.Trigger(Metrics.Event.RatePromptWillOpenMarket);
         SaveGameGlobals.Instance.HasRatedGame = 1;
     }
 
 
     void askForReviewRemindMeLater()
     {
-        MetricsManagerScript.Trigger(Metrics.Event.ClickedRateLater);
+        MetricsManagerScript.Trigger(Metrics.Event.RatePromptRemindMeLater);
     }
 
 
     void askForReviewDontAskAgain()
     {
-        MetricsManagerScript.Trigger(Metrics.Event.ClickedNoThanks);
+        MetricsManagerScript.Trigger(Metrics.Event.RatePromptDontAskAgain);
         SaveGameGlobals.Instance.HasRatedGame = 1;
     }
 }

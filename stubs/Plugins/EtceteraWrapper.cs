@@ -68,8 +68,28 @@ public class EtceteraWrapper
 
     public static void askForReviewNow(string title, string message, string appIdentifier, string unused)
     {
+        Review = new[] { title, message };
         Record("askForReviewNow " + appIdentifier);
     }
+
+    /// <summary>Stand-in only: the open review request (title, message), or null.</summary>
+    public static string[] Review;
+
+    /// <summary>Stand-in only: the player answers the review request with one of ReviewAnswers.</summary>
+    public static void AnswerReview(string answer)
+    {
+        Review = null;
+        Record("(review answered) " + answer);
+        Action answered = answer == ReviewAnswers[0] ? askForReviewWillOpenMarketEvent
+            : answer == ReviewAnswers[1] ? askForReviewRemindMeLaterEvent : askForReviewDontAskAgainEvent;
+        if (answered != null)
+        {
+            answered();
+        }
+    }
+
+    /// <summary>Stand-in only: the review request's buttons: open the market, remind me later, don't ask again.</summary>
+    public static readonly string[] ReviewAnswers = { "Rate", "Later", "Never" };
 
     /// <summary>Stand-in only: the player presses the alert's button.</summary>
     public static void AnswerAlert()
