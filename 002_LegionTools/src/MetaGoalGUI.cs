@@ -970,7 +970,8 @@ public class MetaGoalGUI : MonoBehaviour
 			}
 			else
 			{
-				metaGoalAnimation.SetCenterPosition(eh.ScarabAnimDLCGoldPos[eh.mUnlockCount - 1] + new Vector2(50, 0));
+				// The pyramid star, as in the first episode, uses the last position.
+				metaGoalAnimation.SetCenterPosition(eh.ScarabAnimDLCGoldPos[eh.mGameFinishedUnlock ? eh.ScarabAnimDLCGoldPos.Count - 1 : eh.mUnlockCount - 1] + new Vector2(50, 0));
 			}
 
 			metaGoalAnimation.SetGlowSize(new Vector2(128, 128));
