@@ -26,7 +26,6 @@ public class MetaGoalAnimation : MonoBehaviour
 		mCenter = position;
 		mGlow.SetCenterPosition(position);
 		mBeetle.SetCenterPosition(position);
-		transform.position = new Vector3(position.x, -position.y, GlowZ);
 	}
 
 	public void SetGlowSize(Vector2 size)

@@ -19,6 +19,9 @@ public class EtceteraWrapper
     /// <summary>Stand-in only: the open text prompt (title, OK button, cancel button), or null.</summary>
     public static string[] Prompt;
 
+    /// <summary>Stand-in only: the open review request (title, message), or null.</summary>
+    public static string[] Review;
+
     public static event Action<string> promptFinishedWithTextEvent;
     public static event Action promptCancelledEvent;
     public static event Action askForReviewWillOpenMarketEvent;
@@ -71,9 +74,6 @@ public class EtceteraWrapper
         Review = new[] { title, message };
         Record("askForReviewNow " + appIdentifier);
     }
-
-    /// <summary>Stand-in only: the open review request (title, message), or null.</summary>
-    public static string[] Review;
 
     /// <summary>Stand-in only: the player answers the review request with one of ReviewAnswers.</summary>
     public static void AnswerReview(string answer)
