@@ -69,13 +69,22 @@ public static class PlayerScenes
         });
         // The episode's entry: a new cinematic, the village or the world map.
         UnityHost.RegisterScene("EpisodeInit", () => new GameObject("EpisodeInitState").AddComponent<EpisodeInitState>());
-        // The scenes whose scripts are not here: they load with what the code here finds in them.
+        // The village: its camera, the unlock's beetle (its fairy dust off until the unlock) and the screen.
+        UnityHost.RegisterScene("MetaGoal", () =>
+        {
+            NewCamera("AutoAdjustingCamera");
+            GameObject unlock = new GameObject("MetaGoalUnlockAnimation");
+            unlock.AddComponent<ParticleEmitter>().emit = false;
+            unlock.AddComponent<MetaGoalAnimation>();
+            new GameObject("MetaGoalGUI").AddComponent<MetaGoalGUI>();
+        });
+        // The world map, whose scripts are not here: it holds what the code here finds in it.
         UnityHost.RegisterScene("WorldMap", () =>
         {
             NewCamera("AutoAdjustingCamera_menu");
             new GameObject("WorldMapGui").AddComponent<WorldMapGUI>();
         });
-        UnityHost.RegisterScene("MetaGoal", () => { });
+        // The cinematics, whose scripts are not here: they load with nothing in them.
         for (int i = 1; i <= 10; i++)
         {
             UnityHost.RegisterScene("Cinematic" + i, () => { });
