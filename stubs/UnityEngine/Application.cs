@@ -35,11 +35,6 @@ namespace UnityEngine
             World.LoadLevel(name, null);
         }
 
-        public static void LoadLevel(int index)
-        {
-            World.LoadLevel(World.SceneOrder[index], null);
-        }
-
         public static void LoadLevelAdditive(string name)
         {
             World.LoadLevel("+" + name, null);

@@ -19,15 +19,6 @@ namespace UnityEngine
             isPlaying = false;
         }
 
-        public void Pause()
-        {
-            isPlaying = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
         }

@@ -12,6 +12,6 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 extents { get { return size / 2f; } set { size = value * 2f; } }
+        public Vector3 extents { get { return size / 2f; } }
     }
 }

@@ -28,29 +28,16 @@ namespace UnityEngine
         public override string name
         {
             get { return owner == null ? base.name : owner.name; }
-            set
-            {
-                if (owner != null)
-                {
-                    owner.name = value;
-                }
-            }
         }
 
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public T GetComponent<T>() where T : class
         {
             return owner.GetComponent<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>() where T : class
-        {
-            return owner.GetComponentsInChildren<T>();
         }
 
         public void SendMessage(string methodName, object value)

@@ -5,10 +5,5 @@ namespace UnityEngine
     {
         public string text = string.Empty;
         public Material material = new Material((Shader)null);
-        public Font font;
-        public int fontSize;
-        public Vector2 pixelOffset;
-        public TextAnchor anchor;
-        public TextAlignment alignment;
     }
 }

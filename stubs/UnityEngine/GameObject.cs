@@ -70,7 +70,6 @@ namespace UnityEngine
         /// <summary>Unity 3's flag: this object alone.</summary>
         public bool active
         {
-            get { return activeInHierarchy; }
             set { activeSelf = value; }
         }
 

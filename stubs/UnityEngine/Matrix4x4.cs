@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: a 4x4 matrix (row major: m[row, column]).
+// Stand-in for the Unity engine: a 4x4 matrix (row major: m[row, column]); its bottom row, 0 0 0 1 in
+// the matrices made here, is not kept.
 namespace UnityEngine
 {
     public struct Matrix4x4
@@ -6,11 +7,10 @@ namespace UnityEngine
         public float m00, m01, m02, m03;
         public float m10, m11, m12, m13;
         public float m20, m21, m22, m23;
-        public float m30, m31, m32, m33;
 
         public static Matrix4x4 identity
         {
-            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
+            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1 }; }
         }
 
         /// <summary>Translation, then rotation, then scale, as Unity's TRS.</summary>
@@ -23,8 +23,7 @@ namespace UnityEngine
             {
                 m00 = x.x, m01 = y.x, m02 = z.x, m03 = pos.x,
                 m10 = x.y, m11 = y.y, m12 = z.y, m13 = pos.y,
-                m20 = x.z, m21 = y.z, m22 = z.z, m23 = pos.z,
-                m33 = 1
+                m20 = x.z, m21 = y.z, m22 = z.z, m23 = pos.z
             };
         }
 

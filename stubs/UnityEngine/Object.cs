@@ -18,11 +18,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public override int GetHashCode()
         {
             return instanceId;
@@ -67,12 +62,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            World.Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float delay)
-        {
-            World.Destroy(obj, delay);
+            World.Destroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)

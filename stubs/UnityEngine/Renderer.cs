@@ -33,11 +33,6 @@ namespace UnityEngine
                 }
                 return shared;
             }
-            set
-            {
-                shared = value;
-                instanced = true;
-            }
         }
 
         public Bounds bounds

@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public enum TextAlignment
     {
-        Left, Center, Right
+        Left, Center
     }
 }

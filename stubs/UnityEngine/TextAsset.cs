@@ -7,11 +7,6 @@ namespace UnityEngine
     {
         private readonly byte[] data;
 
-        public TextAsset()
-        {
-            data = new byte[0];
-        }
-
         internal TextAsset(byte[] data)
         {
             this.data = data;

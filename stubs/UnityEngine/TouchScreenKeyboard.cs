@@ -17,7 +17,6 @@ namespace UnityEngine
 
         public bool active
         {
-            get { return shown; }
             set { shown = value; }
         }
 

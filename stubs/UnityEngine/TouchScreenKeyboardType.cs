@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public enum TouchScreenKeyboardType
     {
-        Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress
+        ASCIICapable = 1
     }
 }

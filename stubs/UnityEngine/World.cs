@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> Objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
-        private static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly Queue<KeyValuePair<string, AsyncOperation>> pendingLoads = new Queue<KeyValuePair<string, AsyncOperation>>();
         public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
         public static readonly List<string> SceneOrder = new List<string>();
@@ -117,11 +117,11 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float delay)
+        public static void Destroy(Object obj)
         {
             if (!ReferenceEquals(obj, null) && !obj.destroyed)
             {
-                pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+                pendingDestroy.Add(obj);
             }
         }
 
@@ -234,10 +234,10 @@ namespace UnityEngine
             GUI.Labels.Clear();
             SendAll("OnGUI", s => s.started);
             StepCoroutines(true);
-            foreach (KeyValuePair<Object, float> entry in pendingDestroy.Where(e => e.Value <= Time.time).ToArray())
+            foreach (Object obj in pendingDestroy.ToArray())
             {
-                pendingDestroy.Remove(entry);
-                DestroyNow(entry.Key);
+                pendingDestroy.Remove(obj);
+                DestroyNow(obj);
             }
             InFrame = false;
             RunLoads();
@@ -294,7 +294,7 @@ namespace UnityEngine
                         DestroyNow(go);
                     }
                 }
-                pendingDestroy.RemoveAll(e => e.Key.destroyed);
+                pendingDestroy.RemoveAll(o => o.destroyed);
                 Application.SetLoadedLevel(name);
             }
             Action builder;

@@ -261,7 +261,7 @@ public class MenuTests : IDisposable
         UnityHost.RunSeconds(3f);
         GameObject first = GameObject.Find("Credit");
         Assert.Equal(new[] { "Programming" }, first.GetComponentsInChildren<TextMesh>().Select(t => t.text));
-        Assert.InRange(first.transform.GetChild(0).position.y, -400f, -350f);
+        Assert.InRange(first.GetComponentInChildren<TextMesh>().transform.position.y, -400f, -350f);
         Assert.True(UnityHost.RunUntil(() => Texts("Credit").Contains("v1.0.0.1 (1.0)"), 1000));
         Click("Back to menu");
         Assert.Equal("EXTRAS", Title);
@@ -397,7 +397,7 @@ public class MenuTests : IDisposable
 
     private static string VisibleSprite(Button button)
     {
-        return button.GetComponentsInChildren<MeshRenderer>().Single(r => r.enabled && r.GetComponent<TextMesh>() == null).gameObject.name;
+        return button.gameObject.GetComponentsInChildren<MeshRenderer>().Single(r => r.enabled && r.GetComponent<TextMesh>() == null).gameObject.name;
     }
 
     [Fact]

@@ -182,9 +182,9 @@ public class SpriteTests
         SpriteQuad quad = new SpriteQuad { mv1 = 2, mv2 = 3, mv3 = 4, mv4 = 5 };
         quad.SetBuffers(shared, new Vector2[6]);
 
-        quad.SetMeshVert(Vector3.zero, Vector3.up, Vector3.one, Vector3.right);
+        quad.SetMeshVert(Vector3.zero, Vector3.up, Vector3.one, Vector3.forward);
 
-        Assert.Equal(new[] { Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, Vector3.one, Vector3.right }, shared);
+        Assert.Equal(new[] { Vector3.zero, Vector3.zero, Vector3.zero, Vector3.up, Vector3.one, Vector3.forward }, shared);
     }
 
     [Fact]
