@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 
 public partial class Building
@@ -23,34 +22,9 @@ public partial class Building
 		}
 		#endregion
 
-		// in: (-^)
-		public override string Serialize()
-		{
-			const char MainSep = '@';
-			StringBuilder s = new StringBuilder(256); // Size is arbitrary
-			s.Append(base.Serialize());
-			s.Append(MainSep);
-			s.Append(mBuildingTimer.Serialize());
-			return s.ToString();
-		}
-
-		// in: base($) @ mBuildingTimer
-		protected override void RestoreValues(string s)
-		{
-			const char MainSep = '@';
-			base.RestoreValues(s);
-			string[] parameters = s.Split(MainSep);
-			mBuildingTimer.Deserialize(parameters[2]);
-		}
-
 		public override float GetProgress()
 		{
 			return Mathf.Clamp01(mBuildingTimer.getTime() / mActionDuration);
-		}
-
-		public override BuildingInfo GetPendingBuildingInfo()
-		{
-			return mBuildingInfo;
 		}
 
 		#region override

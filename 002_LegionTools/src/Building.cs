@@ -76,11 +76,6 @@ public partial class Building : MonoBehaviour
 		return mCurrentState;
 	}
 
-	public int GetUpgradeLevel()
-	{
-		return mUpgradeLevel;
-	}
-
 	public void SwitchState(BuildingStateID id)
 	{
 		SwitchState(id, new BaseTransitionData());
@@ -96,22 +91,6 @@ public partial class Building : MonoBehaviour
 		if (mCurrentState != null)
 		{
 			data.myTransitionFrom = mCurrentState.GetBuildingStateID();
-		}
-		ChangeState(next);
-	}
-
-	/// <summary>
-	/// Puts the building back in the state that Serialize wrote, at the same point.
-	/// </summary>
-	public void RestoreState(string saved)
-	{
-		ChangeState(BaseBuildingState.Restore(this, saved));
-	}
-
-	private void ChangeState(BaseBuildingState next)
-	{
-		if (mCurrentState != null)
-		{
 			mCurrentState.ExitState();
 		}
 		mCurrentState = next;
@@ -163,18 +142,23 @@ public partial class Building : MonoBehaviour
 	/// </summary>
 	private void InstantiateConstructingSprite(bool withSmoke, BuildingInfo info)
 	{
-		if (mConstructingSprite != null)
-		{
-			mConstructingSprite.FreeSprite();
-		}
-		mConstructingSprite = SpriteSet.InstanciateSprite(info.SpriteName, true);
-		mConstructingSprite.SetDrawLayer(1);
-		mConstructingSprite.SetColor(new Color(0, 0, 0, 0.0f));
-		SetSpriteCenterPosition(ref mConstructingSprite);
+		InstantiateConstructingSprite(info.SpriteName);
 		if (withSmoke)
 		{
 			StartSmoke(mCenterPosition);
 		}
+	}
+
+	private void InstantiateConstructingSprite(string spriteName)
+	{
+		if (mConstructingSprite != null)
+		{
+			mConstructingSprite.FreeSprite();
+		}
+		mConstructingSprite = SpriteSet.InstanciateSprite(spriteName, true);
+		mConstructingSprite.SetDrawLayer(1);
+		mConstructingSprite.SetColor(new Color(0, 0, 0, 0.0f));
+		SetSpriteCenterPosition(ref mConstructingSprite);
 	}
 
 	private void StartSmoke(Vector2 position)
@@ -208,14 +192,7 @@ public partial class Building : MonoBehaviour
 	/// </summary>
 	public void StartTransition(string spriteName, float seconds)
 	{
-		if (mConstructingSprite != null)
-		{
-			mConstructingSprite.FreeSprite();
-		}
-		mConstructingSprite = SpriteSet.InstanciateSprite(spriteName, true);
-		mConstructingSprite.SetDrawLayer(1);
-		mConstructingSprite.SetColor(new Color(0, 0, 0, 0.0f));
-		SetSpriteCenterPosition(ref mConstructingSprite);
+		InstantiateConstructingSprite(spriteName);
 		mTransitionDuration = seconds;
 		mTransitionTimer = new Timer();
 		mTransitionTimer.startTime();

@@ -13,7 +13,6 @@ public class EyeMovingCharacter
 
 	private Sprite mRightEye;
 	private Sprite mLeftEye;
-	private Sprite mEyesBackground;
 	private Vector2 mRightEyePosition;
 	private Vector2 mLeftEyePosition;
 	private Vector2 mOffsetFromCenter;
@@ -34,7 +33,7 @@ public class EyeMovingCharacter
 		mLeftEyePosition = leftEyePosition;
 		mRightEye = CreateSprite(rightEye, rightEyePosition, z);
 		mLeftEye = CreateSprite(leftEye, leftEyePosition, z);
-		mEyesBackground = CreateSprite(eyesBackground, leftEyePosition - backgroundOffset, z + 1f);
+		CreateSprite(eyesBackground, leftEyePosition - backgroundOffset, z + 1f);
 	}
 
 	private static Sprite CreateSprite(string name, Vector2 position, float z)

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A bar (the prefab "GUI/ProgressBar") showing a value from 0 to 1 that it reads each frame from
 /// its delegate: the back sprite, and on it, inset, the front sprite (the warning sprite when red)
-/// cut to the value, from the bar's start.
+/// cut to what is left (1 - value), from the bar's start.
 /// </summary>
 public class ProgressBar : MonoBehaviour
 {
@@ -11,16 +11,14 @@ public class ProgressBar : MonoBehaviour
 
 	public enum Orientation
 	{
-		Horizontal,
 		Vertical,
 	}
 
 	/// <summary>
-	/// Fill: the bar grows with the value; Empty: it shrinks.
+	/// Empty: the bar shrinks as the value grows.
 	/// </summary>
 	public enum Direction
 	{
-		Fill,
 		Empty,
 	}
 
@@ -37,8 +35,6 @@ public class ProgressBar : MonoBehaviour
 	private Vector2 mPosition;
 	private Vector2 mInset;
 	private Vector2 mFullSize;
-	private Orientation mOrientation;
-	private Direction mDirection;
 	private ProgressBarDelegate mDelegate;
 
 	/// <summary>
@@ -50,8 +46,8 @@ public class ProgressBar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The front and warning sprites lie inset from the back's bottom left corner, at position; a
-	/// vertical bar rises from there, a horizontal one goes right.
+	/// The front and warning sprites lie inset from the back's bottom left corner, at position; the
+	/// (vertical) bar rises from there.
 	/// </summary>
 	public void Init(string backSprite, string warningSprite, string frontSprite, Vector2 position, Vector2 inset, Orientation orientation, Direction direction)
 	{
@@ -61,8 +57,6 @@ public class ProgressBar : MonoBehaviour
 		mPosition = position;
 		mInset = inset;
 		mFullSize = new Vector2(mFront.width, mFront.height);
-		mOrientation = orientation;
-		mDirection = direction;
 		mBack.SetPosition(position.x, position.y - mBack.height);
 	}
 
@@ -80,12 +74,7 @@ public class ProgressBar : MonoBehaviour
 
 	private void Update()
 	{
-		float value = Mathf.Clamp01(mDelegate());
-		if (mDirection == Direction.Empty)
-		{
-			value = 1f - value;
-		}
-		Vector2 size = mOrientation == Orientation.Vertical ? new Vector2(mFullSize.x, mFullSize.y * value) : new Vector2(mFullSize.x * value, mFullSize.y);
+		Vector2 size = new Vector2(mFullSize.x, mFullSize.y * (1f - Mathf.Clamp01(mDelegate())));
 		foreach (Sprite bar in new Sprite[] { mFront, mWarning })
 		{
 			bar.SetSizeXY(size.x, size.y);

@@ -182,17 +182,11 @@ public static class ScenarioManager
 	}
 
 	/// <summary>
-	/// The triggers sent, oldest first, for the scenario to read.
-	/// </summary>
-	public static readonly List<ScenarioTrigger> SentTriggers = new List<ScenarioTrigger>();
-
-	/// <summary>
 	/// NextButtonClicked turns the page shown; any other trigger is an action of the player, so the
 	/// click that made it does not also turn the page (ContinueScript).
 	/// </summary>
 	public static void SendTrigger(ScenarioTrigger trigger)
 	{
-		SentTriggers.Add(trigger);
 		if (!(trigger is ScenarioTrigger.NextButtonClicked))
 		{
 			ContinueScript.ActionTrigerred = true;

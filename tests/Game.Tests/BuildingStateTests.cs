@@ -23,7 +23,6 @@ public class BuildingStateTests
         SpriteSet.Init();
         AudioManager.Init();
         CharacterManager.OnLevelWasLoaded(-1);
-        ScenarioManager.SentTriggers.Clear();
     }
 
     static Building Place(BuildingTypeID type, float x)
@@ -174,7 +173,6 @@ public class BuildingStateTests
         // 18 + 3 x 1.1 = 21.3, less the 20 s cycle: 1.3 s into the new house's 16 s cycle.
         Assert.True(UnityHost.RunUntil(() => StateOf(house) == BuildingStateID.Idle_Default, 100));
         Assert.Equal(1.3f / 16f, house.GetCurrentState().GetProgress(), 0.005f);
-        Assert.Equal(2, house.GetUpgradeLevel());
         Assert.True(Shown("house01_state2"));
         Assert.True(Reported("BuildingsBuilt 0.4"));
     }
@@ -238,12 +236,11 @@ public class BuildingStateTests
     [Fact]
     public void AnEggGivesTheMountsOfItsKindOrNothingWhenHarvestedBeforeItWasReady()
     {
-        Building cavern = Place(BuildingTypeID.BigCavern, 500);
+        Place(BuildingTypeID.BigCavern, 500);
         Building unknown = Place(BuildingTypeID.FastUnknownEgg, 300);
         Harvest(unknown, BuildingStateID.Wait_Egg_Growth);
         UnityHost.RunSeconds(3.1f);
         Assert.Equal(SpruceType.SpruceType_FirstSet, CharacterManager.Instance().GetCurrentSpruceType());
-        Assert.Same(cavern, Assert.IsType<ScenarioManager.ScenarioTrigger.BuildingActionDone>(ScenarioManager.SentTriggers.Single()).Building);
         Assert.NotEmpty(Parts("top_icon_brown_mamoth"));
         UnityHost.RunSeconds(0.6f);
         Assert.Empty(Parts("bigcavern_state1"));
@@ -262,7 +259,7 @@ public class BuildingStateTests
     }
 
     [Fact]
-    public void ARemovedRockEndsHiddenAndTellsTheScenario()
+    public void ARemovedRockPaysItsStonesAndEndsHidden()
     {
         Building rock = Place(BuildingTypeID.Rock, 300);
         rock.Payload = new IncomePayload(0, 20);
@@ -274,7 +271,6 @@ public class BuildingStateTests
         UnityHost.RunSeconds(2.1f);
         Assert.Equal(BuildingStateID.Idle_Default, StateOf(rock));
         Assert.Equal(20, ResourceManager.Instance().GetStone());
-        Assert.Equal("c1_rock_a", Assert.IsType<ScenarioManager.ScenarioTrigger.ObstacleRemoved>(ScenarioManager.SentTriggers.Single()).SpriteName);
         Assert.Equal(1, ObjectiveEventManager.Instance().GetCount("RockDemolished"));
         UnityHost.RunFrame();
         Assert.Single(Parts("c1_rock_a"));
@@ -304,26 +300,5 @@ public class BuildingStateTests
         Assert.Equal(1, ObjectiveEventManager.Instance().GetCount("CarnivorousPlantFed"));
         UnityHost.RunSeconds(0.2f);
         Assert.False(loop);
-    }
-
-    [Fact]
-    public void ASavedDemolitionRestoredIntoAnotherBuildingGoesOnFromTheSamePoint()
-    {
-        Building house = Place(BuildingTypeID.House01_State1, 300);
-        BuildingStateMachine.SwitchState(BuildingStateFamilyID.Destroy, house, To(BuildingTypeID.BuildSite));
-        UnityHost.RunSeconds(0.5f);
-        string saved = house.GetCurrentState().Serialize();
-        Object.Destroy(house.gameObject);
-
-        Building restored = Place(BuildingTypeID.House01_State1, 600);
-        restored.Payload = new IncomePayload(0, 0);
-        restored.RestoreState(saved);
-        Assert.Equal(BuildingStateID.Destroy_Default, StateOf(restored));
-        Assert.Equal(0.25f, restored.GetCurrentState().GetProgress(), 0.005f);
-        UnityHost.RunSeconds(1.4f);
-        Assert.Equal(BuildingStateID.Destroy_Default, StateOf(restored));
-        UnityHost.RunSeconds(0.2f);
-        Assert.Equal(BuildingTypeID.BuildSite, restored.GetBuildingInfo().buildingTypeID);
-        Assert.Equal(BuildingStateID.Idle_BuildSite, StateOf(restored));
     }
 }
