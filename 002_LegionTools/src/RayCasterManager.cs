@@ -11,11 +11,6 @@ public class RayCasterManager : MonoBehaviour
 	private static RayCasterManager instance;
 
 	/// <summary>
-	/// Set by a level change: a press held from the old level does not click the new one.
-	/// </summary>
-	private static bool mWaitForRelease;
-
-	/// <summary>
 	/// Creates the manager once; later calls keep the one there is.
 	/// </summary>
 	public static void Init()
@@ -29,18 +24,15 @@ public class RayCasterManager : MonoBehaviour
 		instance = gameObject.AddComponent<RayCasterManager>();
 	}
 
+	/// <summary>
+	/// Holds nothing of a level, so a new level has nothing to drop.
+	/// </summary>
 	public static void OnLevelWasLoaded(int level)
 	{
-		mWaitForRelease = Input.GetMouseButton(0);
 	}
 
 	private void Update()
 	{
-		if (mWaitForRelease)
-		{
-			mWaitForRelease = Input.GetMouseButton(0);
-			return;
-		}
 		if (!Input.GetMouseButtonDown(0))
 		{
 			return;
