@@ -2,13 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// The newsletter: Subscribe asks the player's e-mail address in a native prompt and registers it
-/// with the metrics server; the subscription is kept in PlayerPrefs.
+/// with the metrics server.
 /// </summary>
 public class Newsletter : NewsletterInstance
 {
-	private const string SubscribedKey = "Newsletter.Subscribed";
-
 	private static Newsletter instance;
+
+	private bool mSubscribed;
 
 	public static NewsletterInstance Instance
 	{
@@ -31,15 +31,14 @@ public class Newsletter : NewsletterInstance
 
 	public bool IsSubscribed()
 	{
-		return PlayerPrefs.GetInt(SubscribedKey, 0) == 1;
+		return mSubscribed;
 	}
 
 	private void OnAddressEntered(string address)
 	{
 		OnCancelled();
 		MetricsManagerScript.RegisterNewsletter(address);
-		PlayerPrefs.SetInt(SubscribedKey, 1);
-		PlayerPrefs.Save();
+		mSubscribed = true;
 	}
 
 	private void OnCancelled()
