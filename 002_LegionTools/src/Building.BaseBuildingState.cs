@@ -26,6 +26,16 @@ public partial class Building
 			return mBuildingStateID;
 		}
 
+		/// <summary>
+		/// A state read back from what Serialize wrote, to be entered.
+		/// </summary>
+		public static BaseBuildingState Restore(Building owner, string s)
+		{
+			BaseBuildingState state = BuildingStateMachine.CreateState((BuildingStateID)int.Parse(s.Split('@')[0], CultureInfo.InvariantCulture), owner);
+			state.RestoreValues(s);
+			return state;
+		}
+
 		// out: id @ mTransitionData
 		public virtual string Serialize()
 		{

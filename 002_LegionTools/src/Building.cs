@@ -91,6 +91,22 @@ public partial class Building : MonoBehaviour
 		if (mCurrentState != null)
 		{
 			data.myTransitionFrom = mCurrentState.GetBuildingStateID();
+		}
+		ChangeState(next);
+	}
+
+	/// <summary>
+	/// Puts the building back in the state that Serialize wrote, at the same point.
+	/// </summary>
+	public void RestoreState(string saved)
+	{
+		ChangeState(BaseBuildingState.Restore(this, saved));
+	}
+
+	private void ChangeState(BaseBuildingState next)
+	{
+		if (mCurrentState != null)
+		{
 			mCurrentState.ExitState();
 		}
 		mCurrentState = next;

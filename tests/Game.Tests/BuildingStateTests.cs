@@ -23,6 +23,7 @@ public class BuildingStateTests
         SpriteSet.Init();
         AudioManager.Init();
         CharacterManager.OnLevelWasLoaded(-1);
+        ContinueScript.ActionTrigerred = false;
     }
 
     static Building Place(BuildingTypeID type, float x)
@@ -259,7 +260,7 @@ public class BuildingStateTests
     }
 
     [Fact]
-    public void ARemovedRockPaysItsStonesAndEndsHidden()
+    public void ARemovedRockEndsHiddenAndTellsTheScenario()
     {
         Building rock = Place(BuildingTypeID.Rock, 300);
         rock.Payload = new IncomePayload(0, 20);
@@ -271,6 +272,7 @@ public class BuildingStateTests
         UnityHost.RunSeconds(2.1f);
         Assert.Equal(BuildingStateID.Idle_Default, StateOf(rock));
         Assert.Equal(20, ResourceManager.Instance().GetStone());
+        Assert.True(ContinueScript.ActionTrigerred);
         Assert.Equal(1, ObjectiveEventManager.Instance().GetCount("RockDemolished"));
         UnityHost.RunFrame();
         Assert.Single(Parts("c1_rock_a"));
@@ -300,5 +302,26 @@ public class BuildingStateTests
         Assert.Equal(1, ObjectiveEventManager.Instance().GetCount("CarnivorousPlantFed"));
         UnityHost.RunSeconds(0.2f);
         Assert.False(loop);
+    }
+
+    [Fact]
+    public void ASavedDemolitionRestoredIntoAnotherBuildingGoesOnFromTheSamePoint()
+    {
+        Building house = Place(BuildingTypeID.House01_State1, 300);
+        BuildingStateMachine.SwitchState(BuildingStateFamilyID.Destroy, house, To(BuildingTypeID.BuildSite));
+        UnityHost.RunSeconds(0.5f);
+        string saved = house.GetCurrentState().Serialize();
+        Object.Destroy(house.gameObject);
+
+        Building restored = Place(BuildingTypeID.House01_State1, 600);
+        restored.Payload = new IncomePayload(0, 0);
+        restored.RestoreState(saved);
+        Assert.Equal(BuildingStateID.Destroy_Default, StateOf(restored));
+        Assert.Equal(0.25f, restored.GetCurrentState().GetProgress(), 0.005f);
+        UnityHost.RunSeconds(1.4f);
+        Assert.Equal(BuildingStateID.Destroy_Default, StateOf(restored));
+        UnityHost.RunSeconds(0.2f);
+        Assert.Equal(BuildingTypeID.BuildSite, restored.GetBuildingInfo().buildingTypeID);
+        Assert.Equal(BuildingStateID.Idle_BuildSite, StateOf(restored));
     }
 }
