@@ -1,27 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class AppStartTests : IDisposable
+public class AppStartTests : PlayerStartTests
 {
-    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
-
-    public AppStartTests()
-    {
-        UnityHost.Reset();
-        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        PlayerScenes.Register(server.Url);
-    }
-
-    public void Dispose()
-    {
-        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
-        server.Dispose();
-    }
-
     private static void WritePurchasedSetting(int purchased)
     {
         string folder = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "shared_prefs");

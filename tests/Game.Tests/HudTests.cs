@@ -1,28 +1,14 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using LegionTools.Tutorial;
 using UnityEngine;
 using Xunit;
 
-public class HudTests : IDisposable
+public class HudTests : PlayerStartTests
 {
-    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
-
     public HudTests()
     {
-        UnityHost.Reset();
-        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        PlayerScenes.Register(server.Url);
-        Application.LoadLevel(PlayerScenes.First);
-        Assert.True(UnityHost.RunUntil(LocalizationManager.IsLocaleInitialized, 100));
-    }
-
-    public void Dispose()
-    {
-        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
-        PauseManager.Instance().DeactivatePause();
-        server.Dispose();
+        Boot();
     }
 
     private static ResourceGUI Hud

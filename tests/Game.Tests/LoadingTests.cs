@@ -2,32 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class LoadingTests : IDisposable
+public class LoadingTests : PlayerStartTests
 {
-    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
-
     public LoadingTests()
     {
-        UnityHost.Reset();
-        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         EtceteraWrapper.Calls.Clear();
         ProgressManager.Episodes.Clear();
         server.ClientConfig["metrics"] = new List<object> { (long)Metrics.Event.LEVEL_CINEMATIC_CHOSEN };
-        PlayerScenes.Register(server.Url);
-        Application.LoadLevel(PlayerScenes.First);
-        Assert.True(UnityHost.RunUntil(LocalizationManager.IsLocaleInitialized, 100));
-    }
-
-    public void Dispose()
-    {
-        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
-        PauseManager.Instance().DeactivatePause();
-        server.Dispose();
+        Boot();
     }
 
     private static bool Loaded(string scene)

@@ -1,17 +1,12 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class MenuTests : IDisposable
+public class MenuTests : PlayerStartTests
 {
-    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
-
     public MenuTests()
     {
-        UnityHost.Reset();
-        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         EtceteraWrapper.Calls.Clear();
         EtceteraWrapper.Alert = null;
         EtceteraWrapper.Prompt = null;
@@ -19,13 +14,6 @@ public class MenuTests : IDisposable
         GameCenterBinding.Calls.Clear();
         IABAndroid.Calls.Clear();
         StoreKitBinding.SavedTransactions.Clear();
-        PlayerScenes.Register(server.Url);
-    }
-
-    public void Dispose()
-    {
-        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
-        server.Dispose();
     }
 
     /// <summary>Boots as the start does and opens the menu.</summary>

@@ -1,28 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class TutorialTests : IDisposable
+public class TutorialTests : PlayerStartTests
 {
-    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
-
     public TutorialTests()
     {
-        UnityHost.Reset();
-        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        PlayerScenes.Register(server.Url);
-        Application.LoadLevel(PlayerScenes.First);
-        Assert.True(UnityHost.RunUntil(LocalizationManager.IsLocaleInitialized, 100));
-    }
-
-    public void Dispose()
-    {
-        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
-        PauseManager.Instance().DeactivatePause();
-        server.Dispose();
+        Boot();
     }
 
     /// <summary>Loads the level through the loading screen and starts it with a click, as the player does.</summary>

@@ -5,32 +5,25 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class VillageTests : IDisposable
+public class VillageTests : PlayerStartTests
 {
-    private readonly MetricsServer server = new MetricsServer { Echo = false }.Start();
-
     public VillageTests()
     {
-        UnityHost.Reset();
-        typeof(LocalizationManager).GetField("mCurrentLocale", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         EtceteraWrapper.Calls.Clear();
         EtceteraWrapper.Review = null;
         ProgressManager.Episodes.Clear();
         server.ClientConfig["metrics"] = new[] { Metrics.Event.RatePromptShown, Metrics.Event.RatePromptWillOpenMarket, Metrics.Event.RatePromptRemindMeLater, Metrics.Event.RatePromptDontAskAgain }
             .Select(e => (object)(long)e).ToList();
-        PlayerScenes.Register(server.Url);
-        Application.LoadLevel(PlayerScenes.First);
-        Assert.True(UnityHost.RunUntil(LocalizationManager.IsLocaleInitialized, 100));
+        Boot();
         SaveGameGlobals.Instance.Profiles[0] = new SaveGameProfile("Ann");
         SaveGames.SetCurrentProfile(0);
         ProgressManager.SetCurrentEpisodeToDefault();
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
         EpisodesManager.Instance.SelectContent(null);
-        server.Dispose();
+        base.Dispose();
     }
 
     /// <summary>Gives the current episode golds on levels 1 to gold and opens the village, as the episode's entry does.</summary>
