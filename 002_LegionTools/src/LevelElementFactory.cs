@@ -35,9 +35,8 @@ public static class LevelElementFactory
 	{
 		DecorElements = new List<DecorElement>();
 		List<string> sheets = new List<string>();
-		foreach (string line in ReadSection(level, "Decor"))
+		foreach (string[] words in ReadSection(level, "Decor"))
 		{
-			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			DecorElement element = new DecorElement();
 			element.spriteInfo = SpriteSet.GetSpriteInfo(words[0]);
 			element.x = int.Parse(words[1]);
@@ -57,11 +56,12 @@ public static class LevelElementFactory
 	}
 
 	/// <summary>
-	/// The lines of one section of the level's data, without blank lines and comments.
+	/// The lines of one section of the level's data, each split into its words, without blank lines
+	/// and comments.
 	/// </summary>
-	public static IList<string> ReadSection(int level, string section)
+	public static IList<string[]> ReadSection(int level, string section)
 	{
-		List<string> lines = new List<string>();
+		List<string[]> lines = new List<string[]>();
 		bool inSection = false;
 		foreach (string raw in AssetLoader.Load<TextAsset>("Levels/" + level).text.Split('\n'))
 		{
@@ -76,7 +76,7 @@ public static class LevelElementFactory
 			}
 			else if (inSection)
 			{
-				lines.Add(line);
+				lines.Add(line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries));
 			}
 		}
 		return lines;

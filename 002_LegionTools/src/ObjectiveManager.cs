@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -36,9 +35,8 @@ public static class ObjectiveManager
 	/// </summary>
 	public static void Init(int level)
 	{
-		foreach (string line in LevelElementFactory.ReadSection(level, "Objectives"))
+		foreach (string[] words in LevelElementFactory.ReadSection(level, "Objectives"))
 		{
-			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			mObjectives.Add(new Objective(words[0], int.Parse(words[1]), words[2]));
 		}
 	}

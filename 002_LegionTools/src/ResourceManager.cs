@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using UnityEngine;
 
@@ -81,12 +80,12 @@ public class ResourceManager : MonoBehaviour
 	/// </summary>
 	public void Init(int level)
 	{
-		string[] resources = LevelElementFactory.ReadSection(level, "Resources")[0].Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] resources = LevelElementFactory.ReadSection(level, "Resources")[0];
 		mGold = int.Parse(resources[0]);
 		mStone = int.Parse(resources[1]);
 		mBuilders = mAvailableBuilders = int.Parse(resources[2]);
 		mPriests = mAvailablePriests = int.Parse(resources[3]);
-		string[] time = LevelElementFactory.ReadSection(level, "Time")[0].Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] time = LevelElementFactory.ReadSection(level, "Time")[0];
 		mTimeLimit = float.Parse(time[0], CultureInfo.InvariantCulture);
 		mWarningTime = float.Parse(time[1], CultureInfo.InvariantCulture);
 	}

@@ -22,7 +22,7 @@ public static class ScenarioManager
 	/// <summary>
 	/// The lines of the pages, and the page shown (-1 for none).
 	/// </summary>
-	private static IList<string> mPages = new List<string>();
+	private static IList<string[]> mPages = new List<string[]>();
 
 	private static int mPage = -1;
 
@@ -106,7 +106,7 @@ public static class ScenarioManager
 			return;
 		}
 		mPage = page;
-		string[] words = mPages[page].Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = mPages[page];
 		Display().SetText((DialogCharacter)Enum.Parse(typeof(DialogCharacter), words[0]), words[1], true, false);
 		if (words.Length > 2 && mBeginEvent != null)
 		{
