@@ -62,9 +62,7 @@ public class ResourceManager : MonoBehaviour
 	}
 
 	private int mBuilders;
-	private int mAvailableBuilders;
 	private int mPriests;
-	private int mAvailablePriests;
 
 	/// <summary>
 	/// The level's time and how long it has run, in seconds, and how long before its end the
@@ -83,8 +81,8 @@ public class ResourceManager : MonoBehaviour
 		string[] resources = LevelElementFactory.ReadSection(level, "Resources")[0];
 		mGold = int.Parse(resources[0]);
 		mStone = int.Parse(resources[1]);
-		mBuilders = mAvailableBuilders = int.Parse(resources[2]);
-		mPriests = mAvailablePriests = int.Parse(resources[3]);
+		mBuilders = int.Parse(resources[2]);
+		mPriests = int.Parse(resources[3]);
 		string[] time = LevelElementFactory.ReadSection(level, "Time")[0];
 		mTimeLimit = float.Parse(time[0], CultureInfo.InvariantCulture);
 		mWarningTime = float.Parse(time[1], CultureInfo.InvariantCulture);
@@ -95,9 +93,12 @@ public class ResourceManager : MonoBehaviour
 		return mBuilders;
 	}
 
+	/// <summary>
+	/// Nothing in the level makes a builder or a priest busy, so all of them are free.
+	/// </summary>
 	public int GetAvailableBuilders()
 	{
-		return mAvailableBuilders;
+		return mBuilders;
 	}
 
 	public int GetPriests()
@@ -107,7 +108,7 @@ public class ResourceManager : MonoBehaviour
 
 	public int GetAvailablePriests()
 	{
-		return mAvailablePriests;
+		return mPriests;
 	}
 
 	/// <summary>
