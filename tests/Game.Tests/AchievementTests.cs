@@ -2,25 +2,8 @@ using UnityEngine;
 using Xunit;
 using ID = AchievementManager.AchievementID;
 
-public class AchievementTests
+public class AchievementTests : SavedProfileTests
 {
-    SaveGameProfile profile;
-
-    public AchievementTests()
-    {
-        UnityHost.Reset();
-        UnityHost.HostMap["metrics.example"] = "127.0.0.1:9";
-        ConfigSwitcher.BuildConfig.Reset();
-        ProgressManager.Episodes.Clear();
-        GameCenterBinding.Calls.Clear();
-        new GameObject("Metrics").AddComponent<MetricsManagerScript>();
-        SaveGames.Init();
-        profile = new SaveGameProfile("Ann");
-        SaveGameGlobals.Instance.Profiles[0] = profile;
-        SaveGames.SetCurrentProfile(0);
-        ProgressManager.Init();
-    }
-
     static bool Reported(string idAndPercent)
     {
         return GameCenterBinding.Calls.Contains("reportAchievement game.achievement." + idAndPercent);

@@ -3,23 +3,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class BuildingStateTests
+public class BuildingStateTests : SavedProfileTests
 {
-    SaveGameProfile profile;
-
     public BuildingStateTests()
     {
-        UnityHost.Reset();
-        UnityHost.HostMap["metrics.example"] = "127.0.0.1:9";
-        ConfigSwitcher.BuildConfig.Reset();
-        ProgressManager.Episodes.Clear();
-        GameCenterBinding.Calls.Clear();
-        new GameObject("Metrics").AddComponent<MetricsManagerScript>();
-        SaveGames.Init();
-        profile = new SaveGameProfile("Ann");
-        SaveGameGlobals.Instance.Profiles[0] = profile;
-        SaveGames.SetCurrentProfile(0);
-        ProgressManager.Init();
         SpriteSet.Init();
         AudioManager.Init();
         CharacterManager.OnLevelWasLoaded(-1);

@@ -2,27 +2,14 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-public class ProgressTests
+public class ProgressTests : SavedProfileTests
 {
-    SaveGameProfile profile;
-
     public ProgressTests()
     {
-        UnityHost.Reset();
-        UnityHost.HostMap["metrics.example"] = "127.0.0.1:9";
-        ConfigSwitcher.BuildConfig.Reset();
-        ProgressManager.Episodes.Clear();
         RatingPromptLauncher.ShowPromptRatingOnNextWorldMap = false;
         ScenarioManager.IsSkipping = false;
         FlurryLibBinding.Events.Clear();
         TapjoyWrapper.Calls.Clear();
-        GameCenterBinding.Calls.Clear();
-        new GameObject("Metrics").AddComponent<MetricsManagerScript>();
-        SaveGames.Init();
-        profile = new SaveGameProfile("Ann");
-        SaveGameGlobals.Instance.Profiles[0] = profile;
-        SaveGames.SetCurrentProfile(0);
-        ProgressManager.Init();
     }
 
     static SaveGameProfileEpisode Saved()
