@@ -35,6 +35,8 @@ public static class PlayerScenes
             new GameObject("MenuManager").AddComponent<MenuManager>();
             new GameObject("AppStoreLinker").AddComponent<AppStoreLinker>();
             GameObject survey = new GameObject("Survey");
+            survey.transform.position = new Vector3(80f, -48f, -800f);
+            survey.AddComponent<BoxCollider>().size = new Vector3(128f, 64f, 0f);
             survey.AddComponent<SurveyWatchDog>();
             survey.AddComponent<SurveyClick>();
         });

@@ -60,13 +60,15 @@ public static class Program
                     UnityHost.RunFrames(FramesPerLine);
                     break;
                 case "text":
+                    // "text" alone types the empty text.
+                    string typed = words.Length > 1 ? line.Trim().Substring(5) : string.Empty;
                     if (EtceteraWrapper.Prompt != null)
                     {
-                        EtceteraWrapper.AnswerPrompt(line.Trim().Substring(5));
+                        EtceteraWrapper.AnswerPrompt(typed);
                     }
                     else
                     {
-                        Input.QueueText(line.Trim().Substring(5));
+                        Input.QueueText(typed);
                     }
                     UnityHost.RunFrames(FramesPerLine);
                     break;

@@ -10,7 +10,8 @@ namespace UnityEngine
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin-persistent");
         public static string streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool isEditor;
+        /// <summary>The player is never the editor.</summary>
+        public static bool isEditor { get { return false; } }
 
         public static string loadedLevelName { get; private set; } = string.Empty;
 

@@ -13,7 +13,8 @@ namespace UnityEngine
 
         public static Vector3 mousePosition;
         public static string inputString = string.Empty;
-        private static string nextInputString = string.Empty;
+        /// <summary>What was typed for the next frame; null when nothing was.</summary>
+        private static string nextInputString;
 
         /// <summary>Stand-in only: the mouse moves there, the button goes down next frame and up the frame after.</summary>
         public static void QueueClick(float x, float y)
@@ -46,7 +47,8 @@ namespace UnityEngine
                 mouseHeld[i] = mouseDown[i] = false;
             }
             mousePosition = Vector3.zero;
-            inputString = nextInputString = string.Empty;
+            inputString = string.Empty;
+            nextInputString = null;
             TouchScreenKeyboard.Reset();
         }
 
@@ -65,9 +67,12 @@ namespace UnityEngine
                     down.Add(k.Key);
                 }
             }
-            inputString = nextInputString;
-            nextInputString = string.Empty;
-            TouchScreenKeyboard.Type(inputString);
+            inputString = nextInputString ?? string.Empty;
+            if (nextInputString != null)
+            {
+                TouchScreenKeyboard.Type(nextInputString);
+            }
+            nextInputString = null;
         }
 
         internal static void EndFrame()

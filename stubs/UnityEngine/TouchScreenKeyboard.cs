@@ -33,7 +33,7 @@ namespace UnityEngine
 
         internal static void Type(string typed)
         {
-            if (visible && typed.Length > 0)
+            if (visible)
             {
                 open.text = typed;
             }

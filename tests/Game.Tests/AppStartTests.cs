@@ -68,25 +68,37 @@ public class AppStartTests : PlayerStartTests
         Assert.True(MetricsManagerScript.IsAvailable);
     }
 
-    private static void StartAndQuit(string metricsUrl)
+    /// <summary>Starts as a player does, with those input lines; gives what the start printed.</summary>
+    private static string StartAndQuit(string metricsUrl, string input)
     {
         Environment.SetEnvironmentVariable("METRICS_URL", metricsUrl);
-        Console.SetIn(new StringReader("quit\n"));
-        Program.Main(new string[0]);
+        Console.SetIn(new StringReader(input));
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            Program.Main(new string[0]);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     [Fact]
-    public void QuitKeepsTheClientConfigForAStartWithTheServerDown()
+    public void AnEmptyNameIsAskedAgainAndQuitKeepsTheClientConfigForAStartWithTheServerDown()
     {
         Environment.SetEnvironmentVariable("GAME_DATA", Application.persistentDataPath);
         try
         {
-            StartAndQuit(server.Url);
+            Assert.Contains("text   Error: Please enter a name.", StartAndQuit(server.Url, "text\nquit\n"));
             Assert.Contains(UnityHost.Logs, l => l.Value == "Got client config from server");
             UnityHost.Restart();
             MetricsManagerScript.ClientConfigReceivedEvent -= Coupons.OnClientConfigReceived;
             server.Dispose();
-            StartAndQuit(server.Url);
+            StartAndQuit(server.Url, "quit\n");
             Assert.Contains(UnityHost.Logs, l => l.Value == "Got client config from cache");
         }
         finally

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -115,8 +116,11 @@ public class BuildingStateTests : SavedProfileTests
     }
 
     [Fact]
-    public void DemolishingAnEmbellishmentFadesItsBrokenIconAndTakesAwayItsJoy()
+    public void DemolishingAnEmbellishmentFadesItsBrokenIconTakesAwayItsJoyAndIsNoDestroyedBuilding()
     {
+        using MetricsServer server = new MetricsServer { Echo = false }.Start();
+        server.ClientConfig["metrics"] = new List<object> { (long)Metrics.Event.EmbelishDestroyed };
+        UnityHost.HostMap["metrics.example"] = "127.0.0.1:" + server.Port;
         Building crystal = Place(BuildingTypeID.Crystal, 300);
         EmbellishFunctionnality embellishment;
         Assert.True(BaseFunctionnality.GetThisFunctionnality(crystal.BuildingFunctionnality, out embellishment));
@@ -134,6 +138,11 @@ public class BuildingStateTests : SavedProfileTests
         Assert.Equal(0, ResourceManager.Instance().GetJoy());
         Assert.Empty(Parts("icon_embelishment_broken"));
         Assert.True(Shown("embelish_site"));
+        AchievementManager.Instance().SaveAchievementsToProfile();
+        Assert.Equal(0, profile.BuildingsDestroyed);
+        string destroyed = ((int)Metrics.Event.EmbelishDestroyed).ToString();
+        Assert.True(UnityHost.RunUntil(() => server.ReceivedOf("event").Any(e => e["event"] == destroyed), 100));
+        Assert.Single(server.ReceivedOf("event"), e => e["event"] == destroyed);
     }
 
     [Fact]

@@ -85,13 +85,13 @@ public class SmallScriptTests : IDisposable
         Resources.Root = root;
         SwitchesRead.SetValue(null, false);
         Application.LoadLevel("Menu");
-        new GameObject("MenuCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         RayCasterManager.Init();
         UnityHost.RunFrame();
         Assert.NotNull(GameObject.Find("Survey"));
         Assert.Empty(UnityHost.Recorded);
 
-        Input.QueueClick(512, 384);
+        // Where the start prints the button.
+        Input.QueueClick(80, 720);
         UnityHost.RunFrame();
         Assert.True(UnityHost.HasQuit);
         Assert.Equal(new[] { "Quit", "OpenURL http://survey.publisher.example/s3/" }, UnityHost.Recorded);
