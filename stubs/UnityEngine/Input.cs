@@ -12,7 +12,6 @@ namespace UnityEngine
         private static readonly Queue<KeyValuePair<int, bool>> mouseQueue = new Queue<KeyValuePair<int, bool>>();
 
         public static Vector3 mousePosition;
-        public static string inputString = string.Empty;
         /// <summary>What was typed for the next frame; null when nothing was.</summary>
         private static string nextInputString;
 
@@ -47,7 +46,6 @@ namespace UnityEngine
                 mouseHeld[i] = mouseDown[i] = false;
             }
             mousePosition = Vector3.zero;
-            inputString = string.Empty;
             nextInputString = null;
             TouchScreenKeyboard.Reset();
         }
@@ -67,7 +65,6 @@ namespace UnityEngine
                     down.Add(k.Key);
                 }
             }
-            inputString = nextInputString ?? string.Empty;
             if (nextInputString != null)
             {
                 TouchScreenKeyboard.Type(nextInputString);
@@ -82,7 +79,6 @@ namespace UnityEngine
             {
                 mouseDown[i] = false;
             }
-            inputString = string.Empty;
         }
 
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
