@@ -98,7 +98,10 @@ public partial class Building
 					AudioManager.PlaySFX("019_stone_gained");
 				}
 				
-				mOwner.Payload.Apply();
+				if (mOwner.Payload != null)
+				{
+					mOwner.Payload.Apply();
+				}
 				mOwner.Payload = null;
 				mOwner.mOverrideBuildingInfoText = localizedSentence;
 

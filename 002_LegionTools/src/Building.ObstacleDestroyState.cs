@@ -85,10 +85,9 @@ public partial class Building
 
 			// Reads the sprite name before the sprite is freed below.
 			ScenarioManager.SendTrigger(new ScenarioManager.ScenarioTrigger.ObstacleRemoved(mOwner.mCurrentSprite.Name));
-			ObjectiveEventManager.Instance().OnEventRockDemolished();
-
 			if (mOwner.mBuildingInfo.IsRockObstacle)
 			{
+				ObjectiveEventManager.Instance().OnEventRockDemolished();
 				AchievementManager.Instance().EventOnRockDestroyed();
 			}
 

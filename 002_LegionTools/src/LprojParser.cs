@@ -35,7 +35,7 @@ public class LprojParser
             string[] array = regex.Split(fileContent);
             foreach (string text in array)
             {
-                string[] array2 = text.TrimStart(new char[]
+                string[] array2 = new StringReader(text).ReadLine().TrimStart(new char[]
                 {
                     ';'
                 }).Split(new char[]

@@ -1125,7 +1125,16 @@ public class MenuManager : MonoBehaviour
             yesButton.GetComponent<Button>().SetEnabled(IsValid(name));
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                mm.ChangeState(new Profile());
+                // Escape undoes the entry as Back does; the first profile, which has no Back and no
+                // profile to go back to, only goes to the profiles.
+                if (mLastIndex != -1)
+                {
+                    OnBackClicked(null);
+                }
+                else
+                {
+                    mm.ChangeState(new Profile());
+                }
             }
             else if (IsValid(name) && (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || impl.EnterPressed))
             {
@@ -2391,6 +2400,7 @@ public class MenuManager : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 mm.ChangeState(new MainMenu());
+                return;
             }
             profilelabel.GetComponentInChildren<Renderer>().enabled = false;
             restorationTimer.Update();
@@ -2449,6 +2459,8 @@ public class MenuManager : MonoBehaviour
             RemoveText();
             mm.ToggleMenuAssets(true);
             mm.SetLORVOZAButtonsVisible(true);
+            IABAndroidManager.transactionsRestoredEvent -= TransactionRestorationSucceeded;
+            IABAndroidManager.transactionRestoreFailedEvent -= TransactionRestorationFailed;
             MenuManager.RestorePurchases();
             UnityEngine.Object.Destroy(titleObj);
         }

@@ -184,7 +184,6 @@ public class BuildingStateTests : SavedProfileTests
         TreasureFunctionnality chest;
         BaseFunctionnality.GetThisFunctionnality(treasure.BuildingFunctionnality, out chest);
         chest.TreasureFood = 50;
-        treasure.Payload = new IncomePayload(0, 0);
         BuildingStateMachine.SwitchState(BuildingStateFamilyID.Upgrade, treasure);
         Sprite sprite = (Sprite)typeof(Building).GetField("mCurrentSprite", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(treasure);
         Assert.True(sprite.IsAnimPlaying("idleclosed_bottom"));
@@ -277,6 +276,14 @@ public class BuildingStateTests : SavedProfileTests
         Assert.Empty(Parts("construction_smoke"));
         AchievementManager.Instance().SaveAchievementsToProfile();
         Assert.Equal(1, profile.RocksCleared);
+
+        // An obstacle that is no rock, removed the same way, demolishes no rock.
+        Building plant = Place(BuildingTypeID.CarnivorousPlant, 600);
+        plant.Payload = new IncomePayload(0, 0);
+        plant.SwitchState(BuildingStateID.Destroy_Obstacle);
+        UnityHost.RunSeconds(2.1f);
+        Assert.Equal(BuildingStateID.Idle_Default, StateOf(plant));
+        Assert.Equal(1, ObjectiveEventManager.Instance().GetCount("RockDemolished"));
     }
 
     [Fact]

@@ -55,9 +55,10 @@ public class LocalizationTests
     public void ParserAppliesModifiersPlatformsSubstitutesAndDuplicates()
     {
         Dictionary<string, StringSizePair> entries = LprojParser.ParseLORVOZAFormatWithFile(
-            ";UP|20|U|\nhello\nworld\n;PCONLY|30|PC|\npc text\n;SUB|40|IOS:UP|\nown text\n;UP|50||\nagain\n");
+            ";UP|20|U|\nhello\nworld\n;PCONLY|30|PC|\npc text\n;SUB|40|IOS:UP|\nown text\n;UP|50||\nagain\n;BARE|20|U\nbare text\n");
         Assert.Equal("HELLO@@WORLD", entries["UP"].str);
         Assert.Equal(20, entries["UP"].fontSize);
+        Assert.Equal("BARE TEXT", entries["BARE"].str);
         Assert.False(entries.ContainsKey("PCONLY"));
         Assert.Same(entries["UP"], entries["SUB"]);
         Assert.Contains(Logged("Error"), e => e.StartsWith("Duplicate Key (UP) - DIFFERENT TEXT"));

@@ -125,6 +125,13 @@ public class MenuTests : PlayerStartTests
         Assert.Equal("PROFILES", Title);
         Assert.Equal("Ann", SaveGameGlobals.Instance.CurrentProfile.ProfileName);
         Assert.Equal(new[] { 0 }, SaveGameGlobals.Instance.Profiles.Keys.ToArray());
+
+        // Escape undoes it as Back does.
+        ClickAt(Buttons().First(b => b.textLabel.Text == "----------"));
+        Key(KeyCode.Escape);
+        Assert.Equal("PROFILES", Title);
+        Assert.Equal("Ann", SaveGameGlobals.Instance.CurrentProfile.ProfileName);
+        Assert.Equal(new[] { 0 }, SaveGameGlobals.Instance.Profiles.Keys.ToArray());
     }
 
     [Fact]
@@ -375,6 +382,10 @@ public class MenuTests : PlayerStartTests
         Assert.Null(EtceteraWrapper.Alert);
         Click("Main menu");
         Assert.Equal("MAIN MENU", Title);
+        Click("Play");
+        Key(KeyCode.Escape);
+        Assert.Equal("MAIN MENU", Title);
+        Assert.True(GameObject.Find("ProfileLabel").GetComponentInChildren<Renderer>().enabled);
 
         SaveGameGlobals.Instance.CurrentProfile.GameSaved = "Level";
         SaveGameGlobals.Instance.CurrentProfile.IsValidResume = true;
