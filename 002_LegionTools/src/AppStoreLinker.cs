@@ -19,9 +19,8 @@ public class AppStoreLinker : MonoBehaviour, IDisposable
 		else
 		{
 			Debug.Log("LINK TO APPSTORE FOUND");
+			Application.OpenURL(mDownload.text);
 		}
-		
-		Application.OpenURL(mDownload.text);
 		
 		mDownload.Dispose();
 		mDownload = null;

@@ -20,7 +20,7 @@ public class BackgroundBaker : MonoBehaviour
 			// Copy the render target's pixels into the background texture in the material's main texture slot
 			Rect r = cam1.camera.pixelRect;
 			
-			Texture2D newTex = new Texture2D(bg1.renderer.sharedMaterial.mainTexture.width, bg1.renderer.material.mainTexture.height, TextureFormat.RGB24, false);
+			Texture2D newTex = new Texture2D(bg1.renderer.sharedMaterial.mainTexture.width, bg1.renderer.sharedMaterial.mainTexture.height, TextureFormat.RGB24, false);
 			newTex.filterMode = FilterMode.Bilinear;
 			newTex.wrapMode = TextureWrapMode.Clamp;
 			newTex.anisoLevel = 0;
@@ -28,7 +28,7 @@ public class BackgroundBaker : MonoBehaviour
 			newTex.ReadPixels(r, 0, 0, false);
 			newTex.Apply();
 			
-			bg1.renderer.material.mainTexture = newTex;
+			bg1.renderer.sharedMaterial.mainTexture = newTex;
 		}
 		else
 		{
@@ -110,7 +110,7 @@ public class BackgroundBaker : MonoBehaviour
 			
 			if(Application.isEditor)
 			{
-				if(Application.isEditor)
+				if(!PlatformConfig.IsPCMac)
 				{
 					isIphoneEditor = true;
 				}	

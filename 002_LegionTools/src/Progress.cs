@@ -358,8 +358,8 @@ public static class ProgressManager
 		public int HighestCinematicPlayable
 		{	get {
 				// Cinematics has one entry per level from index 0, so index HighestLevelCompleted
-				// gives the value for the next level; it needs at least MaxLevel + 1 entries.
-				return episode.Cinematics[HighestLevelCompleted];
+				// gives the value for the next level; levels past its end take its last entry.
+				return episode.Cinematics[Mathf.Min(HighestLevelCompleted, episode.Cinematics.Length - 1)];
 		}	}
 		
 	}

@@ -95,8 +95,8 @@ public class RectangleScript : MonoBehaviour
 		Vector3 scale;
 		if (UseCamScale)
         {
-			// Half the viewport size per axis, for a quad built in 0..1 units by default.
-			scale = new Vector3(PlatformConfig.ViewW, PlatformConfig.ViewH, 1) * 0.5f;
+			// The viewport size per axis, for a quad built in 0..1 units by default.
+			scale = new Vector3(PlatformConfig.ViewW, PlatformConfig.ViewH, 1);
 		}
 		else
         {

@@ -504,6 +504,8 @@ public class ResourceGUI : MonoBehaviour
             AudioManager.PlaySFX("003_time_up");
 			mBeetleTweenStarted = true;
 
+			// The looping pulse of TimeThresholdReached, if any, gives way to this tween.
+			UnityEngine.Object.Destroy(mBeetleTimerSprite.GetGameObject().GetComponent<UnityTween>());
             UnityTween tween = mBeetleTimerSprite.GetGameObject().AddComponent<UnityTween>();
 			// On time-up the beetle shrinks to zero and fades out together over 0.75s.
 			tween.scales = new TweenScaleObject[1];
@@ -532,6 +534,7 @@ public class ResourceGUI : MonoBehaviour
 		if (!mBeetleTweenStarted)
 		{
 			mBeetleTweenStarted = true;
+			UnityEngine.Object.Destroy(mBeetleTimerSprite.GetGameObject().GetComponent<UnityTween>());
 			UnityTween tween = mBeetleTimerSprite.GetGameObject().AddComponent<UnityTween>();	
 			tween.scales = new TweenScaleObject[1];
 					

@@ -83,9 +83,12 @@ public class UVAnimation
             // the start ends the same way a forward run does.
             if (stepDir > 0 && loopReverse)
             {
+                // The last frame was shown by the step before, so the way back starts one frame
+                // below it.
                 stepDir = -1;
-                curFrame += stepDir;
+                curFrame = Mathf.Max(curFrame + 2 * stepDir, 0);
                 spriteoid = frames[curFrame];
+                curFrame += stepDir;
             }
             else
             {

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -57,10 +59,13 @@ public class BackgroundTests
         // The four render targets of a HiDef screen are rendered; on Android each background gets the pixels in a texture of its own.
         Assert.Equal(new[] { "Render CameraRT1(Clone)", "Render CameraRT2(Clone)", "Render CameraRT3(Clone)", "Render CameraRT4(Clone)" },
             UnityHost.Recorded.Where(r => r.StartsWith("Render")).ToArray());
+        // The eclipse darkens the very materials that were baked.
+        object eclipsed = typeof(EclipseHandler).GetField("materials", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(EclipseHandler.Instance());
         for (int i = 1; i <= 4; i++)
         {
-            Texture baked = GameObject.Find("BackgroundRT" + i + "(Clone)").renderer.material.mainTexture;
-            Assert.Equal(TextureFormat.RGB24, ((Texture2D)baked).format);
+            Material material = GameObject.Find("BackgroundRT" + i + "(Clone)").renderer.sharedMaterial;
+            Assert.Equal(TextureFormat.RGB24, ((Texture2D)material.mainTexture).format);
+            Assert.Contains(material, (List<Material>)eclipsed);
             Assert.Equal(0, Count("CameraRT" + i + "(Clone)"));
         }
         Assert.Equal(0, Count("DecorContainer"));
@@ -89,15 +94,15 @@ public class BackgroundTests
 
         Assert.Equal(new Vector3(1, 0, 0), go.GetComponent<MeshFilter>().mesh.vertices[0]);
         Assert.True(go.renderer.enabled);
-        Assert.Equal(new Vector3(512, 384, 0.5f), go.transform.localScale);
-        Assert.Equal(new Vector3(100 - 512 / 3f, -50 - 384, 5), go.transform.position);
+        Assert.Equal(new Vector3(1024, 768, 1), go.transform.localScale);
+        Assert.Equal(new Vector3(100 - 1024 / 3f, -50 - 768, 5), go.transform.position);
         Assert.Equal(1, Count("BlackBorder(Clone)"));
 
         // A 3:2 screen is above the quad's ratio: hidden, fitted again, still one border.
         UnityHost.SetScreen(960, 640, 132);
         UnityHost.RunFrames(2);
         Assert.False(go.renderer.enabled);
-        Assert.Equal(new Vector3(480, 320, 0.5f), go.transform.localScale);
+        Assert.Equal(new Vector3(960, 640, 1), go.transform.localScale);
         Assert.Equal(1, Count("BlackBorder(Clone)"));
     }
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -141,6 +142,14 @@ public class ProgressTests : SavedProfileTests
         ProgressManager.OnLevelCompleted(4, false, 30);
         Assert.Equal(2, progress.HighestCinematicPlayable);
         Assert.Equal(3, Saved().HighestCinematicPlayed);
+
+        // The extra-levels build's 48 levels read the table's last entry past its end.
+        ProgressManager.EpisodeConstants main = ProgressManager.Episodes[ProgressManager.DefaultEpisodeProductIdentifier];
+        ProgressManager.Episodes.Clear();
+        ProgressManager.AddEpisode(new ProgressManager.EpisodeConstants(main.ProductIdentifier, 48, 10, Enumerable.Range(1, 5).Select(main.GetChapterMinMax).ToArray(), main.Cinematics, main.BonusLevels));
+        ProgressManager.SetCurrentEpisodeToDefault();
+        ProgressManager.OnLevelCompleted(46, false, 30);
+        Assert.Equal(10, ProgressManager.CurrentProgress.HighestCinematicPlayable);
     }
 
     [Fact]

@@ -55,7 +55,7 @@ public class SmallScriptTests : IDisposable
     }
 
     [Fact]
-    public void StoreLinkOpensTheServedLinkThenRemovesItself()
+    public void StoreLinkOpensTheServedLinkIfAnyThenRemovesItself()
     {
         foreach (string link in new[] { "market://details?id=game", string.Empty })
         {
@@ -65,7 +65,7 @@ public class SmallScriptTests : IDisposable
                 UnityHost.Recorded.Clear();
                 GameObject.Find("AppStoreLinker").GetComponent<AppStoreLinker>().LinkToAppStore();
                 Assert.True(UnityHost.RunUntil(() => GameObject.Find("AppStoreLinker").GetComponent<AppStoreLinker>() == null, 10));
-                Assert.Equal(new[] { "OpenURL " + link }, UnityHost.Recorded);
+                Assert.Equal(link.Length > 0 ? new[] { "OpenURL " + link } : new string[0], UnityHost.Recorded);
             }
         }
         Assert.Equal(new[] { "LINK TO APPSTORE FOUND", "COULD NOT FIND LINK TO APPSTORE" },

@@ -126,7 +126,7 @@ public class SpriteTests
 
         anim.Reset();
         anim.loopReverse = true;
-        Assert.Equal(new[] { 0, 1, 2, 2, 2, 1, 0 }, Play(anim, info.Spriteoids));
+        Assert.Equal(new[] { 0, 1, 2, 1, 0 }, Play(anim, info.Spriteoids));
     }
 
     [Fact]
