@@ -23,7 +23,7 @@ public static class ConfigSwitcher {
         private static string _NileChaosProductIdentifier = String.Empty;
         private static string _AchievementPrefix = String.Empty;
 
-        private static Dictionary<string, string> mIdentifierToEpisodeName;
+        private static Dictionary<string, string> mIdentifierToEpisodeName = new Dictionary<string, string>();
         private static bool mIsInit = false;
         private static bool _isFreemium;
         private static bool _fakeAppPurchase;
@@ -88,7 +88,7 @@ public static class ConfigSwitcher {
 
         /// <summary>
         /// An unknown identifier logs an error and returns "ERROR". If the config asset never
-        /// loaded, the dictionary is still null here.
+        /// loaded, the dictionary is still empty here, so every identifier is unknown.
         /// </summary>
         public static string GetEpisodeName(string identifier) {
             if (!mIsInit) {

@@ -19,7 +19,7 @@ public static class ResourceRootFolders {
         map.Add(Platform.WindowsTool, new string[] { "Tool", "Platform/Windows", "Platform/PC", "SpriteSets/PC", "SVN", "Platform/Stereo", "Platform/Common"  });
         map.Add(Platform.Web, new string[] { "Platform/Web", "Platform/Windows", "Platform/PC", "SpriteSets/PC", "SVN", "Platform/Stereo", "Platform/Common"  });
         map.Add(Platform.iPhone_HD, new string[] { "Platform/iOS_HiDef", "Platform/iOS",  "SpriteSets/iOS_HiDef", "Platform/Mobile", "SVN", iOSAudioUsed, "Platform/Common"  });
-        map.Add(Platform.iPhone_LD, new string[] { "Platform/iOS_LowDef", "Platform/iOS",  "Platform/Mobile", "SpriteSets/iOS_LowDef", "SVN", iOSAudioUsed, "Platform/Common"  });
+        map.Add(Platform.iPhone_LD, new string[] { "Platform/iOS_LowDef", "Platform/iOS",  "SpriteSets/iOS_LowDef", "Platform/Mobile", "SVN", iOSAudioUsed, "Platform/Common"  });
         // Android reuses the iOS_HiDef folders and sprite set after its own folder.
         map.Add(Platform.Android, new string[] { "Platform/Android", "Platform/iOS_HiDef", "Platform/iOS",  "SpriteSets/iOS_HiDef", "Platform/Mobile", "SVN", iOSAudioUsed, "Platform/Common"});
 	    // None is a key with a null value, so ContainsKey succeeds but the value cannot be

@@ -24,53 +24,53 @@ public class SubversionWin : RCS_Impl {
     /// counts as failure.
     /// </summary>
     public bool Checkout(string url, string path) {
-        return (ExecuteSvnCommand("checkout " + url + " " + path, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "checkout", url, path }, false) >= 0);
     }
 
     public bool Update(string path) {
-        return (ExecuteSvnCommand("update " + path, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "update", path }, false) >= 0);
     }
 
     /// <summary>
-    /// With an empty comment, no comment argument is sent. Double quotes inside the comment are
-    /// backslash-escaped so it stays inside one quoted argument.
+    /// With an empty comment, no comment argument is sent; otherwise the comment is sent whole, as
+    /// one argument.
     /// </summary>
     public bool Commit(string path, string comment) {
-        string arg = path;
+        List<string> arg = new List<string> { "commit", path };
         if (comment.Length > 0) {
-            arg += " \"" + comment.Replace("\"", "\\\"") + "\"";
+            arg.Add(comment);
         }
-        return (ExecuteSvnCommand("commit " + arg, false) >= 0);
+        return (ExecuteSvnCommand(arg.ToArray(), false) >= 0);
     }
 
     /// <summary>
     /// When steal is set, the word "steal" is passed to the tool as an extra argument.
     /// </summary>
     public bool Lock(string path, bool steal) {
-        string arg = path;
+        List<string> arg = new List<string> { "lock", path };
         if (steal) {
-            arg += " steal";
+            arg.Add("steal");
         }
-        return (ExecuteSvnCommand("lock " + arg, false) >= 0);
+        return (ExecuteSvnCommand(arg.ToArray(), false) >= 0);
     }
 
     public bool Unlock(string path) {
-        return (ExecuteSvnCommand("unlock " + path, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "unlock", path }, false) >= 0);
     }
 
     public bool Add(string path) {
-        return (ExecuteSvnCommand("add " + path, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "add", path }, false) >= 0);
     }
 
     public bool Delete(string path) {
-        return (ExecuteSvnCommand("delete " + path, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "delete", path }, false) >= 0);
     }
 
     public bool Move(string source, string destination) {
-        return (ExecuteSvnCommand("move " + source + " " + destination, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "move", source, destination }, false) >= 0);
     }
     public bool Revert(string path) {
-        return (ExecuteSvnCommand("revert " + path, false) >= 0);
+        return (ExecuteSvnCommand(new string[] { "revert", path }, false) >= 0);
     }
 
     /// <summary>
@@ -78,8 +78,9 @@ public class SubversionWin : RCS_Impl {
     /// any '\r', and a trailing newline gives an empty last entry.
     /// </summary>
     public List<string> GetLockedFiles(string url) {
-        Process myProc = new Process();
-        myProc.StartInfo.Arguments = "GetLockedFiles " + url;
+        using Process myProc = new Process();
+        myProc.StartInfo.ArgumentList.Add("GetLockedFiles");
+        myProc.StartInfo.ArgumentList.Add(url);
         myProc.StartInfo.FileName = SVN_TOOL;
         myProc.StartInfo.UseShellExecute = false;
         myProc.StartInfo.RedirectStandardOutput = true;
@@ -100,7 +101,7 @@ public class SubversionWin : RCS_Impl {
     /// Returns the raw status, so a negative value means failure rather than a revision number.
     /// </summary>
     public int CurrentRevision(string path) {
-        return ExecuteSvnCommand("currentrevision " + path, false);
+        return ExecuteSvnCommand(new string[] { "currentrevision", path }, false);
     }
 
     public static bool UpdateTool() {
@@ -124,7 +125,7 @@ public class SubversionWin : RCS_Impl {
     /// Uses the copy in SVN_TEMP_dir when the installed tool is missing or autoUpdate is set.
     /// Int32.Parse throws if the first line is missing or not an integer.
     /// </summary>
-    private static int ExecuteSvnCommand(string arg, bool autoUpdate) {
+    private static int ExecuteSvnCommand(string[] args, bool autoUpdate) {
 
         string answer = String.Empty;
 
@@ -133,8 +134,10 @@ public class SubversionWin : RCS_Impl {
             cmdToUse = SVN_TEMP_dir + SVN_EXEC_NAME;
         }
 
-        Process myProc = new Process();
-        myProc.StartInfo.Arguments = arg;
+        using Process myProc = new Process();
+        foreach (string part in args) {
+            myProc.StartInfo.ArgumentList.Add(part);
+        }
         myProc.StartInfo.FileName = cmdToUse;
         myProc.StartInfo.UseShellExecute = false;
         myProc.StartInfo.RedirectStandardOutput = true;

@@ -86,6 +86,9 @@ public class SvnToolTests : IDisposable, IClassFixture<SvnToolTests.ProjectFolde
         Assert.True(SVNUtils.CheckoutSvnDatas(out message));
         Assert.Equal("level one", File.ReadAllText(levels + "1.txt"));
         Assert.Equal(1, new SubversionWin().CurrentRevision(project + "/SVN"));
+        // A path with a space in it is one argument.
+        Assert.True(new SubversionWin().Checkout(repo, temp + "/with space"));
+        Assert.Equal("level one", File.ReadAllText(temp + "/with space/Levels/1.txt"));
 
         string other = Other();
         File.WriteAllText(other, "changed");
