@@ -75,8 +75,7 @@ public class UVAnimation
     public  bool GetNextFrame(out Spriteoid spriteoid)
     {
         // The bound lets curFrame reach frames.Count. For example, with 3 frames, curFrame 2
-        // returns frames[2] and moves to 3, and frame 3 then passes this check and reads
-        // frames[3].
+        // returns frames[2] and moves to 3, and the call after that ends the run (or turns it).
         if (curFrame + stepDir > frames.Count || curFrame + stepDir < 0)
         {
             // Only a forward step with loopReverse set turns around; a backward run that reaches
@@ -92,8 +91,10 @@ public class UVAnimation
             }
             else
             {
-                // The end frame: the last one going forward, frame 0 going backward.
-                spriteoid = stepDir > 0 ? frames[frames.Count - 1] : frames[0];
+                // The end frame, which stays the current one: the last one going forward, frame 0
+                // going backward.
+                curFrame = stepDir > 0 ? frames.Count - 1 : 0;
+                spriteoid = frames[curFrame];
                 return false;
             }
         }

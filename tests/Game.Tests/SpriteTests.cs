@@ -112,7 +112,7 @@ public class SpriteTests
     }
 
     [Fact]
-    public void ReversePlayAndLoopReverseStepBackToTheFirstFrame()
+    public void PlayEndsOnItsEndFrameEitherWayAndLoopReverseTurnsBackOnce()
     {
         AnimationInfo info = new AnimationInfo { Name = "a" };
         for (int i = 0; i < 3; i++)
@@ -127,6 +127,11 @@ public class SpriteTests
         anim.Reset();
         anim.loopReverse = true;
         Assert.Equal(new[] { 0, 1, 2, 1, 0 }, Play(anim, info.Spriteoids));
+
+        anim.Reset();
+        anim.loopReverse = false;
+        Assert.Equal(new[] { 0, 1, 2, 2 }, Play(anim, info.Spriteoids));
+        Assert.Same(info.Spriteoids[2], anim.GetCurrentFrame());
     }
 
     [Fact]
