@@ -2459,6 +2459,8 @@ public class MenuManager : MonoBehaviour
             RemoveText();
             mm.ToggleMenuAssets(true);
             mm.SetLORVOZAButtonsVisible(true);
+            // A restore still pending is given up, with its activity view.
+            EtceteraWrapper.hideActivityView();
             IABAndroidManager.transactionsRestoredEvent -= TransactionRestorationSucceeded;
             IABAndroidManager.transactionRestoreFailedEvent -= TransactionRestorationFailed;
             MenuManager.RestorePurchases();
