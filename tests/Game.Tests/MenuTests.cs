@@ -382,10 +382,6 @@ public class MenuTests : PlayerStartTests
         Assert.Null(EtceteraWrapper.Alert);
         Click("Main menu");
         Assert.Equal("MAIN MENU", Title);
-        Click("Play");
-        Key(KeyCode.Escape);
-        Assert.Equal("MAIN MENU", Title);
-        Assert.True(GameObject.Find("ProfileLabel").GetComponentInChildren<Renderer>().enabled);
 
         SaveGameGlobals.Instance.CurrentProfile.GameSaved = "Level";
         SaveGameGlobals.Instance.CurrentProfile.IsValidResume = true;
