@@ -20,18 +20,18 @@ public class MetricsCrypto {
     /// </summary>
     public void ExchangeKeys(Action callback, Action<string> errorCallback) {
         var own = ECDiffieHellman.Create(ECCurve.NamedCurves.nistP256);
-        var p = new Dictionary<string, string> {
+        var param = new Dictionary<string, string> {
             {"action", "exchangeKeys"},
             {"key", Convert.ToBase64String(own.PublicKey.ExportSubjectPublicKeyInfo())}
         };
 
-        dataEx.SendData<Dictionary<string, object>>(p, response => {
+        dataEx.SendData<Dictionary<string, object>>(param, response => {
             string session;
             byte[] key;
             try {
                 using(var other = ECDiffieHellman.Create()) {
-                    int read;
-                    other.ImportSubjectPublicKeyInfo(Convert.FromBase64String((string) response["key"]), out read);
+                    int bytesRead;
+                    other.ImportSubjectPublicKeyInfo(Convert.FromBase64String((string) response["key"]), out bytesRead);
                     key = own.DeriveKeyFromHash(other.PublicKey, HashAlgorithmName.SHA256);
                 }
                 session = (string) response["session"];
