@@ -170,9 +170,9 @@ public class MetricsManagerScript: MonoBehaviour {
 			ParseClientConfig(response);
 		},error => {
 			cachedConfig = true;
-			string jsonstring = PlayerPrefs.GetString("ClientConfig", string.Empty);
-			Dictionary<string, object> dic = Json.Deserialize(jsonstring) as Dictionary<string, object>;
-			ParseClientConfig(dic);
+			string savedJson = PlayerPrefs.GetString("ClientConfig", string.Empty);
+			Dictionary<string, object> savedConfig = Json.Deserialize(savedJson) as Dictionary<string, object>;
+			ParseClientConfig(savedConfig);
 		});
 	}
 
@@ -192,8 +192,8 @@ public class MetricsManagerScript: MonoBehaviour {
             var metricsList = config["metrics"] as List<object>;
             if(metricsList != null) {
                 // Each entry is cast directly to long; a non-integer entry throws.
-                foreach(long m in metricsList) {
-                    activeMetrics.Add((int) m);
+                foreach(long metricId in metricsList) {
+                    activeMetrics.Add((int) metricId);
                 }
             }
         }
@@ -202,8 +202,8 @@ public class MetricsManagerScript: MonoBehaviour {
         if(config.ContainsKey("coupons") && !config.ContainsKey("couponFlags")) {
             var couponList = config["coupons"] as List<object>;
             if(couponList != null) {
-                foreach(string s in couponList) {
-                    coupons[s] = 0;
+                foreach(string code in couponList) {
+                    coupons[code] = 0;
                 }
             }
         }
@@ -212,29 +212,29 @@ public class MetricsManagerScript: MonoBehaviour {
             var couponDict = config["couponFlags"] as Dictionary<string, object>;
             if(couponDict != null) {
                 foreach(KeyValuePair<string, object> kvp in couponDict) {
-                    int flag;
+                    int couponFlag;
                     // Flags that do not parse as int are skipped.
-                    if(Int32.TryParse(kvp.Value.ToString(), out flag)) {
-                        coupons[kvp.Key] = flag;
+                    if(Int32.TryParse(kvp.Value.ToString(), out couponFlag)) {
+                        coupons[kvp.Key] = couponFlag;
                     }
                 }
             }
         }
 
         if(config.ContainsKey ("banners")) {
-            var banner = config["banners"] as List<object>;
-            if(banner != null) {
+            var bannerList = config["banners"] as List<object>;
+            if(bannerList != null) {
                 // Every banner must carry all six keys with exactly these types, or the cast
                 // throws.
-                foreach(Dictionary<string,object> dict in banner) {
-                    var b = new Banner();
-                    b.checksum = (string) dict["checksum"];
-                    b.width = (long) dict["width"];
-                    b.height = (long) dict["height"];
-                    b.imageUrl = (string) dict["imageUrl"];
-                    b.targetUrl = (string) dict["targetUrl"];
-                    b.bannerId = (long) dict["bannerId"];
-                    banners.Add(b);
+                foreach(Dictionary<string,object> bannerData in bannerList) {
+                    var banner = new Banner();
+                    banner.checksum = (string) bannerData["checksum"];
+                    banner.width = (long) bannerData["width"];
+                    banner.height = (long) bannerData["height"];
+                    banner.imageUrl = (string) bannerData["imageUrl"];
+                    banner.targetUrl = (string) bannerData["targetUrl"];
+                    banner.bannerId = (long) bannerData["bannerId"];
+                    banners.Add(banner);
                 }
             }
         }
@@ -305,7 +305,7 @@ public class MetricsManagerScript: MonoBehaviour {
     /// Timestamp uses local time and the current culture format, unlike the invariant formats of
     /// the other fields.
     /// </summary>
-    private void CreateMetricQuery(int metric, string val, int selector) {
+    private void CreateMetricQuery(int metric, string value, int selector) {
         if(!activeMetrics.Contains(metric)) {
             return;
         }
@@ -314,7 +314,7 @@ public class MetricsManagerScript: MonoBehaviour {
             {"device", GUID},
             {"action", "event"},
             {"event", metric.ToString(CultureInfo.InvariantCulture)},
-            {"value", val},
+            {"value", value},
             {"timestamp", DateTime.Now.ToString()},
             {"frame", Time.frameCount.ToString(CultureInfo.InvariantCulture)},
             {"selector", selector.ToString(CultureInfo.InvariantCulture)},
@@ -347,14 +347,14 @@ public class MetricsManagerScript: MonoBehaviour {
     }
 
     public static void RedeemCoupon(string code, Action<string,int> callback, Action<string> errorCallback) {
-        var p = new Dictionary<string, string> {
+        var param = new Dictionary<string, string> {
             {"action", "redeemCoupon"},
             {"device", GUID},
             {"code", code },
-            {"group", ((int) Metrics.CurrentGroup).ToString()}
+            {"group", Metrics.CurrentGroup.ToString()}
         };
 
-        DataEx.SendData<Dictionary<string,object>>(p, response => {
+        DataEx.SendData<Dictionary<string,object>>(param, response => {
             // A missing or empty coupon reports the same error text.
             if(!response.ContainsKey("coupon")) {
                 if(errorCallback != null) {
@@ -362,16 +362,16 @@ public class MetricsManagerScript: MonoBehaviour {
                 }
                 return;
             }
-            var c = (string) response["coupon"];
-            if(!String.IsNullOrEmpty(c)) {
-                int f = 0;
+            var coupon = (string) response["coupon"];
+            if(!String.IsNullOrEmpty(coupon)) {
+                int couponFlag = 0;
                 if(response.ContainsKey("couponFlag")) {
                     // The flag stays 0 if missing or unparsable.
-                    Int32.TryParse(response["couponFlag"].ToString(), out f);
+                    Int32.TryParse(response["couponFlag"].ToString(), out couponFlag);
                 }
-                _instance.coupons[c] = f;
+                _instance.coupons[coupon] = couponFlag;
                 if(callback != null) {
-                    callback(c, f);
+                    callback(coupon, couponFlag);
                 }
             } else {
                 if(errorCallback != null) {
@@ -390,7 +390,7 @@ public class MetricsManagerScript: MonoBehaviour {
     }
     
     private void SendDeviceInfos() {
-        var p = new Dictionary<string, string> {
+        var param = new Dictionary<string, string> {
             {"device", GUID},
             {"action", "device"},
             {"os",SystemInfo.operatingSystem},
@@ -399,27 +399,27 @@ public class MetricsManagerScript: MonoBehaviour {
             {"model", SystemInfo.deviceModel}
         };
 
-        DataEx.SendQueueableData(p);
+        DataEx.SendQueueableData(param);
     }
 
     /// <summary>
     /// Neither array may be null; empty arrays leave the parameter out.
     /// </summary>
     public static void GetCustomTable(string tableName, string[] fields, string[] constraints, Action<List<object>> callback, Action<string> errorCallback) {
-        var p = new Dictionary<string,string>() {
+        var param = new Dictionary<string,string>() {
             {"action", "getCustomTable"},
-            {"group", ((int)Metrics.CurrentGroup).ToString()},
+            {"group", Metrics.CurrentGroup.ToString()},
             {"table", tableName}
         };
 
         if(fields.Length > 0) {
-            p["fields"] = String.Join(",", fields);
+            param["fields"] = String.Join(",", fields);
         }
         if(constraints.Length > 0) {
-            p["constraints"] = String.Join(",", constraints);
+            param["constraints"] = String.Join(",", constraints);
         }
 
-        DataEx.SendData<List<object>>(p, response => {
+        DataEx.SendData<List<object>>(param, response => {
                 if(callback != null) {
                     callback(response);
                 }
@@ -427,13 +427,13 @@ public class MetricsManagerScript: MonoBehaviour {
     }
 
     public static void RegisterNewsletter(string email) {
-        var p = new Dictionary<string, string> {
+        var param = new Dictionary<string, string> {
             {"action", "newsletter"},
             {"email", email },
             {"appid", NewsletterAppId }
         };
 
-        DataEx.SendQueueableData(p);
+        DataEx.SendQueueableData(param);
     }
 
     public static void ExchangeKeys(System.Action callback, System.Action<String> errorCallback) {
