@@ -94,9 +94,9 @@ public class MetricsGUID
         var crcMemory = new MemoryStream();
         var writer = new BinaryWriter(crcMemory);
 
-        foreach (var n in NetworkInterface.GetAllNetworkInterfaces()) {
-            if (n.NetworkInterfaceType == NetworkInterfaceType.Ethernet) {
-                writer.Write(n.GetPhysicalAddress().GetAddressBytes());
+        foreach (var networkInterface in NetworkInterface.GetAllNetworkInterfaces()) {
+            if (networkInterface.NetworkInterfaceType == NetworkInterfaceType.Ethernet) {
+                writer.Write(networkInterface.GetPhysicalAddress().GetAddressBytes());
             }
         }
 
@@ -108,12 +108,12 @@ public class MetricsGUID
             return null;
 
         var checksumBytes = new byte[16];
-        var addrByte = 0;
-        foreach(var b in crcMemory.ToArray()) {
+        var byteIndex = 0;
+        foreach(var addressByte in crcMemory.ToArray()) {
             // Folds the address bytes into 16 bytes by XOR, wrapping every 16 bytes; e.g. byte 17
             // lands on slot 1.
-            checksumBytes[addrByte & 15] ^= b; //0x0F
-            ++addrByte;
+            checksumBytes[byteIndex & 15] ^= addressByte; //0x0F
+            ++byteIndex;
         }
         return new Guid(checksumBytes).ToString();
     }
