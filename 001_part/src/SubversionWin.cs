@@ -36,22 +36,22 @@ public class SubversionWin : RCS_Impl {
     /// one argument.
     /// </summary>
     public bool Commit(string path, string comment) {
-        List<string> arg = new List<string> { "commit", path };
+        List<string> args = new List<string> { "commit", path };
         if (comment.Length > 0) {
-            arg.Add(comment);
+            args.Add(comment);
         }
-        return (ExecuteSvnCommand(arg.ToArray(), false) >= 0);
+        return (ExecuteSvnCommand(args.ToArray(), false) >= 0);
     }
 
     /// <summary>
     /// When steal is set, the word "steal" is passed to the tool as an extra argument.
     /// </summary>
     public bool Lock(string path, bool steal) {
-        List<string> arg = new List<string> { "lock", path };
+        List<string> args = new List<string> { "lock", path };
         if (steal) {
-            arg.Add("steal");
+            args.Add("steal");
         }
-        return (ExecuteSvnCommand(arg.ToArray(), false) >= 0);
+        return (ExecuteSvnCommand(args.ToArray(), false) >= 0);
     }
 
     public bool Unlock(string path) {
@@ -87,11 +87,11 @@ public class SubversionWin : RCS_Impl {
         myProc.StartInfo.CreateNoWindow = true;
         myProc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
         myProc.Start();
-        int retValue = Int32.Parse(myProc.StandardOutput.ReadLine());
+        int status = Int32.Parse(myProc.StandardOutput.ReadLine());
         string answer = myProc.StandardOutput.ReadToEnd();
         myProc.WaitForExit();
 
-        if (retValue != -1) {
+        if (status != -1) {
             Debug.Log(answer);
         }
         return new List<string>(answer.Split('\n'));
@@ -144,15 +144,15 @@ public class SubversionWin : RCS_Impl {
         myProc.StartInfo.CreateNoWindow = true;
         myProc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
         myProc.Start();
-        int retValue = Int32.Parse(myProc.StandardOutput.ReadLine());
+        int status = Int32.Parse(myProc.StandardOutput.ReadLine());
         // Output is read to the end before WaitForExit, so a long reply cannot fill the pipe and
         // stall the child.
         answer = myProc.StandardOutput.ReadToEnd();
         myProc.WaitForExit();
 
-        if (retValue != -1) {
+        if (status != -1) {
             Debug.Log(answer);
         }
-        return retValue;
+        return status;
     }
 }
