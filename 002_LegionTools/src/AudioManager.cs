@@ -17,10 +17,10 @@ public class AudioManager : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = new GameObject("AudioManager");
-		DontDestroyOnLoad(gameObject);
-		gameObject.AddComponent<AudioSource>();
-		instance = gameObject.AddComponent<AudioManager>();
+		GameObject managerObject = new GameObject("AudioManager");
+		DontDestroyOnLoad(managerObject);
+		managerObject.AddComponent<AudioSource>();
+		instance = managerObject.AddComponent<AudioManager>();
 	}
 
 	/// <summary>

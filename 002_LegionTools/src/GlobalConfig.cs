@@ -16,13 +16,13 @@ public class GlobalConfig : MonoBehaviour
 
 	public static GlobalConfig GetOrCreate()
 	{
-		GameObject gameObject = GameObject.Find(typeof(GlobalConfig).ToString());
-		if (gameObject == null)
+		GameObject configObject = GameObject.Find(typeof(GlobalConfig).ToString());
+		if (configObject == null)
 		{
-			gameObject = new GameObject(typeof(GlobalConfig).ToString());
-			return gameObject.AddComponent<GlobalConfig>();
+			configObject = new GameObject(typeof(GlobalConfig).ToString());
+			return configObject.AddComponent<GlobalConfig>();
 		}
-		return gameObject.GetComponent<GlobalConfig>();
+		return configObject.GetComponent<GlobalConfig>();
 	}
 
 	private void Awake()

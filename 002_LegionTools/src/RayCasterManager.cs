@@ -19,9 +19,9 @@ public class RayCasterManager : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = new GameObject("RayCasterManager");
-		DontDestroyOnLoad(gameObject);
-		instance = gameObject.AddComponent<RayCasterManager>();
+		GameObject managerObject = new GameObject("RayCasterManager");
+		DontDestroyOnLoad(managerObject);
+		instance = managerObject.AddComponent<RayCasterManager>();
 	}
 
 	/// <summary>
