@@ -15,11 +15,11 @@ public class DelayedScreenshot : MonoBehaviour
 	{
 		if(mFrameCount == 40)
 		{
-			string[] commands = CommandLineArguments.GetCommandLineArgs();
+			string[] args = CommandLineArguments.GetCommandLineArgs();
 			
-			if(commands.Length > 1)
+			if(args.Length > 1)
 			{
-				if (commands[1].ToLower() == "screenshot")
+				if (args[1].ToLower() == "screenshot")
 				{
 					Debug.Log("Screenshot taken : Level-" + LoadLevelHelper.ParamObject.mLevelToLoad);
 					Application.CaptureScreenshot (Environment.CurrentDirectory + "/Screenshot/Level-" + LoadLevelHelper.ParamObject.mLevelToLoad + ".png");
