@@ -1907,9 +1907,9 @@ public class MenuManager : MonoBehaviour
 
         private GameObject CreateMessage(Vector3 pos, string locale)
         {
-            GameObject gameObject = new GameObject(locale);
-            gameObject.transform.position = pos;
-            TextLabel textLabel = gameObject.AddComponent<TextLabel>();
+            GameObject labelObject = new GameObject(locale);
+            labelObject.transform.position = pos;
+            TextLabel textLabel = labelObject.AddComponent<TextLabel>();
             textLabel.text = locale;
             textLabel.characterSize = 28;
             textLabel.textFromLocal = true;
@@ -1920,7 +1920,7 @@ public class MenuManager : MonoBehaviour
             textLabel.WrapText = true;
             textLabel.MaxWidth = 270f;
             textLabel.Recreate();
-            return gameObject;
+            return labelObject;
         }
 
         public virtual void EnterState(MenuManager mm)
@@ -2061,9 +2061,9 @@ public class MenuManager : MonoBehaviour
 
         private void CreateText()
         {
-            GameObject gameObject = new GameObject("Text");
-            gameObject.transform.position = new Vector3(638f, -350f, -870f);
-            text = gameObject.AddComponent<TextLabel>();
+            GameObject textObject = new GameObject("Text");
+            textObject.transform.position = new Vector3(638f, -350f, -870f);
+            text = textObject.AddComponent<TextLabel>();
             text.text = LocalizationManager.GetLocalizedText("RATE_SCREEN_TEXT").str;
             text.characterSize = LocalizationManager.GetLocalizedText("RATE_SCREEN_TEXT").fontSize;
             text.textFromLocal = false;
@@ -2184,9 +2184,9 @@ public class MenuManager : MonoBehaviour
 
         private void CreateText()
         {
-            GameObject gameObject = new GameObject("Text");
-            gameObject.transform.position = new Vector3(606f, -174f, -870f);
-            text = gameObject.AddComponent<TextLabel>();
+            GameObject textObject = new GameObject("Text");
+            textObject.transform.position = new Vector3(606f, -174f, -870f);
+            text = textObject.AddComponent<TextLabel>();
             text.text = LocalizationManager.GetLocalizedText("PURCHASE_THANKS").str;
             text.characterSize = LocalizationManager.GetLocalizedText("PURCHASE_THANKS").fontSize;
             text.textFromLocal = false;
@@ -2331,8 +2331,8 @@ public class MenuManager : MonoBehaviour
                 BlooBuzzChannelContainer.Enabled = false;
             }
             AdManagerScript.HideAd();
-            float x = 20f;
-            float y = 20f;
+            float offsetX = 20f;
+            float offsetY = 20f;
             this.mm = mm;
             restorationTimer = new global::Timer();
             CreateText();
@@ -2345,12 +2345,12 @@ public class MenuManager : MonoBehaviour
             mm.SetTitle(string.Empty);
             CreateTitle();
             profilelabel = GameObject.Find("ProfileLabel");
-            buyButton = mm.CreateBuyItNowButton(new Vector2(575f + x, 346f + y), LocalizationManager.GetLocalizedText("BUY"), null);
+            buyButton = mm.CreateBuyItNowButton(new Vector2(575f + offsetX, 346f + offsetY), LocalizationManager.GetLocalizedText("BUY"), null);
             EpisodeButton episodeButton = CreateEpisodeButton(buyButton);
             episodeButton.gamecontent = dlc;
             episodeButton.reloadDelegate = Reload;
-            alreadyPurchasedButton = mm.CreateButton(new Vector2(575f + x, 436f + y), "ALREADY_PURCHASED", new Button.ButtonEmptyDelegate(OnAlreadyPurchasedClicked));
-            Vector2 position = new Vector2(575f + x, 504f + y);
+            alreadyPurchasedButton = mm.CreateButton(new Vector2(575f + offsetX, 436f + offsetY), "ALREADY_PURCHASED", new Button.ButtonEmptyDelegate(OnAlreadyPurchasedClicked));
+            Vector2 position = new Vector2(575f + offsetX, 504f + offsetY);
             // The demo button appears only for the base content on a repeat visit. Its text is
             // formatted with 8, the same level limit used by the main menu.
             if (dlc.SaveGameIndex == 0 && !firstTime)
@@ -2363,10 +2363,10 @@ public class MenuManager : MonoBehaviour
             {
                 exitButton = mm.CreateButton(position, "MAIN_MENU", new Button.ButtonEmptyDelegate(OnBackClicked));
             }
-            float mZ = -870f;
-            buyButton.GetComponent<Button>().SetZ(mZ);
-            alreadyPurchasedButton.GetComponent<Button>().SetZ(mZ);
-            exitButton.GetComponent<Button>().SetZ(mZ);
+            float buttonZ = -870f;
+            buyButton.GetComponent<Button>().SetZ(buttonZ);
+            alreadyPurchasedButton.GetComponent<Button>().SetZ(buttonZ);
+            exitButton.GetComponent<Button>().SetZ(buttonZ);
             // The other two buttons are handed to the purchase button, presumably so that it can
             // disable them during a purchase.
             episodeButton.buttons.Add(alreadyPurchasedButton.GetComponent<Button>());
@@ -2376,9 +2376,9 @@ public class MenuManager : MonoBehaviour
             Update(mm);
         }
 
-        private static EpisodeButton CreateEpisodeButton(GameObject obj)
+        private static EpisodeButton CreateEpisodeButton(GameObject buttonObject)
         {
-            return obj.AddComponent<EpisodeButtonAndroid>();
+            return buttonObject.AddComponent<EpisodeButtonAndroid>();
         }
 
         private IEnumerator DoReload()
@@ -2499,9 +2499,9 @@ public class MenuManager : MonoBehaviour
 
         private void CreateText()
         {
-            GameObject gameObject = new GameObject("Text");
-            gameObject.transform.position = new Vector3(606f, -174f, -870f);
-            text = gameObject.AddComponent<TextLabel>();
+            GameObject textObject = new GameObject("Text");
+            textObject.transform.position = new Vector3(606f, -174f, -870f);
+            text = textObject.AddComponent<TextLabel>();
             // Only slots 0 and 1 have text. Any other slot logs an error and leaves the text
             // empty.
             if (dlc.SaveGameIndex == 0)
@@ -2619,9 +2619,9 @@ public class MenuManager : MonoBehaviour
             };
             foreach (EpisodesManager.GameContent content in EpisodesManager.Instance.ContentList)
             {
-                Button component = mm.CreateEpisodeButton(positions[index++], LocalizationManager.GetLocalizedText(content.ProductIdentifier), OnEpisodeClicked, content).GetComponent<Button>();
-                purchaseButtons.Add(component);
-                buttonConfigMap.Add(component, content);
+                Button episodeButton = mm.CreateEpisodeButton(positions[index++], LocalizationManager.GetLocalizedText(content.ProductIdentifier), OnEpisodeClicked, content).GetComponent<Button>();
+                purchaseButtons.Add(episodeButton);
+                buttonConfigMap.Add(episodeButton, content);
             }
         }
 
@@ -2759,45 +2759,45 @@ public class MenuManager : MonoBehaviour
 
         private GameObject CreateVolumeButton(Vector2 position, string symbol, Button.ButtonEmptyDelegate buttonDelegate)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-            Button component = gameObject.GetComponent<Button>();
-            component.Init("button_main_small_normal", "button_main_small_down", "button_main_small_rollover", "button_main_small_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(symbol, 28)));
-            component.OnButtonClicked += buttonDelegate;
-            return gameObject;
+            GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            Button button = buttonObject.GetComponent<Button>();
+            button.Init("button_main_small_normal", "button_main_small_down", "button_main_small_rollover", "button_main_small_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(symbol, 28)));
+            button.OnButtonClicked += buttonDelegate;
+            return buttonObject;
         }
 
         private GameObject CreateToggleButton(Vector2 position, string symbol, Button.ButtonEmptyDelegate buttonDelegate)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-            Button component = gameObject.GetComponent<Button>();
-            component.Init("button_main_small_normal", "button_main_small_down", "button_main_small_rollover", "button_main_small_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(symbol, 28)));
-            component.textLabel.Text = symbol;
-            component.OnButtonClicked += buttonDelegate;
-            return gameObject;
+            GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            Button button = buttonObject.GetComponent<Button>();
+            button.Init("button_main_small_normal", "button_main_small_down", "button_main_small_rollover", "button_main_small_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(symbol, 28)));
+            button.textLabel.Text = symbol;
+            button.OnButtonClicked += buttonDelegate;
+            return buttonObject;
         }
 
         private GameObject CreateCheckBox(Vector2 position, Button.ButtonEmptyDelegate buttonDelegate, bool isChecked)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-            Button component = gameObject.GetComponent<Button>();
+            GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            Button button = buttonObject.GetComponent<Button>();
             if (isChecked)
             {
-                component.Init("checkbox_on", "checkbox_on", "checkbox_on", "checkbox_on", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(string.Empty, 28)));
+                button.Init("checkbox_on", "checkbox_on", "checkbox_on", "checkbox_on", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(string.Empty, 28)));
             }
             else
             {
-                component.Init("checkbox_off", "checkbox_off", "checkbox_off", "checkbox_off", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(string.Empty, 28)));
+                button.Init("checkbox_off", "checkbox_off", "checkbox_off", "checkbox_off", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(string.Empty, 28)));
             }
-            component.textLabel.Text = string.Empty;
-            component.OnButtonClicked += buttonDelegate;
-            return gameObject;
+            button.textLabel.Text = string.Empty;
+            button.OnButtonClicked += buttonDelegate;
+            return buttonObject;
         }
 
         private GameObject CreateSubtitle(Vector3 pos, string locale)
         {
-            GameObject gameObject = new GameObject(locale);
-            gameObject.transform.position = pos;
-            TextLabel textLabel = gameObject.AddComponent<TextLabel>();
+            GameObject subtitleObject = new GameObject(locale);
+            subtitleObject.transform.position = pos;
+            TextLabel textLabel = subtitleObject.AddComponent<TextLabel>();
             textLabel.text = locale;
             textLabel.characterSize = 28;
             textLabel.textFromLocal = true;
@@ -2808,7 +2808,7 @@ public class MenuManager : MonoBehaviour
             textLabel.WrapText = false;
             textLabel.MaxWidth = 0f;
             textLabel.Recreate();
-            return gameObject;
+            return subtitleObject;
         }
 
         private GameObject CreateBox(Vector2 pos)
@@ -2824,11 +2824,11 @@ public class MenuManager : MonoBehaviour
                 pressedScale = 0.9f,
                 textFromLocal = false
             };
-            GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-            Button component = gameObject.GetComponent<Button>();
-            component.Init("button_main_counter", "button_main_counter", "button_main_counter", "button_main_counter", pos, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, editableLabel);
-            component.OverEnabled = false;
-            return gameObject;
+            GameObject boxObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            Button boxButton = boxObject.GetComponent<Button>();
+            boxButton.Init("button_main_counter", "button_main_counter", "button_main_counter", "button_main_counter", pos, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, editableLabel);
+            boxButton.OverEnabled = false;
+            return boxObject;
         }
 
         public void EnterState(MenuManager mm)
@@ -2928,46 +2928,46 @@ public class MenuManager : MonoBehaviour
 
         public static string LoadVersion()
         {
-            string text = LocalizationManager.GetLocalizedText("VERSION").str;
+            string version = LocalizationManager.GetLocalizedText("VERSION").str;
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                text += WSUtils.GetBundleVersion();
+                version += WSUtils.GetBundleVersion();
             }
             else
             {
-                TextAsset textAsset = AssetLoader.Load<TextAsset>("Configs/Version");
-                List<Node> list = new List<Node>();
-                if (textAsset != null)
+                TextAsset versionAsset = AssetLoader.Load<TextAsset>("Configs/Version");
+                List<Node> versionNodes = new List<Node>();
+                if (versionAsset != null)
                 {
-                    list = ConfigManager.getConfig(textAsset);
+                    versionNodes = ConfigManager.getConfig(versionAsset);
                 }
-                foreach (Node item in list)
+                foreach (Node node in versionNodes)
                 {
-                    switch (item.name)
+                    switch (node.name)
                     {
                         case "MAJOR":
-                            text += (item as ValueNode).value;
-                            text += ".";
+                            version += (node as ValueNode).value;
+                            version += ".";
                             break;
                         case "MINOR":
-                            text += (item as ValueNode).value;
-                            text += ".";
+                            version += (node as ValueNode).value;
+                            version += ".";
                             break;
                         case "SVN_REVISION":
-                            text += (item as ValueNode).value;
-                            text += ".";
+                            version += (node as ValueNode).value;
+                            version += ".";
                             break;
                         case "ASSET_SERVER_REVISION":
-                            text += (item as ValueNode).value;
+                            version += (node as ValueNode).value;
                             break;
                     }
                 }
                 if (ConfigSwitcher.VersionTag != string.Empty)
                 {
-                    text += $" ({ConfigSwitcher.VersionTag})";
+                    version += $" ({ConfigSwitcher.VersionTag})";
                 }
             }
-            return text;
+            return version;
         }
 
         /// <summary>
@@ -2979,13 +2979,13 @@ public class MenuManager : MonoBehaviour
             if (waitingForResponse)
             {
                 EtceteraWrapper.showActivityView(LocalizationManager.GetLocalizedText("COUPON_VALIDATING").str, deterministic: true);
-                MetricsManagerScript.RedeemCoupon(coupon.ToUpper(), delegate(string config, int val)
+                MetricsManagerScript.RedeemCoupon(coupon.ToUpper(), delegate(string config, int couponFlag)
                 {
                     EtceteraWrapper.hideActivityView();
                     EtceteraWrapper.showAlertWithTitleMessageAndButton(string.Empty, LocalizationManager.GetLocalizedText("COUPON_THANK").str, LocalizationManager.GetLocalizedText("OK").str);
                     // The coupon is applied only after the server accepts it. Errors are logged
                     // only in debug builds.
-                    Coupons.ApplyCoupon(config, val);
+                    Coupons.ApplyCoupon(config, couponFlag);
                 }, delegate(string error)
                 {
                     EtceteraWrapper.hideActivityView();
@@ -3079,9 +3079,9 @@ public class MenuManager : MonoBehaviour
                 return;
             }
             LORVOZAAdBinding.Stop();
-            string arg = "http://click.linksynergy.com/fs-bin/click?id=YOUR_AFFILIATE_ID&subid=&offerid=146261.1&type=10&tmpid=3909&u1=tellafriend0cavemansprophecy&RD_PARM1=http%3A%2F%2Fitunes.apple.com%2Fus%2Fapp%2Ftime-builders-cavemans-prophecy%2FidYOUR_APP_ID_1%3Fmt%3D8";
-            string arg2 = "http://click.linksynergy.com/fs-bin/click?id=YOUR_AFFILIATE_ID&subid=&offerid=146261.1&type=10&tmpid=3909&u1=tellafriend0cavemansprophecy&RD_PARM1=http%3A%2F%2Fitunes.apple.com%2Fus%2Fapp%2Ftime-builders-cavemans-prophecy%2FidYOUR_APP_ID_2%3Fmt%3D8";
-            string body = string.Format(LocalizationManager.GetLocalizedText("TELL_A_FRIEND_BODY").str, arg, arg2);
+            string firstAppLink = "http://click.linksynergy.com/fs-bin/click?id=YOUR_AFFILIATE_ID&subid=&offerid=146261.1&type=10&tmpid=3909&u1=tellafriend0cavemansprophecy&RD_PARM1=http%3A%2F%2Fitunes.apple.com%2Fus%2Fapp%2Ftime-builders-cavemans-prophecy%2FidYOUR_APP_ID_1%3Fmt%3D8";
+            string secondAppLink = "http://click.linksynergy.com/fs-bin/click?id=YOUR_AFFILIATE_ID&subid=&offerid=146261.1&type=10&tmpid=3909&u1=tellafriend0cavemansprophecy&RD_PARM1=http%3A%2F%2Fitunes.apple.com%2Fus%2Fapp%2Ftime-builders-cavemans-prophecy%2FidYOUR_APP_ID_2%3Fmt%3D8";
+            string body = string.Format(LocalizationManager.GetLocalizedText("TELL_A_FRIEND_BODY").str, firstAppLink, secondAppLink);
             EtceteraWrapper.showMailComposer(string.Empty, LocalizationManager.GetLocalizedText("TELL_A_FRIEND_TITLE").str, body, isHTML: true);
         }
 
@@ -3092,8 +3092,7 @@ public class MenuManager : MonoBehaviour
                 EtceteraWrapper.showAlertWithTitleMessageAndButton(LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_TITLE").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BODY").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BUTTON").str);
                 return;
             }
-            string text = LocalizationManager.GetLocalizedText("TERMS_OF_USE_URL").str;
-            WSViewBindings.OpenBrowser(text);
+            WSViewBindings.OpenBrowser(LocalizationManager.GetLocalizedText("TERMS_OF_USE_URL").str);
             mm.StartCoroutine(mm.invalidateLORVOZAButtons());
         }
 
@@ -3104,8 +3103,7 @@ public class MenuManager : MonoBehaviour
                 EtceteraWrapper.showAlertWithTitleMessageAndButton(LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_TITLE").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BODY").str, LocalizationManager.GetLocalizedText("NETWORK_UNAVAILABLE_BUTTON").str);
                 return;
             }
-            string text = LocalizationManager.GetLocalizedText("PRIVACY_POLICY_URL").str;
-            WSViewBindings.OpenBrowser(text);
+            WSViewBindings.OpenBrowser(LocalizationManager.GetLocalizedText("PRIVACY_POLICY_URL").str);
             mm.StartCoroutine(mm.invalidateLORVOZAButtons());
         }
 
