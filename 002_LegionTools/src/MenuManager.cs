@@ -3179,7 +3179,7 @@ public class MenuManager : MonoBehaviour
 
     private static readonly Color textColor = new Color(0.49019608f, 0.019607844f, 0f, 1f);
 
-    private HashSet<Renderer> rend = new HashSet<Renderer>();
+    private HashSet<Renderer> menuRenderers = new HashSet<Renderer>();
 
     private static Vector2 Offset3_2 => new Vector2(32f, -62f) + Vector2.right * -16f;
 
@@ -3222,8 +3222,7 @@ public class MenuManager : MonoBehaviour
 
     public void ForceCatEyeAnim()
     {
-        MenuGUIAnimatedObject.MenuAnimation[] mAnimationArray = mGUIManager.CatEyeAnimation.mAnimationArray;
-        foreach (MenuGUIAnimatedObject.MenuAnimation menuAnimation in mAnimationArray)
+        foreach (MenuGUIAnimatedObject.MenuAnimation menuAnimation in mGUIManager.CatEyeAnimation.mAnimationArray)
         {
             menuAnimation.ForceAnim = true;
         }
@@ -3250,9 +3249,9 @@ public class MenuManager : MonoBehaviour
 
     private void CreateTitle()
     {
-        GameObject gameObject = new GameObject("Title");
-        gameObject.transform.position = new Vector3(737f, -138f, -800f);
-        title = gameObject.AddComponent<TextLabel>();
+        GameObject titleObject = new GameObject("Title");
+        titleObject.transform.position = new Vector3(737f, -138f, -800f);
+        title = titleObject.AddComponent<TextLabel>();
         title.text = string.Empty;
         title.characterSize = 32;
         title.textFromLocal = false;
@@ -3273,8 +3272,8 @@ public class MenuManager : MonoBehaviour
     {
         LORVOZAManager.Init();
         GameObject backgroundPrefab = AssetLoader.Load<GameObject>("Prefabs/BackgroundMenu");
-        GameObject gameObject = UnityEngine.Object.Instantiate(backgroundPrefab) as GameObject;
-        gameObject.name = "BackgroundScene3D";
+        GameObject background = UnityEngine.Object.Instantiate(backgroundPrefab) as GameObject;
+        background.name = "BackgroundScene3D";
     }
 
     /// <summary>
@@ -3303,10 +3302,10 @@ public class MenuManager : MonoBehaviour
         CreateAndroidButtons();
         // The requested menu is read and then cleared, so the next load of this scene falls back
         // to the default choice unless a caller sets mMenuToLoad again.
-        string mMenuToLoad = LoadLevelHelper.ParamObject.mMenuToLoad;
+        string menuToLoad = LoadLevelHelper.ParamObject.mMenuToLoad;
         LoadLevelHelper.ParamObject.mMenuToLoad = string.Empty;
         State state = null;
-        switch (mMenuToLoad)
+        switch (menuToLoad)
         {
             case "Credits":
                 state = new Credits();
@@ -3432,9 +3431,9 @@ public class MenuManager : MonoBehaviour
         StartCoroutine(invalidateLORVOZAButtons());
         bool mustShowNewsletter = iOSIconsBinding.MustShowNewsletterSubscriptionButton();
         bool noNetwork = !NetworkUtils.isNetworkAvailable();
-        Hashtable hashtable = new Hashtable();
-        hashtable.Add("Status", mustShowNewsletter ? 3 : (noNetwork ? 2 : 1));
-        FlurryLibBinding.LogEventWithParameters("iSplash_btn_sent", hashtable);
+        Hashtable eventParameters = new Hashtable();
+        eventParameters.Add("Status", mustShowNewsletter ? 3 : (noNetwork ? 2 : 1));
+        FlurryLibBinding.LogEventWithParameters("iSplash_btn_sent", eventParameters);
     }
 
     private void OnEnable()
@@ -3468,27 +3467,27 @@ public class MenuManager : MonoBehaviour
 
     private GameObject CreateEpisodeButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate, EpisodesManager.GameContent content)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
         string percent = string.Empty;
-        string text = locale.str;
+        string buttonText = locale.str;
         if (SaveGameGlobals.Instance.DLCPurchased[content.SaveGameIndex] == 1 || content.SaveGameIndex == 0)
         {
             percent = ProgressManager.GetEpisodePercent(SaveGameGlobals.Instance.CurrentProfile, content.SaveGameIndex);
-            text = locale.str + "\n" + percent + "%";
+            buttonText = locale.str + "\n" + percent + "%";
         }
-        Button.TextLabel label = CreateEpisodeTextLabelForButton(text);
-        component.Init("button_buy_normal".ToString(), "button_buy_down".ToString(), "button_buy_normal".ToString(), "button_buy_disable".ToString(), position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, label);
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        Button.TextLabel label = CreateEpisodeTextLabelForButton(buttonText);
+        button.Init("button_buy_normal", "button_buy_down", "button_buy_normal", "button_buy_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, label);
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
-    private static Button.TextLabel CreateEpisodeTextLabelForButton(string locale)
+    private static Button.TextLabel CreateEpisodeTextLabelForButton(string text)
     {
         Button.TextLabel textLabel = new Button.TextLabel();
         textLabel.characterSize = 28;
-        textLabel.text = locale;
+        textLabel.text = text;
         textLabel.color = new Color(0.49019608f, 0.019607844f, 0f);
         textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
         textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
@@ -3511,12 +3510,12 @@ public class MenuManager : MonoBehaviour
 
     private GameObject CreateSplashButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
-        component.Init("isplash_ipad_silver", "isplash_ipad_silver", "isplash_ipad_silver", "isplash_ipad_silver", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
+        button.Init("isplash_ipad_silver", "isplash_ipad_silver", "isplash_ipad_silver", "isplash_ipad_silver", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateRateButton(Vector2 position, Button.ButtonEmptyDelegate buttonDelegate)
@@ -3526,12 +3525,12 @@ public class MenuManager : MonoBehaviour
 
     private GameObject CreateRateButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
-        component.Init("pub_pr2", "pub_pr2", "pub_pr2", "pub_pr2", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
+        button.Init("pub_pr2", "pub_pr2", "pub_pr2", "pub_pr2", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateButton(Vector2 position, string locale, Button.ButtonEmptyDelegate buttonDelegate)
@@ -3556,26 +3555,26 @@ public class MenuManager : MonoBehaviour
 
     private GameObject CreateBigButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
         Button.TextLabel textLabel = CreateTextLabelForButton(locale);
         textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
-        component.Init("button_replay_normal", "button_replay_down", "button_replay_normal", "button_replay_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, textLabel);
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        button.Init("button_replay_normal", "button_replay_down", "button_replay_normal", "button_replay_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, textLabel);
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateBuyItNowButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
         Button.TextLabel textLabel = CreateTextLabelForButton(locale);
         textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
-        component.Init("button_buy_normal", "button_buy_down", "button_buy_normal", "button_buy_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, textLabel);
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        button.Init("button_buy_normal", "button_buy_down", "button_buy_normal", "button_buy_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, textLabel);
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateMediumButton(Vector2 position, string locale, Button.ButtonEmptyDelegate buttonDelegate)
@@ -3585,34 +3584,34 @@ public class MenuManager : MonoBehaviour
 
     private GameObject CreateMediumButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
-        component.Init("button_main_medium_normal", "button_main_medium_down", "button_main_medium_rollover", "button_main_medium_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
+        button.Init("button_main_medium_normal", "button_main_medium_down", "button_main_medium_rollover", "button_main_medium_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
-        component.Init("button_main_big_normal", "button_main_big_down", "button_main_big_rollover", "button_main_big_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
+        button.Init("button_main_big_normal", "button_main_big_down", "button_main_big_rollover", "button_main_big_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(locale));
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateLORVOZAButton(Vector2 position, StringSizePair locale, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
         Button.TextLabel textLabel = CreateTextLabelForButton(locale);
         textLabel.position.x -= 32f;
-        component.Init("button_more_games_normal", "button_more_games_down", "button_more_games_normal", "button_more_games_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, textLabel);
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        button.Init("button_more_games_normal", "button_more_games_down", "button_more_games_normal", "button_more_games_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, textLabel);
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     private GameObject CreateBackButton(Button.ButtonEmptyDelegate buttonDelegate)
@@ -3622,12 +3621,12 @@ public class MenuManager : MonoBehaviour
 
     private GameObject CreateBackButton(Vector2 position, Button.ButtonEmptyDelegate buttonDelegate)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-        Button component = gameObject.GetComponent<Button>();
-        component.Init("button_main_medium_normal", "button_main_medium_down", "button_main_medium_rollover", "button_main_medium_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(LocalizationManager.GetLocalizedText("RETURN_TO_MENU")));
-        component.OnButtonClicked += OnButtonClick;
-        component.OnButtonClicked += buttonDelegate;
-        return gameObject;
+        GameObject buttonObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+        Button button = buttonObject.GetComponent<Button>();
+        button.Init("button_main_medium_normal", "button_main_medium_down", "button_main_medium_rollover", "button_main_medium_disable", position, string.Empty, 0, readOnly: true, isCheckBox: false, isRadioButton: false, string.Empty, string.Empty, CreateTextLabelForButton(LocalizationManager.GetLocalizedText("RETURN_TO_MENU")));
+        button.OnButtonClicked += OnButtonClick;
+        button.OnButtonClicked += buttonDelegate;
+        return buttonObject;
     }
 
     /// <summary>
@@ -3637,8 +3636,7 @@ public class MenuManager : MonoBehaviour
     {
         if (!(buttonObject == null))
         {
-            Button component = buttonObject.GetComponent<Button>();
-            component.FreeButton();
+            buttonObject.GetComponent<Button>().FreeButton();
             UnityEngine.Object.Destroy(buttonObject);
         }
     }
@@ -3671,11 +3669,11 @@ public class MenuManager : MonoBehaviour
         {
             profileProgressPercent = 99f;
         }
-        string text = ((SaveGameGlobals.Instance.CurrentProfile == null) ? string.Format(localizedText.str, string.Empty, Mathf.Clamp(Mathf.RoundToInt(profileProgressPercent), 0, 100)) : string.Format(localizedText.str, SaveGameGlobals.Instance.CurrentProfile.ProfileName, Mathf.Clamp(Mathf.RoundToInt(profileProgressPercent), 0, 100)));
+        string labelText = ((SaveGameGlobals.Instance.CurrentProfile == null) ? string.Format(localizedText.str, string.Empty, Mathf.Clamp(Mathf.RoundToInt(profileProgressPercent), 0, 100)) : string.Format(localizedText.str, SaveGameGlobals.Instance.CurrentProfile.ProfileName, Mathf.Clamp(Mathf.RoundToInt(profileProgressPercent), 0, 100)));
         mProfileDisplay = new GameObject("ProfileLabel");
         mProfileDisplay.transform.position = new Vector3(400f, -691f, -800f).Offset3_2(Vector3.up * 32f);
         TextLabel textLabel = mProfileDisplay.AddComponent<TextLabel>();
-        textLabel.text = text;
+        textLabel.text = labelText;
         textLabel.characterSize = localizedText.fontSize;
         textLabel.textFromLocal = false;
         textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
@@ -3694,8 +3692,8 @@ public class MenuManager : MonoBehaviour
     private void UpdateProfileLabel()
     {
         StringSizePair localizedText = LocalizationManager.GetLocalizedText("CURRENT_PROFILE_ON_WAX");
-        string text = string.Format(localizedText.str, SaveGameGlobals.Instance.CurrentProfile.ProfileName, Mathf.Clamp(Mathf.RoundToInt(ProgressManager.GetProfileProgressPercent(SaveGameGlobals.Instance.CurrentProfile)), 0, 100));
-        mProfileDisplay.GetComponent<TextLabel>().text = text;
+        string labelText = string.Format(localizedText.str, SaveGameGlobals.Instance.CurrentProfile.ProfileName, Mathf.Clamp(Mathf.RoundToInt(ProgressManager.GetProfileProgressPercent(SaveGameGlobals.Instance.CurrentProfile)), 0, 100));
+        mProfileDisplay.GetComponent<TextLabel>().text = labelText;
         mProfileDisplay.GetComponent<TextLabel>().Recreate();
     }
 
@@ -3725,20 +3723,19 @@ public class MenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Renderers accumulate in rend across calls. The null check skips any that have been destroyed
+    /// Renderers accumulate in menuRenderers across calls. The null check skips any that have been destroyed
     /// since. The objects are found by the names given in Awake and CreateProfileLabel.
     /// </summary>
     private void ToggleMenuAssets(bool visible)
     {
-        Renderer[] componentsInChildren = GameObject.Find("3DObjectContainer").GetComponentsInChildren<Renderer>();
-        Renderer[] array = componentsInChildren;
-        foreach (Renderer item in array)
+        Renderer[] containerRenderers = GameObject.Find("3DObjectContainer").GetComponentsInChildren<Renderer>();
+        foreach (Renderer containerRenderer in containerRenderers)
         {
-            rend.Add(item);
+            menuRenderers.Add(containerRenderer);
         }
-        rend.Add(GameObject.Find("BackgroundScene3D").renderer);
-        rend.Add(GameObject.Find("ProfileLabel").GetComponentInChildren<Renderer>());
-        foreach (Renderer menuRenderer in rend)
+        menuRenderers.Add(GameObject.Find("BackgroundScene3D").renderer);
+        menuRenderers.Add(GameObject.Find("ProfileLabel").GetComponentInChildren<Renderer>());
+        foreach (Renderer menuRenderer in menuRenderers)
         {
             if (menuRenderer != null)
             {
