@@ -1916,7 +1916,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = true;
             textLabel.MaxWidth = 270f;
             textLabel.Recreate();
@@ -2070,7 +2070,7 @@ public class MenuManager : MonoBehaviour
             text.textMeshPrefab = "Prefabs/MultiLineParagraphTopLeft";
             text.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             text.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            text.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            text.color = textColor;
             text.WrapText = true;
             text.MaxWidth = 240f;
             text.Recreate();
@@ -2147,7 +2147,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/ButtonText";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = false;
             textLabel.MaxWidth = 0f;
             textLabel.Recreate();
@@ -2193,7 +2193,7 @@ public class MenuManager : MonoBehaviour
             text.textMeshPrefab = "Prefabs/MultiLineParagraphTopLeft";
             text.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             text.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            text.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            text.color = textColor;
             text.WrapText = true;
             text.MaxWidth = 250f;
             text.Recreate();
@@ -2280,7 +2280,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/ButtonText";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = false;
             textLabel.MaxWidth = 0f;
             textLabel.Recreate();
@@ -2522,7 +2522,7 @@ public class MenuManager : MonoBehaviour
             text.textMeshPrefab = "Prefabs/MultiLineParagraphTopLeft";
             text.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             text.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            text.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            text.color = textColor;
             text.WrapText = true;
             text.MaxWidth = 250f;
             text.Recreate();
@@ -2804,7 +2804,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/ButtonText";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = false;
             textLabel.MaxWidth = 0f;
             textLabel.Recreate();
@@ -2816,7 +2816,7 @@ public class MenuManager : MonoBehaviour
             Button.TextLabel editableLabel = new Button.TextLabel {
                 characterSize = 28,
                 text = string.Empty,
-                color = new Color(0.49019608f, 0.019607844f, 0f),
+                color = textColor,
                 font = AssetLoader.Load<Font>("GUI/LithosPro-Black"),
                 material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack"),
                 position = new Vector2(0f, 0f),
@@ -3258,7 +3258,7 @@ public class MenuManager : MonoBehaviour
         title.textMeshPrefab = "Prefabs/ButtonText";
         title.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
         title.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-        title.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+        title.color = textColor;
         title.WrapText = false;
         title.MaxWidth = 0f;
         title.Recreate();
@@ -3488,7 +3488,7 @@ public class MenuManager : MonoBehaviour
         Button.TextLabel textLabel = new Button.TextLabel();
         textLabel.characterSize = 28;
         textLabel.text = text;
-        textLabel.color = new Color(0.49019608f, 0.019607844f, 0f);
+        textLabel.color = textColor;
         textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
         textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
         textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
@@ -3646,7 +3646,7 @@ public class MenuManager : MonoBehaviour
         Button.TextLabel textLabel = new Button.TextLabel();
         textLabel.characterSize = locale.fontSize;
         textLabel.text = locale.str;
-        textLabel.color = new Color(0.49019608f, 0.019607844f, 0f);
+        textLabel.color = textColor;
         textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
         textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
         textLabel.position = new Vector2(0f, 0f);
