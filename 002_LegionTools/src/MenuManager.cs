@@ -264,13 +264,13 @@ public class MenuManager : MonoBehaviour
         /// check stops it from touching mTexts after LeaveState has already destroyed and cleared
         /// everything.
         /// </summary>
-        private IEnumerator destroyLater(GameObject obj)
+        private IEnumerator destroyLater(GameObject creditObject)
         {
             yield return new WaitForSeconds(6f);
             if (!quit)
             {
-                mTexts.Remove(obj);
-                UnityEngine.Object.Destroy(obj);
+                mTexts.Remove(creditObject);
+                UnityEngine.Object.Destroy(creditObject);
             }
         }
 
@@ -325,8 +325,8 @@ public class MenuManager : MonoBehaviour
                     text = locale.str;
                     textSize = locale.fontSize;
                 }
-                GameObject gameObject = new GameObject("Credit");
-                TextLabel label = gameObject.AddComponent<TextLabel>();
+                GameObject creditObject = new GameObject("Credit");
+                TextLabel label = creditObject.AddComponent<TextLabel>();
                 label.text = text;
                 label.characterSize = textSize;
                 label.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
@@ -339,7 +339,7 @@ public class MenuManager : MonoBehaviour
                 label.WrapText = true;
                 label.MaxWidth = 270f;
                 label.Recreate();
-                UnityTween unityTween = gameObject.AddComponent<UnityTween>();
+                UnityTween unityTween = creditObject.AddComponent<UnityTween>();
                 unityTween = label.textMesh.gameObject.AddComponent<UnityTween>();
                 unityTween.alphas = new TweenAlphaObject[2];
                 TweenAlphaObject tweenAlphaObject = new TweenAlphaObject();
@@ -357,25 +357,25 @@ public class MenuManager : MonoBehaviour
                 // The line count is taken from the built label, after wrapping at 270 width. That
                 // count sets both the title offset and the delay before the next spawn.
                 lineCount = label.Text.Split('\n').Length;
-                gameObject.transform.position = new Vector3(742f, -500f, -800f);
+                creditObject.transform.position = new Vector3(742f, -500f, -800f);
                 if (isTitle)
                 {
                     // Titles start 5 units higher per line. For example, a two-line title starts
                     // 10 units above plain lines.
-                    gameObject.transform.position = gameObject.transform.position + new Vector3(0f, 5 * lineCount, 0f);
+                    creditObject.transform.position = creditObject.transform.position + new Vector3(0f, 5 * lineCount, 0f);
                 }
                 unityTween.positions = new TweenPositionObject[1];
                 TweenPositionObject tweenPositionObject = new TweenPositionObject();
                 tweenPositionObject.delay = 0f;
                 tweenPositionObject.ease = Ease.Linear;
                 tweenPositionObject.totalTime = 6f;
-                tweenPositionObject.tweenValue = gameObject.transform.position + new Vector3(0f, 300f, 0f);
+                tweenPositionObject.tweenValue = creditObject.transform.position + new Vector3(0f, 300f, 0f);
                 unityTween.positions[0] = tweenPositionObject;
                 // The next spawn is chained from inside this one. Credits.Update starts only the
                 // first spawn.
                 mm.StartCoroutine(spawn());
-                mm.StartCoroutine(destroyLater(gameObject));
-                mTexts.Add(gameObject);
+                mm.StartCoroutine(destroyLater(creditObject));
+                mTexts.Add(creditObject);
             }
         }
 
@@ -500,9 +500,9 @@ public class MenuManager : MonoBehaviour
             // name. The quit flag set below is what stops any that are still pending.
             mm.StopCoroutine("spawn");
             mm.StopCoroutine("destroyLater");
-            foreach (GameObject mText in mTexts)
+            foreach (GameObject creditObject in mTexts)
             {
-                UnityEngine.Object.Destroy(mText);
+                UnityEngine.Object.Destroy(creditObject);
             }
             mTexts.Clear();
             quit = true;
