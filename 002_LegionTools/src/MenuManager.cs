@@ -599,10 +599,10 @@ public class MenuManager : MonoBehaviour
         private StringSizePair GetProfileLocale(int profile)
         {
             StringSizePair localizedText = LocalizationManager.GetLocalizedText("CHANGE_TO_PROFILE");
-            string str;
+            string buttonText;
             if (!SaveGameGlobals.Instance.Profiles.ContainsKey(profile) || SaveGameGlobals.Instance.Profiles[profile].ProfileName == "_")
             {
-                str = "----------";
+                buttonText = "----------";
                 if (SaveGameGlobals.Instance.CurrentProfile.ProfileName == "_")
                 {
                     SaveGameGlobals.Instance.Profiles.Remove(profile);
@@ -611,19 +611,19 @@ public class MenuManager : MonoBehaviour
             else
             {
                 string profileName = SaveGameGlobals.Instance.Profiles[profile].ProfileName;
-                str = string.Format(localizedText.str, profileName, ProgressManager.GetProfileProgressPercent(SaveGameGlobals.Instance.Profiles[profile]));
+                buttonText = string.Format(localizedText.str, profileName, ProgressManager.GetProfileProgressPercent(SaveGameGlobals.Instance.Profiles[profile]));
             }
-            return new StringSizePair(str, localizedText.fontSize);
+            return new StringSizePair(buttonText, localizedText.fontSize);
         }
 
         private GameObject CreateDeleteButton(Vector2 position, Button.ButtonEmptyDelegate buttonDelegate)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-            Button component = gameObject.GetComponent<Button>();
-            component.Init("button_main_delete_normal", "button_main_delete_down", "button_main_delete_rollover", string.Empty, position, string.Empty, 0, true, false, false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(string.Empty, 28)));
-            component.OnButtonClicked += new Button.ButtonEmptyDelegate(mm.OnButtonClick);
-            component.OnButtonClicked += buttonDelegate;
-            return gameObject;
+            GameObject deleteButton = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            Button button = deleteButton.GetComponent<Button>();
+            button.Init("button_main_delete_normal", "button_main_delete_down", "button_main_delete_rollover", string.Empty, position, string.Empty, 0, true, false, false, string.Empty, string.Empty, MenuManager.CreateTextLabelForButton(new StringSizePair(string.Empty, 28)));
+            button.OnButtonClicked += new Button.ButtonEmptyDelegate(mm.OnButtonClick);
+            button.OnButtonClicked += buttonDelegate;
+            return deleteButton;
         }
 
         private void CreateProfileButton(int profile)
