@@ -881,11 +881,11 @@ public class MenuManager : MonoBehaviour
                     // runs every frame from EnterName.Update.
                     if (nameObject != null)
                     {
-                        TextLabel component = nameObject.GetComponent<TextLabel>();
-                        if (component.text != value)
+                        TextLabel nameLabel = nameObject.GetComponent<TextLabel>();
+                        if (nameLabel.text != value)
                         {
-                            component.text = value;
-                            component.Recreate();
+                            nameLabel.text = value;
+                            nameLabel.Recreate();
                         }
                     }
                 }
@@ -941,7 +941,7 @@ public class MenuManager : MonoBehaviour
                 nameCollider = en.mm.gameObject.AddComponent<BoxCollider>();
                 // The tap area is centered half a font height (28 / 2 = 14) below the name
                 // position, so it covers the text line.
-                nameCollider.center = namePosition + Vector3.down * 28f / 2f;
+                nameCollider.center = namePosition + Vector3.down * FontSize / 2f;
                 nameCollider.size = new Vector3(250f, 58f, 0f);
             }
 
@@ -1016,8 +1016,7 @@ public class MenuManager : MonoBehaviour
         private static StringSizePair GetProfileLocale(int profile)
         {
             StringSizePair localizedText = LocalizationManager.GetLocalizedText("DEFAULT_PROFILE_NAME");
-            string str = string.Format(localizedText.str, profile + 1);
-            return new StringSizePair(str, localizedText.fontSize);
+            return new StringSizePair(string.Format(localizedText.str, profile + 1), localizedText.fontSize);
         }
 
         /// <summary>
@@ -1106,8 +1105,8 @@ public class MenuManager : MonoBehaviour
             // The default name is the localized pattern filled with the 1-based slot number (slot
             // 0 gives 1), cut to 8 characters so that it passes Validate.
             string defaultName = GetProfileLocale(SaveGameGlobals.Instance.CurrentProfile.Index).str;
-            impl.Name = defaultName.Substring(0, Mathf.Min(8, defaultName.Length));
-            lastName = impl.Name.Substring(0, Mathf.Min(8, impl.Name.Length));
+            impl.Name = defaultName.Substring(0, Mathf.Min(maxLength, defaultName.Length));
+            lastName = impl.Name.Substring(0, Mathf.Min(maxLength, impl.Name.Length));
             impl.EnterState(this);
         }
 
@@ -1153,7 +1152,7 @@ public class MenuManager : MonoBehaviour
         private void Validate(ref string name)
         {
             name = System.Text.RegularExpressions.Regex.Replace(name, "[^a-zA-Z0-9]", string.Empty);
-            if (name.Length > 8)
+            if (name.Length > maxLength)
             {
                 name = lastName;
             }
@@ -1173,9 +1172,9 @@ public class MenuManager : MonoBehaviour
             }
             // The duplicate check includes the "_" placeholder, but a filtered name can never
             // contain '_', so it never matches.
-            foreach (SaveGameProfile value in SaveGameGlobals.Instance.Profiles.Values)
+            foreach (SaveGameProfile profile in SaveGameGlobals.Instance.Profiles.Values)
             {
-                if (name.ToLower() == value.ProfileName.ToLower())
+                if (name.ToLower() == profile.ProfileName.ToLower())
                 {
                     SetError("ERROR_DUPLICATE_NAME");
                     return false;
@@ -1189,10 +1188,10 @@ public class MenuManager : MonoBehaviour
         private void SetError(string message)
         {
             StringSizePair localizedText = LocalizationManager.GetLocalizedText(message);
-            TextLabel component = errorObject.GetComponent<TextLabel>();
-            component.text = localizedText.str;
-            component.characterSize = localizedText.fontSize;
-            component.Recreate();
+            TextLabel errorLabel = errorObject.GetComponent<TextLabel>();
+            errorLabel.text = localizedText.str;
+            errorLabel.characterSize = localizedText.fontSize;
+            errorLabel.Recreate();
         }
 
         public void OnGui(MenuManager eh)
