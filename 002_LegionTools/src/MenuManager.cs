@@ -1376,11 +1376,11 @@ public class MenuManager : MonoBehaviour
             base.EnterState(mm);
             // Localized text is switched off while the resolved text is edited: "@@" becomes a
             // line break and {0} becomes the profile name. It is switched back on afterwards.
-            TextLabel component = questionObject.GetComponent<TextLabel>();
-            component.TextFromLocal = false;
-            component.Text = component.Text.Replace("@@", "\n");
-            component.Text = string.Format(component.Text, SaveGameGlobals.Instance.Profiles[profileToDelete].ProfileName);
-            component.TextFromLocal = true;
+            TextLabel questionLabel = questionObject.GetComponent<TextLabel>();
+            questionLabel.TextFromLocal = false;
+            questionLabel.Text = questionLabel.Text.Replace("@@", "\n");
+            questionLabel.Text = string.Format(questionLabel.Text, SaveGameGlobals.Instance.Profiles[profileToDelete].ProfileName);
+            questionLabel.TextFromLocal = true;
         }
 
         public override void Update(MenuManager mm)
@@ -1415,17 +1415,17 @@ public class MenuManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.05f);
             ParamsObject paramObject = LoadLevelHelper.ParamObject;
-            int lastLevelPlayed = SaveGameGlobals.Instance.CurrentProfile.GameStateLevelToLoad;
+            int levelToLoad = SaveGameGlobals.Instance.CurrentProfile.GameStateLevelToLoad;
             int saveGameIndex = EpisodesManager.Instance.SelectedContent.SaveGameIndex;
             // The saved level is local to its episode. The global level is that number plus the
             // MaxLevel of every earlier episode in ContentList. For example, level 5 of episode
             // index 1, after an episode of 40 levels, loads level 45.
-            SaveGameGlobals.Instance.CurrentProfile.CurrentEpisode.LastLevelPlayed = lastLevelPlayed;
+            SaveGameGlobals.Instance.CurrentProfile.CurrentEpisode.LastLevelPlayed = levelToLoad;
             for (int i = 0; i < saveGameIndex; i++)
             {
-                lastLevelPlayed += ProgressManager.Episodes[EpisodesManager.Instance.ContentList[i].ProductIdentifier].MaxLevel;
+                levelToLoad += ProgressManager.Episodes[EpisodesManager.Instance.ContentList[i].ProductIdentifier].MaxLevel;
             }
-            paramObject.mLevelToLoad = lastLevelPlayed;
+            paramObject.mLevelToLoad = levelToLoad;
             paramObject.mContinueGame = true;
             LoadLevelHelper.LoadLevel("LevelLoader", new List<LoadingScreenWaitableObject>(), true);
             WorldMapPageHandler.Instance().UpdateCinematicUnlockValue();
@@ -1491,13 +1491,13 @@ public class MenuManager : MonoBehaviour
             EpisodesManager.Instance.SelectContent(EpisodesManager.Instance.ContentList[SaveGameGlobals.Instance.CurrentProfile.GameStateEpisodeToLoad]);
             ProgressManager.SetCurrentEpisode(EpisodesManager.Instance.SelectedContent.ProductIdentifier);
             backButton = mm.CreateBackButton(OnBackClicked);
-            TextLabel component = questionObject.GetComponent<TextLabel>();
-            component.TextFromLocal = false;
+            TextLabel questionLabel = questionObject.GetComponent<TextLabel>();
+            questionLabel.TextFromLocal = false;
             // "%%" in the question is replaced by the episode-local saved level. "@@" becomes a
             // line break.
-            component.Text = component.Text.Replace("%%", SaveGameGlobals.Instance.CurrentProfile.GameStateLevelToLoad.ToString());
-            component.Text = component.Text.Replace("@@", "\n");
-            component.TextFromLocal = true;
+            questionLabel.Text = questionLabel.Text.Replace("%%", SaveGameGlobals.Instance.CurrentProfile.GameStateLevelToLoad.ToString());
+            questionLabel.Text = questionLabel.Text.Replace("@@", "\n");
+            questionLabel.TextFromLocal = true;
         }
 
         public override void LeaveState(MenuManager mm)
@@ -1702,9 +1702,9 @@ public class MenuManager : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.Escape) && GameObject.Find("ModalScreen") == null)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<UnityEngine.Object>("ModalScreen")) as GameObject;
-                ModalScreen component = gameObject.GetComponent<ModalScreen>();
-                component.SetScreen(ModalScreen.ScreenType.AskForQuit);
+                GameObject modalObject = UnityEngine.Object.Instantiate(AssetLoader.Load<UnityEngine.Object>("ModalScreen")) as GameObject;
+                ModalScreen modalScreen = modalObject.GetComponent<ModalScreen>();
+                modalScreen.SetScreen(ModalScreen.ScreenType.AskForQuit);
             }
         }
 
@@ -1842,16 +1842,16 @@ public class MenuManager : MonoBehaviour
             // The message key is built from parts: "SAVE_ERROR", then "_GLOBAL" if the global save
             // is damaged, then "_PROFILE" if any profile is. Both together give
             // "SAVE_ERROR_GLOBAL_PROFILE".
-            string text = "SAVE_ERROR";
+            string messageKey = "SAVE_ERROR";
             if (globalCorrupted)
             {
-                text += "_GLOBAL";
+                messageKey += "_GLOBAL";
             }
             if (corruptProfiles.Count > 0)
             {
-                text += "_PROFILE";
+                messageKey += "_PROFILE";
             }
-            messageObject = CreateMessage(messagePosition, text, corruptProfiles);
+            messageObject = CreateMessage(messagePosition, messageKey, corruptProfiles);
             yesButton = mm.CreateButton(mm.ButtonPositions[4], "OK", new Button.ButtonEmptyDelegate(OnYesClicked));
         }
 
