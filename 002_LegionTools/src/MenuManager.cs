@@ -934,7 +934,7 @@ public class MenuManager : MonoBehaviour
                 textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
                 textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
                 textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-                textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+                textLabel.color = textColor;
                 textLabel.WrapText = true;
                 textLabel.MaxWidth = 378f;
                 textLabel.Recreate();
@@ -1056,7 +1056,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = true;
             textLabel.MaxWidth = 378f;
             textLabel.Recreate();
@@ -1071,7 +1071,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = true;
             textLabel.MaxWidth = 378f;
             textLabel.textFromLocal = false;
@@ -1272,7 +1272,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = true;
             textLabel.MaxWidth = 270f;
             textLabel.Recreate();
@@ -1474,7 +1474,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = true;
             textLabel.MaxWidth = 270f;
             textLabel.Recreate();
@@ -1799,7 +1799,7 @@ public class MenuManager : MonoBehaviour
             textLabel.textMeshPrefab = "Prefabs/MultiLineParagraphCenter";
             textLabel.material = AssetLoader.Load<Material>("GUI/RedLithosFontBlack");
             textLabel.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
-            textLabel.color = new Color(0.49019608f, 0.019607844f, 0f, 1f);
+            textLabel.color = textColor;
             textLabel.WrapText = true;
             textLabel.MaxWidth = 270f;
             textLabel.Recreate();
