@@ -683,7 +683,7 @@ public class MetaGoalGUI : MonoBehaviour
 
 	private void CreateButton()
 	{
-		GameObject backButton = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+		GameObject backButton = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
 		backButton.name = "BackButton";
 		continueButton = backButton.GetComponent<Button>();
 		continueButton.Init("button_main_medium_normal",
@@ -720,9 +720,8 @@ public class MetaGoalGUI : MonoBehaviour
 		mUnlockCountBottomLabel.MaxWidth = 20;
 		mUnlockCountBottomLabel.Recreate();
 
-		Vector3 topPosition = position + new Vector3(0, 15, 0);
 		go = new GameObject("UnlockTopLabel Bar");
-		go.transform.position = topPosition;
+		go.transform.position = position + new Vector3(0, 15, 0);
 		mUnlockCountTopLabel = go.AddComponent<TextLabel>();
 		// Clamped so a count changed by the cheat keys still shows within 0 to 40.
 		mUnlockCountTopLabel.text = Mathf.Clamp(mUnlockCount, 0, 40).ToString();
@@ -1039,10 +1038,9 @@ public class MetaGoalGUI : MonoBehaviour
 						Object.Instantiate(AssetLoader.Load<GameObject>("RateApp"));
 					}
 
-					ParamsObject paramsObj = LoadLevelHelper.ParamObject;
 					// Goes back to play another level only if the params object asked for
 					// LevelLoader. Any other scene name leads to the world map.
-					if (paramsObj.mSceneToLoad == ("LevelLoader"))
+					if (LoadLevelHelper.ParamObject.mSceneToLoad == ("LevelLoader"))
 					{
 						// Back to level, and play a new one
 						LoadLevelHelper.LoadLevel("LevelLoader", new List<LoadingScreenWaitableObject>(), true);
