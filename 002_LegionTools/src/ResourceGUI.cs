@@ -69,7 +69,7 @@ public class ResourceGUI : MonoBehaviour
 		
 		Vector2 offset = new Vector2(32, 64);
 												
-		GameObject instance = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;	
+		GameObject instance = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));	
 		instance.AddComponent<QuitToMenu>();
 		
 		mMenuButton = instance.GetComponent<Button>();
@@ -106,7 +106,7 @@ public class ResourceGUI : MonoBehaviour
 		mTimerBackgroundSprite = SpriteSet.InstanciateSprite("bar_left_time");
 		
 		
-		mLevelTimeProgressBarObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/ProgressBar")) as GameObject;
+		mLevelTimeProgressBarObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/ProgressBar"));
 		mLevelTimeProgressBar = mLevelTimeProgressBarObject.GetComponent<ProgressBar>();		
 		mBeetleTimerSprite = SpriteSet.InstanciateSprite("icon_amber");
 		
@@ -129,22 +129,22 @@ public class ResourceGUI : MonoBehaviour
 		mEggSprite.SetDrawLayer(3);
 		mBeetleTimerSprite.SetDrawLayer(7);
 				
-		GameObject textGoldObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
+		GameObject textGoldObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
 		mGoldText = textGoldObject.GetComponent<TextMesh>();
 		mGoldText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textStoneObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
+		GameObject textStoneObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
 		mStoneText = textStoneObject.GetComponent<TextMesh>();
 		mStoneText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textPriestObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
+		GameObject textPriestObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
 		mPriestText = textPriestObject.GetComponent<TextMesh>();
 		mPriestText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textWorkerObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
+		GameObject textWorkerObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
 		mWorkerText = textWorkerObject.GetComponent<TextMesh>();
 		mWorkerText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textJoyObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
+		GameObject textJoyObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
 		mJoyText = textJoyObject.GetComponent<TextMesh>();
 		mJoyText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textEggObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
+		GameObject textEggObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
 		mEggText = textEggObject.GetComponent<TextMesh>();
 		mEggText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
 		
@@ -251,19 +251,19 @@ public class ResourceGUI : MonoBehaviour
 		
 		tween.spriteAlphas = new TweenSpriteAlphaObject[2];
 		
-		TweenSpriteAlphaObject object0 = new TweenSpriteAlphaObject(glowSprite);
-		object0.delay = 0f;
-		object0.ease = Ease.EaseOutBounce;
-		object0.totalTime = 2f;
-		object0.tweenValue = 1f;
-		tween.spriteAlphas[0] = object0;
+		TweenSpriteAlphaObject fadeIn = new TweenSpriteAlphaObject(glowSprite);
+		fadeIn.delay = 0f;
+		fadeIn.ease = Ease.EaseOutBounce;
+		fadeIn.totalTime = 2f;
+		fadeIn.tweenValue = 1f;
+		tween.spriteAlphas[0] = fadeIn;
 		
-		TweenSpriteAlphaObject object1 = new TweenSpriteAlphaObject(glowSprite);
-		object1.delay = 4f;
-		object1.ease = Ease.EaseInBounce;
-		object1.totalTime = 2f;
-		object1.tweenValue = 0f;
-		tween.spriteAlphas[1] = object1;
+		TweenSpriteAlphaObject fadeOut = new TweenSpriteAlphaObject(glowSprite);
+		fadeOut.delay = 4f;
+		fadeOut.ease = Ease.EaseInBounce;
+		fadeOut.totalTime = 2f;
+		fadeOut.tweenValue = 0f;
+		tween.spriteAlphas[1] = fadeOut;
 		
 		tween.loopArray = false;
 		tween.enabled = false;
@@ -281,49 +281,49 @@ public class ResourceGUI : MonoBehaviour
 	
 	public void OnScenarioEvent(ScenarioManager.ScenarioEvent scenarioEvent)
     {
-        ScenarioManager.ScenarioAnimationTarget.HUD Animation = scenarioEvent.Target as ScenarioManager.ScenarioAnimationTarget.HUD;
-        if (null == Animation)
+        ScenarioManager.ScenarioAnimationTarget.HUD hudTarget = scenarioEvent.Target as ScenarioManager.ScenarioAnimationTarget.HUD;
+        if (null == hudTarget)
             return;
 
         // The target strings must match the scenario data exactly. Unknown targets do nothing.
-        switch (Animation.Target)
+        switch (hudTarget.Target)
         {
             case "gold":
                 {
                     // Each case requires an object named "TutorialAnimation" in the scene, with a
                     // TutorialAnimation component.
                     TutorialAnimation animation = GameObject.Find("TutorialAnimation").GetComponent<TutorialAnimation>();
-                    animation.DisplayTutorialAnimation((Vector2)(mGoldText.transform.position + new Vector3(65, 85).Offset3_2(new Vector3(0, 128, 0))), TutorialAnimationType.arrow_on_top_up_left);
+                    animation.DisplayTutorialAnimation(mGoldText.transform.position + new Vector3(65, 85).Offset3_2(new Vector3(0, 128, 0)), TutorialAnimationType.arrow_on_top_up_left);
                 }
                 break;
             case "stone":
                 {
                     TutorialAnimation animation = GameObject.Find("TutorialAnimation").GetComponent<TutorialAnimation>();
-                    animation.DisplayTutorialAnimation((Vector2)(mStoneText.transform.position + new Vector3(50, 85).Offset3_2(new Vector3(0, 128, 0))), TutorialAnimationType.arrow_on_top_up_left);
+                    animation.DisplayTutorialAnimation(mStoneText.transform.position + new Vector3(50, 85).Offset3_2(new Vector3(0, 128, 0)), TutorialAnimationType.arrow_on_top_up_left);
                 }
                 break;
             case "worker":
                 {
                     TutorialAnimation animation = GameObject.Find("TutorialAnimation").GetComponent<TutorialAnimation>();
-                    animation.DisplayTutorialAnimation((Vector2)(mWorkerText.transform.position + new Vector3(50, 85).Offset3_2(new Vector3(0, 128, 0))), TutorialAnimationType.arrow_on_top_up_left);
+                    animation.DisplayTutorialAnimation(mWorkerText.transform.position + new Vector3(50, 85).Offset3_2(new Vector3(0, 128, 0)), TutorialAnimationType.arrow_on_top_up_left);
                 }
                 break;
             case "priest":
                 {
                     TutorialAnimation animation = GameObject.Find("TutorialAnimation").GetComponent<TutorialAnimation>();
-                    animation.DisplayTutorialAnimation((Vector2)(mPriestText.transform.position + new Vector3(50, 85).Offset3_2(new Vector3(0, 128, 0))), TutorialAnimationType.arrow_on_top_up_left);
+                    animation.DisplayTutorialAnimation(mPriestText.transform.position + new Vector3(50, 85).Offset3_2(new Vector3(0, 128, 0)), TutorialAnimationType.arrow_on_top_up_left);
                 }
                 break;
             case "joy":
                 {
                     TutorialAnimation animation = GameObject.Find("TutorialAnimation").GetComponent<TutorialAnimation>();
-                    animation.DisplayTutorialAnimation((Vector2)(mJoyText.transform.position + new Vector3(-60, 85).Offset3_2(new Vector3(0, 128, 0))), TutorialAnimationType.arrow_on_top_up_right);
+                    animation.DisplayTutorialAnimation(mJoyText.transform.position + new Vector3(-60, 85).Offset3_2(new Vector3(0, 128, 0)), TutorialAnimationType.arrow_on_top_up_right);
                 }
                 break;
             case "egg":
                 {
                     TutorialAnimation animation = GameObject.Find("TutorialAnimation").GetComponent<TutorialAnimation>();
-                    animation.DisplayTutorialAnimation((Vector2)(mEggText.transform.position + new Vector3(65, 210).Offset3_2(new Vector3(0, 128, 0))), TutorialAnimationType.arrow_on_top_up_left);
+                    animation.DisplayTutorialAnimation(mEggText.transform.position + new Vector3(65, 210).Offset3_2(new Vector3(0, 128, 0)), TutorialAnimationType.arrow_on_top_up_left);
                 }
                 break;
             case "timebar":
@@ -438,19 +438,19 @@ public class ResourceGUI : MonoBehaviour
 		// cycle every 0.5s.
 		tween.scales = new TweenScaleObject[2];
 		
-		TweenScaleObject object0 = new TweenScaleObject();
-		object0.delay = 0f;
-		object0.ease = Ease.EaseOutSine;
-		object0.totalTime = 0.25f;
-		object0.tweenValue = new Vector3(1.1f, 1.1f, 1.1f);
-		tween.scales[0] = object0;
+		TweenScaleObject grow = new TweenScaleObject();
+		grow.delay = 0f;
+		grow.ease = Ease.EaseOutSine;
+		grow.totalTime = 0.25f;
+		grow.tweenValue = new Vector3(1.1f, 1.1f, 1.1f);
+		tween.scales[0] = grow;
 		
-		TweenScaleObject object1 = new TweenScaleObject();
-		object1.delay = 0.25f;
-		object1.ease = Ease.EaseInSine;
-		object1.totalTime = 0.25f;
-		object1.tweenValue = new Vector3(1f, 1f, 1f);
-		tween.scales[1] = object1;	
+		TweenScaleObject shrink = new TweenScaleObject();
+		shrink.delay = 0.25f;
+		shrink.ease = Ease.EaseInSine;
+		shrink.totalTime = 0.25f;
+		shrink.tweenValue = new Vector3(1f, 1f, 1f);
+		tween.scales[1] = shrink;	
 		
 		tween.loopArray = true;
 	}
@@ -510,22 +510,22 @@ public class ResourceGUI : MonoBehaviour
 			// On time-up the beetle shrinks to zero and fades out together over 0.75s.
 			tween.scales = new TweenScaleObject[1];
 			
-			TweenScaleObject object0 = new TweenScaleObject();
-			object0.delay = 0f;
-			object0.ease = Ease.EaseOutSine;
-			object0.totalTime = 0.75f;
-			object0.tweenValue.x = 0f;
-			object0.tweenValue.y = 0f;
-			object0.tweenValue.z = 0f;
-			tween.scales[0] = object0;
+			TweenScaleObject shrink = new TweenScaleObject();
+			shrink.delay = 0f;
+			shrink.ease = Ease.EaseOutSine;
+			shrink.totalTime = 0.75f;
+			shrink.tweenValue.x = 0f;
+			shrink.tweenValue.y = 0f;
+			shrink.tweenValue.z = 0f;
+			tween.scales[0] = shrink;
 			
 			tween.spriteAlphas = new TweenSpriteAlphaObject[1];
-			TweenSpriteAlphaObject object1 = new TweenSpriteAlphaObject(mBeetleTimerSprite);
-			object1.delay = 0f;
-			object1.ease = Ease.EaseOutSine;
-			object1.totalTime = 0.75f;
-			object1.tweenValue = 0f;
-			tween.spriteAlphas[0] = object1;	
+			TweenSpriteAlphaObject fadeOut = new TweenSpriteAlphaObject(mBeetleTimerSprite);
+			fadeOut.delay = 0f;
+			fadeOut.ease = Ease.EaseOutSine;
+			fadeOut.totalTime = 0.75f;
+			fadeOut.tweenValue = 0f;
+			tween.spriteAlphas[0] = fadeOut;	
 		}
 	}
 
@@ -540,22 +540,22 @@ public class ResourceGUI : MonoBehaviour
 					
 			// On a gold win the beetle grows to 1.5 in x and y, keeps z at 1, and fades out over
 			// 0.75s.
-			TweenScaleObject object0 = new TweenScaleObject();
-			object0.delay = 0f;
-			object0.ease = Ease.EaseOutSine;
-			object0.totalTime = 0.75f;       
-			object0.tweenValue.x = 1.5f;
-			object0.tweenValue.y = 1.5f;
-			object0.tweenValue.z = 1f;
-			tween.scales[0] = object0;
+			TweenScaleObject grow = new TweenScaleObject();
+			grow.delay = 0f;
+			grow.ease = Ease.EaseOutSine;
+			grow.totalTime = 0.75f;       
+			grow.tweenValue.x = 1.5f;
+			grow.tweenValue.y = 1.5f;
+			grow.tweenValue.z = 1f;
+			tween.scales[0] = grow;
 			
 			tween.spriteAlphas = new TweenSpriteAlphaObject[1];
-			TweenSpriteAlphaObject object1 = new TweenSpriteAlphaObject(mBeetleTimerSprite);
-			object1.delay = 0f;
-			object1.ease = Ease.EaseInSine;
-			object1.totalTime = 0.75f;
-			object1.tweenValue = 0f;
-			tween.spriteAlphas[0] = object1;	
+			TweenSpriteAlphaObject fadeOut = new TweenSpriteAlphaObject(mBeetleTimerSprite);
+			fadeOut.delay = 0f;
+			fadeOut.ease = Ease.EaseInSine;
+			fadeOut.totalTime = 0.75f;
+			fadeOut.tweenValue = 0f;
+			tween.spriteAlphas[0] = fadeOut;	
 		}
 	}
 	
@@ -581,37 +581,37 @@ public class ResourceGUI : MonoBehaviour
 			tweenText = text.gameObject.AddComponent<UnityTween>();
 		tweenText.scales = new TweenScaleObject[2];
 		
-		TweenScaleObject object0 = new TweenScaleObject();
-		object0.delay = 0.5f;
-		object0.ease = Ease.EaseOutBounce;
-		object0.totalTime = 1f;
+		TweenScaleObject growScale = new TweenScaleObject();
+		growScale.delay = 0.5f;
+		growScale.ease = Ease.EaseOutBounce;
+		growScale.totalTime = 1f;
 		// The targets are taken from the scale and position at call time. The text grows by 10%
 		// and rises 2 units, then returns to those captured values after 4s.
-		object0.tweenValue = new Vector3(text.transform.localScale.x*1.1f, text.transform.localScale.y*1.1f, text.transform.localScale.z*1.1f);
-		tweenText.scales[0] = object0;
+		growScale.tweenValue = new Vector3(text.transform.localScale.x*1.1f, text.transform.localScale.y*1.1f, text.transform.localScale.z*1.1f);
+		tweenText.scales[0] = growScale;
 		
-		TweenScaleObject object1 = new TweenScaleObject();
-		object1.delay = 4f;
-		object1.ease = Ease.EaseOutBounce;
-		object1.totalTime = 1f;
-		object1.tweenValue = text.transform.localScale;
-		tweenText.scales[1] = object1;	
+		TweenScaleObject restoreScale = new TweenScaleObject();
+		restoreScale.delay = 4f;
+		restoreScale.ease = Ease.EaseOutBounce;
+		restoreScale.totalTime = 1f;
+		restoreScale.tweenValue = text.transform.localScale;
+		tweenText.scales[1] = restoreScale;	
 		
 		tweenText.positions = new TweenPositionObject[2];
 		
-		TweenPositionObject object2 = new TweenPositionObject();
-		object2.delay = 0.5f;
-		object2.ease = Ease.EaseOutBounce;
-		object2.totalTime = 1f;
-		object2.tweenValue = new Vector3(text.transform.localPosition.x, text.transform.localPosition.y + 2f, text.transform.localPosition.z);
-		tweenText.positions[0] = object2;
+		TweenPositionObject risePosition = new TweenPositionObject();
+		risePosition.delay = 0.5f;
+		risePosition.ease = Ease.EaseOutBounce;
+		risePosition.totalTime = 1f;
+		risePosition.tweenValue = new Vector3(text.transform.localPosition.x, text.transform.localPosition.y + 2f, text.transform.localPosition.z);
+		tweenText.positions[0] = risePosition;
 		
-		TweenPositionObject object3 = new TweenPositionObject();
-		object3.delay = 4f;
-		object3.ease = Ease.EaseOutBounce;
-		object3.totalTime = 1f;
-		object3.tweenValue = text.transform.localPosition;
-		tweenText.positions[1] = object3;	
+		TweenPositionObject restorePosition = new TweenPositionObject();
+		restorePosition.delay = 4f;
+		restorePosition.ease = Ease.EaseOutBounce;
+		restorePosition.totalTime = 1f;
+		restorePosition.tweenValue = text.transform.localPosition;
+		tweenText.positions[1] = restorePosition;	
 	}
 	
 	private void UpdateResourceCount()
@@ -648,7 +648,7 @@ public class ResourceGUI : MonoBehaviour
 		mObjectiveBackgroundSprite.SetPosition(mMiddleBackgroundSprite.GetPosition().x + mMiddleBackgroundSprite.width - 30, 0, new Vector2(0, 36));
 		
 		// Uses the same spot as Init, so the button keeps its place when the screen size changes.
-		mMenuButton.SetButtonPosition((Vector2)(new Vector3(0, 110).Offset3_2(offset)));		
+		mMenuButton.SetButtonPosition(new Vector3(0, 110).Offset3_2(offset));		
 		mLevelTimeProgressBarObject.transform.position = new Vector3(3, -363).Offset3_2(offsetFlip);
 		
 		//Resource sprites
