@@ -121,8 +121,8 @@ public class ScenarioDisplay : MonoBehaviour
                 changeChr = true;
             }
             this.gameObject.transform.localScale = new Vector3(1f, 1f, 1f) * text.FontScale();
-            TextMesh component = this.gameObject.GetComponent<TextMesh>();
-            component.text = text.str;
+            TextMesh textMesh = this.gameObject.GetComponent<TextMesh>();
+            textMesh.text = text.str;
 
             if (mTopSprite == null)
             {
@@ -177,7 +177,7 @@ public class ScenarioDisplay : MonoBehaviour
             mBottomSprite.Transform();
 
             mTween = gameObject.GetComponent<UnityTween>();
-            TweenSpriteAlphaObject obj = null;
+            TweenSpriteAlphaObject alphaStep = null;
             // The new portrait fades in above the old one on layer -1 and z -730 while the old
             // fades out, both over 0.75 seconds; Update swaps them once the tween ends.
             if (changeChr)
@@ -190,41 +190,41 @@ public class ScenarioDisplay : MonoBehaviour
                 mTempTopSprite.SetColor(new Color(0.0f, 0.0f, 0.0f, 0.0f));
                 mTempTopSprite.Transform();
                 mTween.spriteAlphas = new TweenSpriteAlphaObject[2];
-                obj = new TweenSpriteAlphaObject(mTempTopSprite);
-                obj.ease = Ease.Linear;
-                obj.startValue = 0.0f;
-                obj.tweenValue = 1.0f;
-                obj.totalTime = 0.75f;
-                mTween.spriteAlphas[0] = obj;
-                obj = new TweenSpriteAlphaObject(mTopSprite);
-                obj.ease = Ease.Linear;
-                obj.startValue = 1.0f;
-                obj.tweenValue = 0.0f;
-                obj.totalTime = 0.75f;
-                mTween.spriteAlphas[1] = obj;
+                alphaStep = new TweenSpriteAlphaObject(mTempTopSprite);
+                alphaStep.ease = Ease.Linear;
+                alphaStep.startValue = 0.0f;
+                alphaStep.tweenValue = 1.0f;
+                alphaStep.totalTime = 0.75f;
+                mTween.spriteAlphas[0] = alphaStep;
+                alphaStep = new TweenSpriteAlphaObject(mTopSprite);
+                alphaStep.ease = Ease.Linear;
+                alphaStep.startValue = 1.0f;
+                alphaStep.tweenValue = 0.0f;
+                alphaStep.totalTime = 0.75f;
+                mTween.spriteAlphas[1] = alphaStep;
                 mTween.Start();
             }
             else if (firstDialog)
             {
                 mTween.spriteAlphas = new TweenSpriteAlphaObject[3];
-                obj = new TweenSpriteAlphaObject(mTopSprite);
-                obj.ease = Ease.Linear;
-                obj.startValue = 0.0f;
-                obj.tweenValue = 1.0f;
-                obj.totalTime = 0.75f;
-                mTween.spriteAlphas[0] = obj;
-                obj = new TweenSpriteAlphaObject(mMiddleSprite);
-                obj.ease = Ease.Linear;
-                obj.startValue = 0.0f;
-                obj.tweenValue = 1.0f;
-                obj.totalTime = 0.75f;
-                mTween.spriteAlphas[1] = obj;
-                obj = new TweenSpriteAlphaObject(mBottomSprite);
-                obj.ease = Ease.Linear;
-                obj.startValue = 0.0f;
-                obj.tweenValue = 1.0f;
-                obj.totalTime = 0.75f;
-                mTween.spriteAlphas[2] = obj;
+                alphaStep = new TweenSpriteAlphaObject(mTopSprite);
+                alphaStep.ease = Ease.Linear;
+                alphaStep.startValue = 0.0f;
+                alphaStep.tweenValue = 1.0f;
+                alphaStep.totalTime = 0.75f;
+                mTween.spriteAlphas[0] = alphaStep;
+                alphaStep = new TweenSpriteAlphaObject(mMiddleSprite);
+                alphaStep.ease = Ease.Linear;
+                alphaStep.startValue = 0.0f;
+                alphaStep.tweenValue = 1.0f;
+                alphaStep.totalTime = 0.75f;
+                mTween.spriteAlphas[1] = alphaStep;
+                alphaStep = new TweenSpriteAlphaObject(mBottomSprite);
+                alphaStep.ease = Ease.Linear;
+                alphaStep.startValue = 0.0f;
+                alphaStep.tweenValue = 1.0f;
+                alphaStep.totalTime = 0.75f;
+                mTween.spriteAlphas[2] = alphaStep;
                 mTween.Start();
             }
 
@@ -236,7 +236,7 @@ public class ScenarioDisplay : MonoBehaviour
                 GameObject.Destroy(mContinueButton);
                 GameObject.Destroy(mSkipButton);
             }
-            mContinueButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            mContinueButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
             mContinueButton.name = "ScenarioDisplay_continue";
             ContinueScript continueScript = mContinueButton.AddComponent<ContinueScript>();
             Button buttonScript = mContinueButton.GetComponent<Button>();
@@ -254,7 +254,7 @@ public class ScenarioDisplay : MonoBehaviour
                 mCanClickToContinue = false;
                 buttonScript.SetVisible(false);
             }
-            mSkipButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
+            mSkipButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
             mSkipButton.name = "ScenarioDisplay_skip";
             mSkipButton.AddComponent<SkipScript>();
             buttonScript = mSkipButton.GetComponent<Button>();
@@ -272,14 +272,14 @@ public class ScenarioDisplay : MonoBehaviour
             }
 
             // Text draws one queue after the middle sprite so it sits on top of the box.
-            component.renderer.material.renderQueue = mMiddleSprite.manager.GetRenderQueue() + 1;
+            textMesh.renderer.material.renderQueue = mMiddleSprite.manager.GetRenderQueue() + 1;
         }
     }
 
     private static Button.TextLabel CreateTextLabelForButton(string localeID)
     {
         StringSizePair text = LocalizationManager.GetLocalizedText(localeID);
-        Button.TextLabel label = new Button.TextLabel(); ;
+        Button.TextLabel label = new Button.TextLabel();
         label.characterSize = text.fontSize;
         label.color = new Color(43.0f / 255.0f, 43.0f / 255.0f, 38.0f / 255.0f);
         label.font = AssetLoader.Load<Font>("GUI/LithosPro-Black");
@@ -294,8 +294,7 @@ public class ScenarioDisplay : MonoBehaviour
 
     private void InsertCarriageReturn(float maxWidth)
     {
-        TextMesh tm = gameObject.GetComponent<TextMesh>();
-        StringUtils.WrapText(tm, maxWidth);
+        StringUtils.WrapText(gameObject.GetComponent<TextMesh>(), maxWidth);
     }
 
     /// <summary>
@@ -304,9 +303,9 @@ public class ScenarioDisplay : MonoBehaviour
     private void Start()
     {
         TextMesh textMesh = gameObject.GetComponent<TextMesh>();
-        Vector3 e = gameObject.transform.position;
-        e.z = -730;
-        gameObject.transform.position = e;
+        Vector3 position = gameObject.transform.position;
+        position.z = -730;
+        gameObject.transform.position = position;
         FontColor.a = 0.0f;
         textMesh.renderer.material.color = FontColor;
         ScenarioManager.RegisterBeginEvent(new ScenarioManager.ScenarioEventDelegate(OnScenarioEvent));
