@@ -91,26 +91,26 @@ public class LoadingScreen : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen")) as GameObject;
-		gameObject.name = "BackgroundLoadingScreen";
+		GameObject background = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen"));
+		background.name = "BackgroundLoadingScreen";
 	}
 
 	private void Start()
 	{
-		LoadingScreenParams component = GameObject.Find("LoadingScreenParams").GetComponent<LoadingScreenParams>();
-		this.mIsLevelLoader = component.isLevelLoader;
-		this.mWaitableObjects = component.WaitableObjectsList;
-		this.mNextLevel = component.NextLevel;
-		this.mLoadDefaultTextures = component.loadDefaultTexture;
+		LoadingScreenParams loadingParams = GameObject.Find("LoadingScreenParams").GetComponent<LoadingScreenParams>();
+		this.mIsLevelLoader = loadingParams.isLevelLoader;
+		this.mWaitableObjects = loadingParams.WaitableObjectsList;
+		this.mNextLevel = loadingParams.NextLevel;
+		this.mLoadDefaultTextures = loadingParams.loadDefaultTexture;
 		this.mProgress = 0f;
 		// The params object is destroyed only after every field is copied, except LoadingText,
 		// which is read from the component after this call in the same frame; Unity defers the
 		// destroy until the frame ends.
-		UnityEngine.Object.Destroy(component.gameObject);
+		UnityEngine.Object.Destroy(loadingParams.gameObject);
 		this.ChangeState(new LoadingScreen.TipsLoadingState());
 		EtceteraWrapper.showActivityView(LocalizationManager.GetLocalizedText("ACTIVITY_VIEW").str, false);
 		// An empty string skips the tip title and text but still creates the loading labels.
-		this.DisplayTips(component.LoadingText);
+		this.DisplayTips(loadingParams.LoadingText);
 	}
 
 	private void Update()
@@ -138,42 +138,42 @@ public class LoadingScreen : MonoBehaviour
 	{
 		if (text.Length > 0)
 		{
-			// Expects "title|text"; a non-empty string with no '|' makes the array[1] read below
+			// Expects "title|text"; a non-empty string with no '|' makes the tipParts[1] read below
 			// throw.
-			string[] array = text.Split(new char[]
+			string[] tipParts = text.Split(new char[]
 			{
 				'|'
 			});
-			Vector2 vector = new Vector2(240f, -215f);
-			GameObject gameObject = LocalizationManager.CreateTextMeshFromLocale(array[0], "TextLithosBlack");
-			gameObject.renderer.material.color = new Color(0f, 0f, 0f, 1f);
-			gameObject.name = "TIP_TITLE";
-			gameObject.transform.position = new Vector3(vector.x, vector.y + 4.000001f, -800f);
-			gameObject.layer = 11;
-			gameObject.transform.localScale = 1.2f * gameObject.transform.localScale;
-			GameObject gameObject2 = LocalizationManager.CreateTextMeshFromLocale(array[1], "TextLithosBlack");
-			gameObject2.renderer.material.color = new Color(0f, 0f, 0f, 1f);
-			gameObject2.name = "TIP_TEXT";
-			gameObject2.transform.position = new Vector3(vector.x, vector.y - 30f, -800f);
-			gameObject2.transform.localScale = 1.2f * gameObject2.transform.localScale;
-			gameObject2.layer = 11;
-			StringUtils.WrapText(gameObject2.GetComponent<TextMesh>(), 485f);
+			Vector2 tipPosition = new Vector2(240f, -215f);
+			GameObject tipTitle = LocalizationManager.CreateTextMeshFromLocale(tipParts[0], "TextLithosBlack");
+			tipTitle.renderer.material.color = new Color(0f, 0f, 0f, 1f);
+			tipTitle.name = "TIP_TITLE";
+			tipTitle.transform.position = new Vector3(tipPosition.x, tipPosition.y + 4.000001f, -800f);
+			tipTitle.layer = 11;
+			tipTitle.transform.localScale = 1.2f * tipTitle.transform.localScale;
+			GameObject tipText = LocalizationManager.CreateTextMeshFromLocale(tipParts[1], "TextLithosBlack");
+			tipText.renderer.material.color = new Color(0f, 0f, 0f, 1f);
+			tipText.name = "TIP_TEXT";
+			tipText.transform.position = new Vector3(tipPosition.x, tipPosition.y - 30f, -800f);
+			tipText.transform.localScale = 1.2f * tipText.transform.localScale;
+			tipText.layer = 11;
+			StringUtils.WrapText(tipText.GetComponent<TextMesh>(), 485f);
 		}
-		GameObject gameObject3 = LocalizationManager.CreateTextMeshFromLocale("LOADING", "TextLithosBlack");
-		gameObject3.renderer.material.color = GUIConstant.RED_CONTINUE;
-		gameObject3.name = "LOADING";
-		gameObject3.transform.position = new Vector3(575f, -502f, -800f);
-		gameObject3.layer = 11;
-		string text3 = "LOADING_CONTINUE";
+		GameObject loadingLabel = LocalizationManager.CreateTextMeshFromLocale("LOADING", "TextLithosBlack");
+		loadingLabel.renderer.material.color = GUIConstant.RED_CONTINUE;
+		loadingLabel.name = "LOADING";
+		loadingLabel.transform.position = new Vector3(575f, -502f, -800f);
+		loadingLabel.layer = 11;
+		string continueKey = "LOADING_CONTINUE";
 		// The continue label always uses the "_IOS" localization key.
-		text3 += "_IOS";
-		GameObject gameObject4 = LocalizationManager.CreateTextMeshFromLocale(text3, "TextLithosBlack");
-		gameObject4.renderer.material.color = GUIConstant.RED_CONTINUE;
-		gameObject4.name = "TIP_CLICK";
+		continueKey += "_IOS";
+		GameObject clickLabel = LocalizationManager.CreateTextMeshFromLocale(continueKey, "TextLithosBlack");
+		clickLabel.renderer.material.color = GUIConstant.RED_CONTINUE;
+		clickLabel.name = "TIP_CLICK";
 		// Created hidden so other code can reveal it later by its name "TIP_CLICK".
-		gameObject4.renderer.enabled = false;
-		gameObject4.transform.position = new Vector3(525f, -502f, -800f);
-		gameObject4.layer = 11;
+		clickLabel.renderer.enabled = false;
+		clickLabel.transform.position = new Vector3(525f, -502f, -800f);
+		clickLabel.layer = 11;
 	}
 
 	/// <summary>
@@ -208,8 +208,7 @@ public class LoadingScreen : MonoBehaviour
 		UnityEngine.Object.Destroy(GameObject.Find("ProgressTracker"));
 		UnityEngine.Object.Destroy(GameObject.Find("Loading-AutoAdjustingCamera"));
 		yield return new WaitForSeconds(0f);
-		ParamsObject paramObject = LoadLevelHelper.ParamObject;
-		ScenarioManager.OnLevelWasLoaded(paramObject.mLevelToLoad);
+		ScenarioManager.OnLevelWasLoaded(LoadLevelHelper.ParamObject.mLevelToLoad);
 		ScenarioManager.ActivateScenario();
 		EtceteraWrapper.hideActivityView();
 		UnityEngine.Object.Destroy(base.gameObject);
@@ -221,8 +220,7 @@ public class LoadingScreen : MonoBehaviour
 		yield return new WaitForSeconds(0f);
 		if (this.mIsLevelLoader)
 		{
-			ParamsObject paramObject = LoadLevelHelper.ParamObject;
-			ScenarioManager.OnLevelWasLoaded(paramObject.mLevelToLoad);
+			ScenarioManager.OnLevelWasLoaded(LoadLevelHelper.ParamObject.mLevelToLoad);
 			ScenarioManager.ActivateScenario();
 		}
 		EtceteraWrapper.hideActivityView();
@@ -276,10 +274,9 @@ public class LoadingScreen : MonoBehaviour
 		SpriteSet.OnLevelWasLoaded(-1);
 		EclipseHandler.OnLevelWasLoaded(-1);
 		Application.LoadLevelAdditive(this.mNextLevel);
-		ParamsObject paramObject = LoadLevelHelper.ParamObject;
 		// ParamObject's mLevelToLoad picks the scenario; this is independent of mNextLevel, which
 		// picks the scene.
-		ScenarioManager.OnLevelWasLoaded(paramObject.mLevelToLoad);
+		ScenarioManager.OnLevelWasLoaded(LoadLevelHelper.ParamObject.mLevelToLoad);
 		ScenarioManager.ActivateScenario();
 		base.StartCoroutine(this.OnLevelWasLoadedLaterSync());
 	}

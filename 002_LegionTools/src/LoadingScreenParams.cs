@@ -46,56 +46,55 @@ public class LoadingScreenParams : MonoBehaviour
         List<string> listFacts = new List<string>();
         TextAsset textAsset = AssetLoader.Load<TextAsset>("Configs/LoadingInfos");
         StringReader fileReader = new StringReader(textAsset.text);
-        string text;
-        while ((text = fileReader.ReadLine()) != null)
+        string line;
+        while ((line = fileReader.ReadLine()) != null)
         {
-            text = text.Trim();
-            if (string.IsNullOrEmpty(text))
+            line = line.Trim();
+            if (string.IsNullOrEmpty(line))
             {
                 continue;
             }
-            string[] array = text.Split(new char[]
+            string[] fields = line.Split(new char[]
             {
                 '|'
             });
-            if (array.Length == 4)
+            if (fields.Length == 4)
             {
-                if (currentLevel >= int.Parse(array[1]) && currentLevel <= int.Parse(array[2]))
+                if (currentLevel >= int.Parse(fields[1]) && currentLevel <= int.Parse(fields[2]))
                 {
-                    string text2 = array[0];
-                    if (text2 != null)
+                    string kind = fields[0];
+                    if (kind != null)
                     {
                         // Kinds other than "Tip" or "Fact" are silently ignored.
-                        if (!(text2 == "Tip"))
+                        if (!(kind == "Tip"))
                         {
-                            if (text2 == "Fact")
+                            if (kind == "Fact")
                             {
-                                listFacts.Add(array[3]);
+                                listFacts.Add(fields[3]);
                             }
                         }
                         else
                         {
-                            listTips.Add(array[3]);
+                            listTips.Add(fields[3]);
                         }
                     }
                 }
             }
             else
             {
-                Debug.LogError("Unknown loading info : " + text);
+                Debug.LogError("Unknown loading info : " + line);
             }
         }
         // The result is "TIP|text" or "FACT|text", or empty for cinematics or when nothing matches
         // the level.
         LoadingText = string.Empty;
-        bool flag = CineParam != null;
-        if (flag)
+        if (CineParam != null)
         {
             LoadingText = string.Empty;
         }
         else
         {
-            bool flag2 = false;
+            bool pickTip = false;
             if (listFacts.Count == 0 && listTips.Count == 0)
             {
                 Debug.LogError("No tips or facts were in range for level: " + currentLevel);
@@ -106,17 +105,17 @@ public class LoadingScreenParams : MonoBehaviour
             {
                 // Range(1, 101) yields 1 to 100, so a tip is chosen 70 times in 100 when both
                 // lists have entries.
-                flag2 = (UnityEngine.Random.Range(1, 101) > 30);
+                pickTip = (UnityEngine.Random.Range(1, 101) > 30);
             }
             else if (listFacts.Count == 0)
             {
-                flag2 = true;
+                pickTip = true;
             }
             else
             {
-                flag2 = false;
+                pickTip = false;
             }
-            if (flag2)
+            if (pickTip)
             {
                 LoadingText = "TIP|" + listTips[UnityEngine.Random.Range(0, listTips.Count)];
             }
