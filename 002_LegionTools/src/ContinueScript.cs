@@ -63,14 +63,14 @@ public class ContinueScript : MonoBehaviour
         {
             if (!ClickingOnMenu && Input.GetMouseButtonDown(0))
             {
-                Vector3 vector = this.mCamera.ScreenToWorldPoint(Input.mousePosition);
+                Vector3 clickPoint = this.mCamera.ScreenToWorldPoint(Input.mousePosition);
                 // A click outside the skip button's horizontal span continues; the skip bound
                 // stores y negated, so the vertical test below checks downward from its top edge.
-                if (vector.x < this.mSkipButtonBound.x || vector.x > (this.mSkipButtonBound.x + this.mSkipButtonBound.width))
+                if (clickPoint.x < this.mSkipButtonBound.x || clickPoint.x > (this.mSkipButtonBound.x + this.mSkipButtonBound.width))
                 {
                     ContinueScript.ContinueOnNextFrame = true;
                 }
-                else if (vector.y > this.mSkipButtonBound.y || vector.y < (this.mSkipButtonBound.y - this.mSkipButtonBound.height))
+                else if (clickPoint.y > this.mSkipButtonBound.y || clickPoint.y < (this.mSkipButtonBound.y - this.mSkipButtonBound.height))
                 {
                     ContinueScript.ContinueOnNextFrame = true;
                 }
@@ -84,8 +84,8 @@ public class ContinueScript : MonoBehaviour
     private Vector2 GetMouseToScreenPosition()
     {
         Camera main = Camera.main;
-        Vector2 vector = main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, main.nearClipPlane));
-        return new Vector2(vector.x, -vector.y);
+        Vector2 worldPoint = main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, main.nearClipPlane));
+        return new Vector2(worldPoint.x, -worldPoint.y);
     }
 
     /// <summary>
