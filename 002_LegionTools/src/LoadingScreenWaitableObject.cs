@@ -25,8 +25,8 @@ public class LoadingScreenWaitableObject : MonoBehaviour
         mIsDoneLoading = isDone;
     }
 
-    public void SetProgress(float p)
+    public void SetProgress(float progress)
     {
-        mProgress = p;
+        mProgress = progress;
     }
 }
