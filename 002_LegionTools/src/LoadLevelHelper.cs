@@ -13,13 +13,13 @@ public static class LoadLevelHelper
 	{
 		get
 		{
-			GameObject gameObject = GameObject.Find(typeof(ParamsObject).ToString());
-			if (gameObject == null)
+			GameObject carrier = GameObject.Find(typeof(ParamsObject).ToString());
+			if (carrier == null)
 			{
-				gameObject = new GameObject(typeof(ParamsObject).ToString());
-				return gameObject.AddComponent<ParamsObject>();
+				carrier = new GameObject(typeof(ParamsObject).ToString());
+				return carrier.AddComponent<ParamsObject>();
 			}
-			return gameObject.GetComponent<ParamsObject>();
+			return carrier.GetComponent<ParamsObject>();
 		}
 	}
 

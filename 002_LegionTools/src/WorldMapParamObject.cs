@@ -15,12 +15,12 @@ public class WorldMapParamObject : MonoBehaviour
     /// </summary>
     public static WorldMapParamObject GetOrCreate()
     {
-        GameObject gameObject = GameObject.Find(typeof (WorldMapParamObject).ToString());
-        if (gameObject == null)
+        GameObject carrier = GameObject.Find(typeof (WorldMapParamObject).ToString());
+        if (carrier == null)
         {
-            gameObject = new GameObject(typeof (WorldMapParamObject).ToString());
-            return gameObject.AddComponent<WorldMapParamObject>();
+            carrier = new GameObject(typeof (WorldMapParamObject).ToString());
+            return carrier.AddComponent<WorldMapParamObject>();
         }
-        return gameObject.GetComponent<WorldMapParamObject>();
+        return carrier.GetComponent<WorldMapParamObject>();
     }
 }
