@@ -87,9 +87,9 @@ public class Button : MonoBehaviour
 				sprite.clientTransform.parent = transform;
 			}
 		}
-		GameObject text = new GameObject("Text");
-		text.transform.parent = transform;
-		textLabel = text.AddComponent<global::TextLabel>();
+		GameObject textObject = new GameObject("Text");
+		textObject.transform.parent = transform;
+		textLabel = textObject.AddComponent<global::TextLabel>();
 		textLabel.text = label.text;
 		textLabel.characterSize = label.characterSize;
 		textLabel.textFromLocal = label.textFromLocal;

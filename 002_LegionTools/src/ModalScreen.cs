@@ -47,9 +47,9 @@ public class ModalScreen : MonoBehaviour
 
 	private GameObject CreateButton(Vector2 position, string locale, Button.ButtonEmptyDelegate buttonDelegate)
 	{
-		GameObject gameObject = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
-		gameObject.transform.parent = transform;
-		Button button = gameObject.GetComponent<Button>();
+		GameObject buttonObject = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
+		buttonObject.transform.parent = transform;
+		Button button = buttonObject.GetComponent<Button>();
 		Button.TextLabel label = new Button.TextLabel();
 		label.characterSize = 28;
 		label.text = locale;
@@ -60,7 +60,7 @@ public class ModalScreen : MonoBehaviour
 		button.Init("button_main_big_normal", "button_main_big_down", "button_main_big_rollover", "button_main_big_disable", position, string.Empty, 0, true, false, false, string.Empty, string.Empty, label);
 		button.SetZ(Z - 1f);
 		button.OnButtonClicked += buttonDelegate;
-		return gameObject;
+		return buttonObject;
 	}
 
 	private void OnYesClicked(Button button)

@@ -46,10 +46,10 @@ public class TextLabel : MonoBehaviour
 	{
 		if (textMesh == null)
 		{
-			GameObject gameObject = Object.Instantiate(AssetLoader.Load<GameObject>(textMeshPrefab)) as GameObject;
-			gameObject.transform.parent = transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			textMesh = gameObject.GetComponent<TextMesh>();
+			GameObject textObject = Object.Instantiate(AssetLoader.Load<GameObject>(textMeshPrefab));
+			textObject.transform.parent = transform;
+			textObject.transform.localPosition = Vector3.zero;
+			textMesh = textObject.GetComponent<TextMesh>();
 		}
 		textMesh.font = font;
 		textMesh.renderer.sharedMaterial = material;
