@@ -69,10 +69,10 @@ public class ResourceGUI : MonoBehaviour
 		
 		Vector2 offset = new Vector2(32, 64);
 												
-		GameObject instance = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));	
-		instance.AddComponent<QuitToMenu>();
+		GameObject menuButtonObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));	
+		menuButtonObject.AddComponent<QuitToMenu>();
 		
-		mMenuButton = instance.GetComponent<Button>();
+		mMenuButton = menuButtonObject.GetComponent<Button>();
 		Vector2 position = new Vector2(0f, 110f).Offset3_2(offset);
 		Button.TextLabel textLabel = new Button.TextLabel();
 		textLabel.characterSize = 26;
