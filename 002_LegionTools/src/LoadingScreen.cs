@@ -91,7 +91,7 @@ public class LoadingScreen : MonoBehaviour
 
 	private void Awake()
 	{
-		GameObject background = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen"));
+		GameObject background = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen")) as GameObject;
 		background.name = "BackgroundLoadingScreen";
 	}
 

@@ -683,7 +683,7 @@ public class MetaGoalGUI : MonoBehaviour
 
 	private void CreateButton()
 	{
-		GameObject backButton = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
+		GameObject backButton = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
 		backButton.name = "BackButton";
 		continueButton = backButton.GetComponent<Button>();
 		continueButton.Init("button_main_medium_normal",

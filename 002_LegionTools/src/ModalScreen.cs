@@ -47,7 +47,7 @@ public class ModalScreen : MonoBehaviour
 
 	private GameObject CreateButton(Vector2 position, string locale, Button.ButtonEmptyDelegate buttonDelegate)
 	{
-		GameObject buttonObject = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
+		GameObject buttonObject = Object.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
 		buttonObject.transform.parent = transform;
 		Button button = buttonObject.GetComponent<Button>();
 		Button.TextLabel label = new Button.TextLabel();

@@ -69,7 +69,7 @@ public class ResourceGUI : MonoBehaviour
 		
 		Vector2 offset = new Vector2(32, 64);
 												
-		GameObject menuButtonObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));	
+		GameObject menuButtonObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;	
 		menuButtonObject.AddComponent<QuitToMenu>();
 		
 		mMenuButton = menuButtonObject.GetComponent<Button>();
@@ -106,7 +106,7 @@ public class ResourceGUI : MonoBehaviour
 		mTimerBackgroundSprite = SpriteSet.InstanciateSprite("bar_left_time");
 		
 		
-		mLevelTimeProgressBarObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/ProgressBar"));
+		mLevelTimeProgressBarObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/ProgressBar")) as GameObject;
 		mLevelTimeProgressBar = mLevelTimeProgressBarObject.GetComponent<ProgressBar>();		
 		mBeetleTimerSprite = SpriteSet.InstanciateSprite("icon_amber");
 		
@@ -129,22 +129,22 @@ public class ResourceGUI : MonoBehaviour
 		mEggSprite.SetDrawLayer(3);
 		mBeetleTimerSprite.SetDrawLayer(7);
 				
-		GameObject textGoldObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+		GameObject textGoldObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
 		mGoldText = textGoldObject.GetComponent<TextMesh>();
 		mGoldText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textStoneObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+		GameObject textStoneObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
 		mStoneText = textStoneObject.GetComponent<TextMesh>();
 		mStoneText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textPriestObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+		GameObject textPriestObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
 		mPriestText = textPriestObject.GetComponent<TextMesh>();
 		mPriestText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textWorkerObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+		GameObject textWorkerObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
 		mWorkerText = textWorkerObject.GetComponent<TextMesh>();
 		mWorkerText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textJoyObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+		GameObject textJoyObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
 		mJoyText = textJoyObject.GetComponent<TextMesh>();
 		mJoyText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
-		GameObject textEggObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack"));
+		GameObject textEggObject = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/TextLithosBlack")) as GameObject;
 		mEggText = textEggObject.GetComponent<TextMesh>();
 		mEggText.transform.localScale = new Vector3(0.28f, 0.28f, 1);
 		

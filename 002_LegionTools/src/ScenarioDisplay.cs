@@ -236,7 +236,7 @@ public class ScenarioDisplay : MonoBehaviour
                 GameObject.Destroy(mContinueButton);
                 GameObject.Destroy(mSkipButton);
             }
-            mContinueButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
+            mContinueButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
             mContinueButton.name = "ScenarioDisplay_continue";
             ContinueScript continueScript = mContinueButton.AddComponent<ContinueScript>();
             Button buttonScript = mContinueButton.GetComponent<Button>();
@@ -254,7 +254,7 @@ public class ScenarioDisplay : MonoBehaviour
                 mCanClickToContinue = false;
                 buttonScript.SetVisible(false);
             }
-            mSkipButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button"));
+            mSkipButton = GameObject.Instantiate(AssetLoader.Load<GameObject>("GUI/Button")) as GameObject;
             mSkipButton.name = "ScenarioDisplay_skip";
             mSkipButton.AddComponent<SkipScript>();
             buttonScript = mSkipButton.GetComponent<Button>();

@@ -46,7 +46,7 @@ public class TextLabel : MonoBehaviour
 	{
 		if (textMesh == null)
 		{
-			GameObject textObject = Object.Instantiate(AssetLoader.Load<GameObject>(textMeshPrefab));
+			GameObject textObject = Object.Instantiate(AssetLoader.Load<GameObject>(textMeshPrefab)) as GameObject;
 			textObject.transform.parent = transform;
 			textObject.transform.localPosition = Vector3.zero;
 			textMesh = textObject.GetComponent<TextMesh>();
