@@ -225,7 +225,7 @@ public class AchievementManager : MonoBehaviour {
 			// The percentage is amount over target times 100, e.g. 9000 of 18000 seconds reports
 			// 50. amount never exceeds amountNeeded, so a count achievement never reports above
 			// 100.
-			Instance().ReportAchievement(ID, (float)amount/(float)amountNeeded*100);
+			Instance().ReportAchievement(ID, (float)amount/amountNeeded*100);
 		}
 		
 		public void AddToCount(int toAdd)
@@ -292,9 +292,9 @@ public class AchievementManager : MonoBehaviour {
 			int amount = 0;
 			// The gold flags from every episode in the profile are checked, and one gold level
 			// anywhere is enough to report 100.
-			foreach (var ep in SaveGameGlobals.Instance.CurrentProfile.Episodes)
+			foreach (var episode in SaveGameGlobals.Instance.CurrentProfile.Episodes)
 			{
-				int[] goldArray = ep.Value.Gold;
+				int[] goldArray = episode.Value.Gold;
 				foreach (int isGold in goldArray)
 				{
 					if (isGold == 1)
@@ -407,7 +407,7 @@ public class AchievementManager : MonoBehaviour {
 				}
 			}
 			// Progress is the share of flags set to 1; for example, 2 of 4 animals reports 50.
-			float progress = amount/(float)animalsClicked.Length*100f;
+			float progress = amount/animalsClicked.Length*100f;
 			Instance().ReportAchievement(ID, progress);
 		}
 	}
@@ -478,7 +478,7 @@ public class AchievementManager : MonoBehaviour {
 				}
 			}
 			// With 6 decoration types, 3 built reports 50.
-			float progress = amount/(float)emblishBuilt.Length*100f;
+			float progress = amount/emblishBuilt.Length*100f;
 			Instance().ReportAchievement(ID, progress);
 		}
 	}
@@ -659,7 +659,7 @@ public class AchievementManager : MonoBehaviour {
 			{
 				amount = amountNeeded;
 			}
-			float progress = amount/(float)amountNeeded*100;
+			float progress = amount/amountNeeded*100;
 			Instance().ReportAchievement(ID, progress);
 		}
 	}
@@ -823,9 +823,9 @@ public class AchievementManager : MonoBehaviour {
 	/// </summary>
 	public void SaveAchievementsToProfile()
 	{
-		foreach(Achievement a in AchievementList.Values)
+		foreach(Achievement achievement in AchievementList.Values)
 		{
-			a.SaveToProfile();
+			achievement.SaveToProfile();
 		}
 		SaveGameGlobals.Instance.CurrentProfile.Save();
 	}
