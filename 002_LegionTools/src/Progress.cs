@@ -294,33 +294,33 @@ public static class ProgressManager
 			SaveGameGlobals.Instance.DLCPurchased[0] = 1;
 			SaveGameGlobals.Instance.DLCPurchased[1] = 1;
 
-			foreach (KeyValuePair<int, SaveGameProfile> keyObj in SaveGameGlobals.Instance.Profiles)
+			foreach (KeyValuePair<int, SaveGameProfile> profileEntry in SaveGameGlobals.Instance.Profiles)
 			{
-				foreach (KeyValuePair<string, EpisodeConstants> episodeObj in ProgressManager.Episodes)
+				foreach (KeyValuePair<string, EpisodeConstants> episodeEntry in ProgressManager.Episodes)
 				{
-					keyObj.Value.SetCurrentEpisode(episodeObj.Value.ProductIdentifier);
-					keyObj.Value.CurrentEpisode.HighestLevelCompleted = episodeObj.Value.MaxLevel;
-					keyObj.Value.CurrentEpisode.HighestCinematicPlayed = episodeObj.Value.MaxCinematics;
-					keyObj.Value.CurrentEpisode.LastLevelPlayed = 1;
+					profileEntry.Value.SetCurrentEpisode(episodeEntry.Value.ProductIdentifier);
+					profileEntry.Value.CurrentEpisode.HighestLevelCompleted = episodeEntry.Value.MaxLevel;
+					profileEntry.Value.CurrentEpisode.HighestCinematicPlayed = episodeEntry.Value.MaxCinematics;
+					profileEntry.Value.CurrentEpisode.LastLevelPlayed = 1;
 
-					for (int i = 0; i < keyObj.Value.CurrentEpisode.LevelSeenOnWorldMap.Length; i++)
+					for (int i = 0; i < profileEntry.Value.CurrentEpisode.LevelSeenOnWorldMap.Length; i++)
 					{
-						keyObj.Value.CurrentEpisode.LevelSeenOnWorldMap[i] = 1;
+						profileEntry.Value.CurrentEpisode.LevelSeenOnWorldMap[i] = 1;
 					}
-					for (int i = 0; i < keyObj.Value.CurrentEpisode.levelTime.Length; i++)
+					for (int i = 0; i < profileEntry.Value.CurrentEpisode.levelTime.Length; i++)
 					{
 						// Only empty times are filled, so real best times are kept; 5999 makes any
 						// later win a new best.
-						if (keyObj.Value.CurrentEpisode.levelTime[i] == 0)
+						if (profileEntry.Value.CurrentEpisode.levelTime[i] == 0)
 						{
-							keyObj.Value.CurrentEpisode.levelTime[i] = 5999;
+							profileEntry.Value.CurrentEpisode.levelTime[i] = 5999;
 						}
 					}
 					
-					keyObj.Value.CurrentEpisode.Save();
+					profileEntry.Value.CurrentEpisode.Save();
 				}
 
-				keyObj.Value.Save();
+				profileEntry.Value.Save();
 			}
 			SaveGameGlobals.Instance.Save();
 		}
@@ -474,9 +474,9 @@ public static class ProgressManager
 
 	public static void UnlockAll()
 	{
-		foreach (KeyValuePair<string, EpisodeConstants> keyObj in Episodes)
+		foreach (KeyValuePair<string, EpisodeConstants> episodeEntry in Episodes)
 		{
-			Progress progress = new Progress(keyObj.Value);
+			Progress progress = new Progress(episodeEntry.Value);
 			progress.UnlockAll();
 		}
 	}
@@ -491,8 +491,8 @@ public static class ProgressManager
 	{
 		if (Episodes.ContainsKey(episodeName))
 		{
-			EpisodeConstants defaultEpisode = Episodes[episodeName];
-			CurrentProgress = new Progress(defaultEpisode);
+			EpisodeConstants episode = Episodes[episodeName];
+			CurrentProgress = new Progress(episode);
 		}
 		else
 		{
@@ -526,7 +526,6 @@ public static class ProgressManager
 		float levelsCompleted = profile.CurrentEpisode.HighestLevelCompleted;
 		float totalLevels = Episodes[productIdentifier].MaxLevel;
 		// A MaxLevel of 0 would divide by zero and give a non-numeric string.
-		string percentage = Mathf.Floor((levelsCompleted / totalLevels) * 100).ToString();
-		return percentage;
+		return Mathf.Floor((levelsCompleted / totalLevels) * 100).ToString();
 	}
 }
