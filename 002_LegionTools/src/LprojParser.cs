@@ -26,65 +26,64 @@ public class LprojParser
     /// </summary>
     public static Dictionary<string, StringSizePair> ParseLORVOZAFormatWithFile(string fileContent)
     {
-        Dictionary<string, StringSizePair> dictionary = new Dictionary<string, StringSizePair>();
-        Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-        dictionary.Clear();
+        Dictionary<string, StringSizePair> translations = new Dictionary<string, StringSizePair>();
+        Dictionary<string, string> substituteKeys = new Dictionary<string, string>();
+        translations.Clear();
         try
         {
             Regex regex = new Regex("\\n;");
-            string[] array = regex.Split(fileContent);
-            foreach (string text in array)
+            string[] entries = regex.Split(fileContent);
+            foreach (string entry in entries)
             {
-                string[] array2 = new StringReader(text).ReadLine().TrimStart(new char[]
+                string[] header = new StringReader(entry).ReadLine().TrimStart(new char[]
                 {
                     ';'
                 }).Split(new char[]
                 {
                     '|'
                 });
-                StringReader stringReader = new StringReader(text);
+                StringReader stringReader = new StringReader(entry);
                 stringReader.ReadLine();
-                string text2 = stringReader.ReadToEnd();
+                string translatedText = stringReader.ReadToEnd();
                 // Line breaks are kept as "@@" and carriage returns dropped. Trimming '@' also
                 // strips any leading or trailing breaks.
-                text2 = text2.Replace("\n", "@@");
-                text2 = text2.Replace("\r", string.Empty);
-                text2 = text2.Trim().Trim(new char[]
+                translatedText = translatedText.Replace("\n", "@@");
+                translatedText = translatedText.Replace("\r", string.Empty);
+                translatedText = translatedText.Trim().Trim(new char[]
                 {
                     '@'
                 });
-                int fontSize = int.Parse(array2[1], CultureInfo.InvariantCulture);
-                string[] array3 = array2[2].Split(new char[]
+                int fontSize = int.Parse(header[1], CultureInfo.InvariantCulture);
+                string[] modifiers = header[2].Split(new char[]
                 {
                     ' '
                 });
-                string text3 = null;
-                bool flag = false;
-                bool flag2 = false;
-                string[] array4 = array3;
-                foreach (string text4 in array4)
+                string substituteKey = null;
+                bool isForOtherPlatform = false;
+                bool isForThisPlatform = false;
+                foreach (string modifier in modifiers)
                 {
                     // Modifiers are space separated. "U" upper-cases the text. On PC/Mac, "IOS"
                     // marks the entry for another platform and "PC" marks it for this one; other
                     // builds swap the roles. "PC:key" or "IOS:key" names a substitute key for this
                     // platform.
-                    if (text4 == "U")
+                    if (modifier == "U")
                     {
-                        text2 = text2.ToUpper();
+                        translatedText = translatedText.ToUpper();
                     }
                     if (PlatformConfig.IsPCMac)
                     {
-                        if (text4 == "IOS")
+                        if (modifier == "IOS")
                         {
-                            flag = true;
+                            isForOtherPlatform = true;
                         }
-                        if (text4 == "PC")
+                        if (modifier == "PC")
                         {
-                            flag2 = true;
+                            isForThisPlatform = true;
                         }
-                        if (text4.StartsWith("PC:"))
+                        if (modifier.StartsWith("PC:"))
                         {
-                            text3 = text4.Split(new char[]
+                            substituteKey = modifier.Split(new char[]
                             {
                                 ':'
                             }, 2)[1];
@@ -92,17 +91,17 @@ public class LprojParser
                     }
                     else
                     {
-                        if (text4 == "PC")
+                        if (modifier == "PC")
                         {
-                            flag = true;
+                            isForOtherPlatform = true;
                         }
-                        if (text4 == "IOS")
+                        if (modifier == "IOS")
                         {
-                            flag2 = true;
+                            isForThisPlatform = true;
                         }
-                        if (text4.StartsWith("IOS:"))
+                        if (modifier.StartsWith("IOS:"))
                         {
-                            text3 = text4.Split(new char[]
+                            substituteKey = modifier.Split(new char[]
                             {
                                 ':'
                             }, 2)[1];
@@ -111,60 +110,60 @@ public class LprojParser
                 }
                 // An entry tagged only for the other platform is skipped. One tagged for both is
                 // kept.
-                if (flag && !flag2)
+                if (isForOtherPlatform && !isForThisPlatform)
                 {
                     continue;
                 }
-                if (text3 != null)
+                if (substituteKey != null)
                 {
                     try
                     {
-                        dictionary2.Add(array2[0], text3);
+                        substituteKeys.Add(header[0], substituteKey);
                     }
                     catch
                     {
-                        Debug.LogError("Duplicate Key with 'substitute' (" + array2[0] + ")");
+                        Debug.LogError("Duplicate Key with 'substitute' (" + header[0] + ")");
                     }
                 }
                 // A duplicate key keeps its first text; the later one is only logged.
-                StringSizePair stringSizePair = new StringSizePair(text2, fontSize);
+                StringSizePair stringSizePair = new StringSizePair(translatedText, fontSize);
                 try
                 {
-                    dictionary.Add(array2[0], stringSizePair);
+                    translations.Add(header[0], stringSizePair);
                 }
                 catch
                 {
-                    if (dictionary[array2[0]].str == stringSizePair.str)
+                    if (translations[header[0]].str == stringSizePair.str)
                     {
-                        Debug.LogError("Duplicate Key (" + array2[0] + ") - SAME TEXT\n" + dictionary[array2[0]].str);
+                        Debug.LogError("Duplicate Key (" + header[0] + ") - SAME TEXT\n" + translations[header[0]].str);
                     }
                     else
                     {
-                        Debug.LogError("Duplicate Key (" + array2[0] + ") - DIFFERENT TEXT\n1st Text : " + dictionary[array2[0]].str + "\n2nd Text : " + stringSizePair.str);
+                        Debug.LogError("Duplicate Key (" + header[0] + ") - DIFFERENT TEXT\n1st Text : " + translations[header[0]].str + "\n2nd Text : " + stringSizePair.str);
                     }
                 }
             }
             // Substitutions run after all entries are in, so they can point forward. A key whose
             // target is missing keeps its own text. Targets are read before any writes, so chains
             // are not followed.
-            Dictionary<string, StringSizePair> dictionary4 = new Dictionary<string, StringSizePair>();
-            foreach (KeyValuePair<string, string> item in dictionary2)
+            Dictionary<string, StringSizePair> substitutions = new Dictionary<string, StringSizePair>();
+            foreach (KeyValuePair<string, string> substitute in substituteKeys)
             {
-                if (dictionary.ContainsKey(item.Value))
+                if (translations.ContainsKey(substitute.Value))
                 {
-                    dictionary4[item.Key] = dictionary[item.Value];
+                    substitutions[substitute.Key] = translations[substitute.Value];
                 }
             }
-            foreach (KeyValuePair<string, StringSizePair> item2 in dictionary4)
+            foreach (KeyValuePair<string, StringSizePair> substitution in substitutions)
             {
-                dictionary[item2.Key] = item2.Value;
+                translations[substitution.Key] = substitution.Value;
             }
         }
         catch (Exception ex)
         {
             Debug.Log("Exception: " + ex.ToString());
         }
-        return dictionary;
+        return translations;
     }
 
     /// <summary>
@@ -173,69 +172,68 @@ public class LprojParser
     /// </summary>
     public static Dictionary<string, StringSizePair> ParseLprojWithFile(string filename)
     {
-        Dictionary<string, StringSizePair> dictionary = new Dictionary<string, StringSizePair>();
-        Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
-        dictionary.Clear();
+        Dictionary<string, StringSizePair> translations = new Dictionary<string, StringSizePair>();
+        Dictionary<string, string> substituteKeys = new Dictionary<string, string>();
+        translations.Clear();
         try
         {
             using (StringReader stringReader = new StringReader(ExternalData.LoadTextFromExternalData(filename)))
             {
-                string text;
-                while ((text = stringReader.ReadLine()) != null)
+                string line;
+                while ((line = stringReader.ReadLine()) != null)
                 {
                     try
                     {
-                        string[] array2 = text.Split(new char[]
+                        string[] keyAndValue = line.Split(new char[]
                         {
                             '='
                         }, 2);
-                        array2[0] = array2[0].Trim().Trim(new char[]
+                        keyAndValue[0] = keyAndValue[0].Trim().Trim(new char[]
                         {
                             '"'
                         });
-                        array2[1] = array2[1].Replace("\\\"", "\"");
-                        array2[1] = array2[1].Trim().TrimEnd(new char[]
+                        keyAndValue[1] = keyAndValue[1].Replace("\\\"", "\"");
+                        keyAndValue[1] = keyAndValue[1].Trim().TrimEnd(new char[]
                         {
                             ';'
                         });
-                        array2[1] = array2[1].Trim(new char[]
+                        keyAndValue[1] = keyAndValue[1].Trim(new char[]
                         {
                             '"'
                         });
                         // Splitting at most 3 parts lets the text itself contain '|'.
-                        string[] array3 = array2[1].Split(new char[]
+                        string[] valueParts = keyAndValue[1].Split(new char[]
                         {
                             '|'
                         }, 3);
-                        int fontSize = int.Parse(array3[0], CultureInfo.InvariantCulture);
-                        string[] array4 = array3[1].Split(new char[]
+                        int fontSize = int.Parse(valueParts[0], CultureInfo.InvariantCulture);
+                        string[] modifiers = valueParts[1].Split(new char[]
                         {
                             ' '
                         });
-                        string text2 = array3[2];
-                        string text3 = null;
-                        bool flag = false;
-                        bool flag2 = false;
-                        string[] array5 = array4;
-                        foreach (string text4 in array5)
+                        string translatedText = valueParts[2];
+                        string substituteKey = null;
+                        bool isForOtherPlatform = false;
+                        bool isForThisPlatform = false;
+                        foreach (string modifier in modifiers)
                         {
-                            if (text4 == "U")
+                            if (modifier == "U")
                             {
-                                text2 = text2.ToUpper();
+                                translatedText = translatedText.ToUpper();
                             }
                             if (PlatformConfig.IsPCMac)
                             {
-                                if (text4 == "IOS")
+                                if (modifier == "IOS")
                                 {
-                                    flag = true;
+                                    isForOtherPlatform = true;
                                 }
-                                if (text4 == "PC")
+                                if (modifier == "PC")
                                 {
-                                    flag2 = true;
+                                    isForThisPlatform = true;
                                 }
-                                if (text4.StartsWith("PC:"))
+                                if (modifier.StartsWith("PC:"))
                                 {
-                                    text3 = text4.Split(new char[]
+                                    substituteKey = modifier.Split(new char[]
                                     {
                                         ':'
                                     }, 2)[1];
@@ -243,52 +241,52 @@ public class LprojParser
                             }
                             else
                             {
-                                if (text4 == "PC")
+                                if (modifier == "PC")
                                 {
-                                    flag = true;
+                                    isForOtherPlatform = true;
                                 }
-                                if (text4 == "IOS")
+                                if (modifier == "IOS")
                                 {
-                                    flag2 = true;
+                                    isForThisPlatform = true;
                                 }
-                                if (text4.StartsWith("IOS:"))
+                                if (modifier.StartsWith("IOS:"))
                                 {
-                                    text3 = text4.Split(new char[]
+                                    substituteKey = modifier.Split(new char[]
                                     {
                                         ':'
                                     }, 2)[1];
                                 }
                             }
                         }
-                        if (flag && !flag2)
+                        if (isForOtherPlatform && !isForThisPlatform)
                         {
                             continue;
                         }
-                        if (text3 != null)
+                        if (substituteKey != null)
                         {
                             try
                             {
-                                dictionary2.Add(array2[0], text3);
+                                substituteKeys.Add(keyAndValue[0], substituteKey);
                             }
                             catch
                             {
-                                Debug.LogError("Duplicate Key with 'substitute' (" + array2[0] + ")");
+                                Debug.LogError("Duplicate Key with 'substitute' (" + keyAndValue[0] + ")");
                             }
                         }
-                        StringSizePair stringSizePair = new StringSizePair(text2, fontSize);
+                        StringSizePair stringSizePair = new StringSizePair(translatedText, fontSize);
                         try
                         {
-                            dictionary.Add(array2[0], stringSizePair);
+                            translations.Add(keyAndValue[0], stringSizePair);
                         }
                         catch
                         {
-                            if (dictionary[array2[0]].str == stringSizePair.str)
+                            if (translations[keyAndValue[0]].str == stringSizePair.str)
                             {
-                                Debug.LogError("Duplicate Key (" + array2[0] + ") - SAME TEXT\n" + dictionary[array2[0]].str);
+                                Debug.LogError("Duplicate Key (" + keyAndValue[0] + ") - SAME TEXT\n" + translations[keyAndValue[0]].str);
                             }
                             else
                             {
-                                Debug.LogError("Duplicate Key (" + array2[0] + ") - DIFFERENT TEXT\n1st Text : " + dictionary[array2[0]].str + "\n2nd Text : " + stringSizePair.str);
+                                Debug.LogError("Duplicate Key (" + keyAndValue[0] + ") - DIFFERENT TEXT\n1st Text : " + translations[keyAndValue[0]].str + "\n2nd Text : " + stringSizePair.str);
                             }
                         }
                     }
@@ -297,17 +295,17 @@ public class LprojParser
                         Debug.LogWarning("Exception: " + ex.ToString());
                     }
                 }
-                Dictionary<string, StringSizePair> dictionary4 = new Dictionary<string, StringSizePair>();
-                foreach (KeyValuePair<string, string> item in dictionary2)
+                Dictionary<string, StringSizePair> substitutions = new Dictionary<string, StringSizePair>();
+                foreach (KeyValuePair<string, string> substitute in substituteKeys)
                 {
-                    if (dictionary.ContainsKey(item.Value))
+                    if (translations.ContainsKey(substitute.Value))
                     {
-                        dictionary4[item.Key] = dictionary[item.Value];
+                        substitutions[substitute.Key] = translations[substitute.Value];
                     }
                 }
-                foreach (KeyValuePair<string, StringSizePair> item2 in dictionary4)
+                foreach (KeyValuePair<string, StringSizePair> substitution in substitutions)
                 {
-                    dictionary[item2.Key] = item2.Value;
+                    translations[substitution.Key] = substitution.Value;
                 }
             }
         }
@@ -315,6 +313,6 @@ public class LprojParser
         {
             Debug.Log("Exception: " + ex2.ToString());
         }
-        return dictionary;
+        return translations;
     }
 }
