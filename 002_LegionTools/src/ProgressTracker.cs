@@ -32,9 +32,8 @@ public class ProgressTracker : MonoBehaviour
     {
         float progress = mLoadingScreen.GetProgress();
         nbframes++;
-        string text = string.Format("{0:F2} %", progress);
-        string text2 = nbframes.ToString() + "   " + text;
-        base.guiText.text = text2;
+        string progressText = string.Format("{0:F2} %", progress);
+        base.guiText.text = nbframes.ToString() + "   " + progressText;
         if (progress <= 0f)
         {
             base.guiText.material.color = Color.red;
