@@ -45,10 +45,10 @@ public abstract class SavableData
 			InitValues();
 			return;
 		}
-		foreach (KeyValuePair<FieldInfo, object> value in values)
+		foreach (KeyValuePair<FieldInfo, object> entry in values)
 		{
-			Array current = value.Key.GetValue(this) as Array;
-			Array stored = value.Value as Array;
+			Array current = entry.Key.GetValue(this) as Array;
+			Array stored = entry.Value as Array;
 			if (current != null && stored != null)
 			{
 				// Arrays keep their length: extra stored entries are dropped, missing ones keep
@@ -57,7 +57,7 @@ public abstract class SavableData
 			}
 			else
 			{
-				value.Key.SetValue(this, value.Value);
+				entry.Key.SetValue(this, entry.Value);
 			}
 		}
 	}
