@@ -12,8 +12,8 @@ public class LocalizationIOS : ILocalization
     
     public StringSizePair TranslateText(string id)
     {
-        int newFontSize;
-        string newStr = WSLocaleBindings.GetLocalizedString(id, out newFontSize, this.langCode);
-        return new StringSizePair(newStr, newFontSize);
+        int fontSize;
+        string localizedText = WSLocaleBindings.GetLocalizedString(id, out fontSize, this.langCode);
+        return new StringSizePair(localizedText, fontSize);
     }
 }

@@ -16,15 +16,15 @@ public class LocalizationLoader : MonoBehaviour
 	public IEnumerator Init(string language)
 	{
 		string localeText = string.Empty;
-		string[] path = new string[]
+		string[] filePaths = new string[]
 		{
 			"Locale/" + LanguageBinding.LanguageToCode[language] + "/Localizable-Common." + LanguageBinding.LanguageToCode[language] + ".txt",
 			"Locale/" + LanguageBinding.LanguageToCode[language] + "/Localizable-IOS." + LanguageBinding.LanguageToCode[language] + ".txt",
 			"Locale/" + LanguageBinding.LanguageToCode[language] + "/Localizable-PC." + LanguageBinding.LanguageToCode[language] + ".txt"
 		};
-		foreach (string p in path)
+		foreach (string filePath in filePaths)
 		{
-			WWW loadingFile = ExternalData.LoadAsyncWWW(p);
+			WWW loadingFile = ExternalData.LoadAsyncWWW(filePath);
 			yield return loadingFile;
 			localeText += loadingFile.text;
 		}
@@ -37,9 +37,9 @@ public class LocalizationLoader : MonoBehaviour
 
 	public static void CreateLoader(string language)
 	{
-		GameObject gameObject = new GameObject(typeof(LocalizationLoader).ToString());
-		gameObject.AddComponent<LocalizationLoader>();
-		LocalizationLoader component = gameObject.GetComponent<LocalizationLoader>();
-		component.StartCoroutine(component.Init(language));
+		GameObject loaderObject = new GameObject(typeof(LocalizationLoader).ToString());
+		loaderObject.AddComponent<LocalizationLoader>();
+		LocalizationLoader loader = loaderObject.GetComponent<LocalizationLoader>();
+		loader.StartCoroutine(loader.Init(language));
 	}
 }

@@ -13,22 +13,22 @@ public static class LocalizationManager
     /// </summary>
     public static void Init()
     {
-        string text;
+        string language;
         if (!ConfigSwitcher.IsLevelEditor)
         {
-            text = SaveGameGlobals.Instance.Language;
-            if (!ConfigSwitcher.Locale.CanChangeLanguage || text.Length == 0)
+            language = SaveGameGlobals.Instance.Language;
+            if (!ConfigSwitcher.Locale.CanChangeLanguage || language.Length == 0)
             {
-                text = LanguageBinding.GetDefaultLanguage();
-                SaveGameGlobals.Instance.Language = text;
+                language = LanguageBinding.GetDefaultLanguage();
+                SaveGameGlobals.Instance.Language = language;
                 SaveGameGlobals.Instance.Save();
             }
         }
         else
         {
-            text = SystemLanguage.English.ToString();
+            language = SystemLanguage.English.ToString();
         }
-        Language = text;
+        Language = language;
         // Loading is asynchronous, so GetLocalizedText throws on a null locale until
         // IsLocaleInitialized returns true.
         LocalizationLoader.CreateLoader(Language);
@@ -67,13 +67,13 @@ public static class LocalizationManager
     public static GameObject CreateTextMeshFromLocale(string localeID, string fontName)
     {
         StringSizePair localizedText = GetLocalizedText(localeID);
-        GameObject gameObject = CreateEmptyTextMesh(fontName, localizedText.FontScale());
-        if (gameObject != null)
+        GameObject textObject = CreateEmptyTextMesh(fontName, localizedText.FontScale());
+        if (textObject != null)
         {
-            TextMesh component = gameObject.GetComponent<TextMesh>();
-            component.text = localizedText.str;
+            TextMesh textMesh = textObject.GetComponent<TextMesh>();
+            textMesh.text = localizedText.str;
         }
-        return gameObject;
+        return textObject;
     }
 
     /// <summary>
@@ -82,14 +82,14 @@ public static class LocalizationManager
     /// </summary>
     public static GameObject CreateEmptyTextMesh(string fontName, float fontScale)
     {
-        GameObject gameObject = AssetLoader.Load<GameObject>("GUI/" + fontName);
-        if (gameObject != null)
+        GameObject textObject = AssetLoader.Load<GameObject>("GUI/" + fontName);
+        if (textObject != null)
         {
-            gameObject = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-            TextMesh component = gameObject.GetComponent<TextMesh>();
-            component.text = string.Empty;
-            gameObject.transform.localScale = Vector3.one * fontScale;
-            return gameObject;
+            textObject = UnityEngine.Object.Instantiate(textObject) as GameObject;
+            TextMesh textMesh = textObject.GetComponent<TextMesh>();
+            textMesh.text = string.Empty;
+            textObject.transform.localScale = Vector3.one * fontScale;
+            return textObject;
         }
         Debug.Log("Font does not exist");
         return null;
