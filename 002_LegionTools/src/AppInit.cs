@@ -62,19 +62,19 @@ public class AppInit : MonoBehaviour
 		int revisionID = 0 ;
 		int major = 0 ;
 		int minor = 0 ;
-		List<Node> config_array = ConfigManager.getConfig(Resources.Load("Platform/Common/Configs/Version") as TextAsset);
-		foreach(Node n in config_array)
+		List<Node> configNodes = ConfigManager.getConfig(Resources.Load("Platform/Common/Configs/Version") as TextAsset);
+		foreach(Node node in configNodes)
 		{
-			switch(n.name)
+			switch(node.name)
 			{
 			case "ASSET_SERVER_REVISION":
-				revisionID = int.Parse((n as ValueNode).value) ;
+				revisionID = int.Parse((node as ValueNode).value) ;
 				break ;
 			case "MAJOR":
-				major = int.Parse((n as ValueNode).value) ;
+				major = int.Parse((node as ValueNode).value) ;
 				break ;
 			case "MINOR":
-				minor = int.Parse((n as ValueNode).value) ;
+				minor = int.Parse((node as ValueNode).value) ;
 				break ;
 			}
 		}
