@@ -38,16 +38,16 @@ public class EpisodeInitState : MonoBehaviour
 
 	public void Awake()
 	{
-		UnityEngine.Object myBackgroundLoadingScreen = AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen");
-		UnityEngine.Object backgroundInstance = UnityEngine.Object.Instantiate(myBackgroundLoadingScreen);
+		UnityEngine.Object backgroundPrefab = AssetLoader.Load<GameObject>("Prefabs/BackgroundLoadingScreen");
+		UnityEngine.Object backgroundInstance = UnityEngine.Object.Instantiate(backgroundPrefab);
 		backgroundInstance.name = "BackgroundLoadingScreen";
 
 		// Load loading message.
-		GameObject obj = LocalizationManager.CreateTextMeshFromLocale("LOADING", "TextLithosBlack");
-		obj.renderer.material.color = GUIConstant.RED_CONTINUE;
-		obj.name = "LOADING";
-		obj.transform.position = new Vector3(575, -502, -800);
-		obj.layer = 11;
+		GameObject loadingText = LocalizationManager.CreateTextMeshFromLocale("LOADING", "TextLithosBlack");
+		loadingText.renderer.material.color = GUIConstant.RED_CONTINUE;
+		loadingText.name = "LOADING";
+		loadingText.transform.position = new Vector3(575, -502, -800);
+		loadingText.layer = 11;
 	}
 
 	[SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic")]
