@@ -17,7 +17,6 @@ public static class CommandLineArguments
 	
 	public static bool isNoNetwork()
 	{																		
-		string[] commands = GetCommandLineArgs();
-		return commands.Contains(@"nonetwork");		
+		return GetCommandLineArgs().Contains(@"nonetwork");		
 	}
 }
