@@ -10,32 +10,32 @@ public class BackgroundBaker : MonoBehaviour
 
 	public static void Render(int index)
 	{
-		GameObject bg1 = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/BackgroundRT" + index)) as GameObject ; 
-		GameObject cam1 = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/CameraRT" + index)) as GameObject ;
-		EclipseHandler.Instance().RegisterMaterial(bg1.renderer.sharedMaterial) ;
+		GameObject backgroundRT = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/BackgroundRT" + index)) as GameObject ; 
+		GameObject cameraRT = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/CameraRT" + index)) as GameObject ;
+		EclipseHandler.Instance().RegisterMaterial(backgroundRT.renderer.sharedMaterial) ;
 
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			cam1.camera.RenderDontRestore();	          	
+			cameraRT.camera.RenderDontRestore();	          	
 			// Copy the render target's pixels into the background texture in the material's main texture slot
-			Rect r = cam1.camera.pixelRect;
+			Rect pixelRect = cameraRT.camera.pixelRect;
 			
-			Texture2D newTex = new Texture2D(bg1.renderer.sharedMaterial.mainTexture.width, bg1.renderer.sharedMaterial.mainTexture.height, TextureFormat.RGB24, false);
+			Texture2D newTex = new Texture2D(backgroundRT.renderer.sharedMaterial.mainTexture.width, backgroundRT.renderer.sharedMaterial.mainTexture.height, TextureFormat.RGB24, false);
 			newTex.filterMode = FilterMode.Bilinear;
 			newTex.wrapMode = TextureWrapMode.Clamp;
 			newTex.anisoLevel = 0;
 			
-			newTex.ReadPixels(r, 0, 0, false);
+			newTex.ReadPixels(pixelRect, 0, 0, false);
 			newTex.Apply();
 			
-			bg1.renderer.sharedMaterial.mainTexture = newTex;
+			backgroundRT.renderer.sharedMaterial.mainTexture = newTex;
 		}
 		else
 		{
-			cam1.camera.Render() ;
+			cameraRT.camera.Render() ;
 		}
-		UnityEngine.Object.Destroy(cam1) ;
-		cam1 = null;
+		UnityEngine.Object.Destroy(cameraRT) ;
+		cameraRT = null;
 	}
 	
 	public void OnDecorsLoaded(IList<string> managerList)
@@ -68,21 +68,21 @@ public class BackgroundBaker : MonoBehaviour
 		
 			foreach(var item in LevelElementFactory.DecorElements)
 			{
-				SpriteInfo si = item.spriteInfo ;
-				string materialName = si.ManagerInfo.materialName ;
+				SpriteInfo spriteInfo = item.spriteInfo ;
+				string materialName = spriteInfo.ManagerInfo.materialName ;
 			
 				if(materialMap.ContainsKey(materialName) == false)
 				{
-					materialMap[materialName] = si.ManagerInfo.CreateMaterial() ;
+					materialMap[materialName] = spriteInfo.ManagerInfo.CreateMaterial() ;
 				}
 				
-				Material mat = materialMap[materialName] ;
+				Material decorMaterial = materialMap[materialName] ;
 			
-				GameObject obj = new GameObject() ;
-				obj.layer = LayerMask.NameToLayer("BackgroundAndDecor") ;
-				obj.transform.parent = decorContainer.transform ;
+				GameObject decorObject = new GameObject() ;
+				decorObject.layer = LayerMask.NameToLayer("BackgroundAndDecor") ;
+				decorObject.transform.parent = decorContainer.transform ;
 			
-				Vector3 pos = new Vector3((float)item.x, (float)-item.y, item.layer * -0.1f) ;
+				Vector3 pos = new Vector3(item.x, -item.y, item.layer * -0.1f) ;
 			
 				if(!PlatformConfig.IsHiDef)
 				{
@@ -90,20 +90,20 @@ public class BackgroundBaker : MonoBehaviour
 					pos.y = Mathf.Ceil(pos.y * 0.5f) * 2 ;
 				}
 			
-				obj.transform.Translate(pos) ;
+				decorObject.transform.Translate(pos) ;
 			
-				MeshFilter meshFilter = obj.AddComponent<MeshFilter>() ;
-				MeshRenderer meshRenderer = obj.AddComponent<MeshRenderer>() ;
+				MeshFilter meshFilter = decorObject.AddComponent<MeshFilter>() ;
+				MeshRenderer meshRenderer = decorObject.AddComponent<MeshRenderer>() ;
 			
 				Mesh mesh = meshFilter.mesh ;
 				
 				meshRenderer.castShadows = false ;
 				meshRenderer.receiveShadows = false ;
 	
-				meshRenderer.sharedMaterial = mat ;
+				meshRenderer.sharedMaterial = decorMaterial ;
 	
 				InitVertexInfo(mesh) ;
-				AddDecorMesh(item, meshRenderer, mesh, obj.transform) ;
+				AddDecorMesh(item, meshRenderer, mesh, decorObject.transform) ;
 			}
 			
 			bool isIphoneEditor = false;
@@ -132,7 +132,7 @@ public class BackgroundBaker : MonoBehaviour
 			}
 			else
 			{
-				RenderTexture rt = new RenderTexture(2048, 2048, 1) ;
+				RenderTexture renderTexture = new RenderTexture(2048, 2048, 1) ;
 				GameObject cameras = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("BackgroundRT/CameraRTPC")) as GameObject ;
 				
 				if(GraphicUtils.IsDirect3D)
@@ -140,15 +140,15 @@ public class BackgroundBaker : MonoBehaviour
 					cameras.transform.Translate(0.5f, 0.5f, 0) ;
 				}
 				
-				cameras.camera.targetTexture = rt ;
+				cameras.camera.targetTexture = renderTexture ;
 				cameras.camera.RenderDontRestore() ;
 				
-				Rect r = cameras.camera.pixelRect ;
+				Rect pixelRect = cameras.camera.pixelRect ;
 				
-				GameObject pcBackgound = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundPC")) as GameObject ;
+				GameObject pcBackground = UnityEngine.Object.Instantiate(AssetLoader.Load<GameObject>("Prefabs/BackgroundPC")) as GameObject ;
 				Material material = UnityEngine.Object.Instantiate(AssetLoader.Load<Material>("Materials/BackgroundPC")) as Material ;
 	
-				pcBackgound.renderer.sharedMaterial = material ;
+				pcBackground.renderer.sharedMaterial = material ;
 	
 				Texture2D tex = new Texture2D(2048, 2048, TextureFormat.RGB24, false) ;
 				tex.filterMode = FilterMode.Bilinear ;
@@ -157,14 +157,14 @@ public class BackgroundBaker : MonoBehaviour
 	
 				material.mainTexture = tex ;
 	
-				tex.ReadPixels(r, 0, 0, false);
+				tex.ReadPixels(pixelRect, 0, 0, false);
 				tex.Apply();
 				
 				UnityEngine.Object.Destroy(cameras) ;
 				if(Application.platform != RuntimePlatform.WindowsEditor)
 				{
 					RenderTexture.active = null ;
-					UnityEngine.Object.Destroy(rt) ;
+					UnityEngine.Object.Destroy(renderTexture) ;
 				}
 				else
 				{
@@ -219,25 +219,25 @@ public class BackgroundBaker : MonoBehaviour
 		
 		// Base off design of the level editor
 		float scale = item.spriteInfo.ManagerInfo.Scale ;
-		float lw_x = spriteoid.logicalSize.x * scale;
-		float lw_y = spriteoid.logicalSize.y * scale;       
+		float logicalWidth = spriteoid.logicalSize.x * scale;
+		float logicalHeight = spriteoid.logicalSize.y * scale;       
 		
-		float sw_x = spriteoid.logicalToSize.x * lw_x; 
-		float sw_y = spriteoid.logicalToSize.y * lw_y; 
+		float drawnWidth = spriteoid.logicalToSize.x * logicalWidth; 
+		float drawnHeight = spriteoid.logicalToSize.y * logicalHeight; 
 		
-		float o_x = spriteoid.offset.x ;
-		float o_y = spriteoid.offset.y ;
+		float offsetX = spriteoid.offset.x ;
+		float offsetY = spriteoid.offset.y ;
 		
 		if(spriteoid.flip)
 		{
-			o_x = sw_x - o_x - lw_x ;
+			offsetX = drawnWidth - offsetX - logicalWidth ;
 		}
 		
-		float x0 = AlignPoint(-o_x) ;
-		float x1 = AlignPoint(x0 + sw_x) ;
+		float x0 = AlignPoint(-offsetX) ;
+		float x1 = AlignPoint(x0 + drawnWidth) ;
 			
-		float y0 = AlignPoint(o_y) ;
-		float y1 = AlignPoint(y0 - sw_y) ;
+		float y0 = AlignPoint(offsetY) ;
+		float y1 = AlignPoint(y0 - drawnHeight) ;
 		
 		Vector3 min = new Vector3(x0, y0, 0.0f) ;
 		Vector3 minymaxx = new Vector3(x0, y1, 0.0f) ;
@@ -253,10 +253,10 @@ public class BackgroundBaker : MonoBehaviour
 	
 	private Vector2 PixelSpaceToUVSpace(Texture texture, Vector2 xy)
 	{
-		float resultX = texture.width ;
-		float resultY = texture.height ;
+		float textureWidth = texture.width ;
+		float textureHeight = texture.height ;
 		
-		return new Vector2(xy.x / resultX, xy.y / resultY) ;
+		return new Vector2(xy.x / textureWidth, xy.y / textureHeight) ;
 	}
 	
 	private Vector2 PixelCoordToUVCoord(Texture texture, Vector2 xy)
