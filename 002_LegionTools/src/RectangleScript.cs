@@ -56,7 +56,7 @@ public class RectangleScript : MonoBehaviour
 	Vector3					initScale;
 	Vector3					initPosition;
 	Quaternion              initRotation;
-	GameObject              obj;
+	GameObject              blackBorder;
 	float 					lastW, lastH;
     #endregion
 
@@ -119,15 +119,15 @@ public class RectangleScript : MonoBehaviour
         {
 			// The border is rebuilt on each rescale; the old one is destroyed first so only one
 			// exists.
-			if (obj != null)
-				Destroy(obj);
-			obj = Instantiate(AssetLoader.Load<GameObject>("BlackBorder")) as GameObject;
-			obj.transform.localScale = new Vector3(1024,1024,1);
+			if (blackBorder != null)
+				Destroy(blackBorder);
+			blackBorder = Instantiate(AssetLoader.Load<GameObject>("BlackBorder")) as GameObject;
+			blackBorder.transform.localScale = new Vector3(1024,1024,1);
 			// Put the black bands near the player screen.
 			if (transform.position.x < Screen.width/2)
-				obj.transform.position = new Vector3((transform.position.x)+transform.localScale.x*2f/3f-obj.transform.localScale.x/2f, -Screen.height/2, transform.position.z);
+				blackBorder.transform.position = new Vector3((transform.position.x)+transform.localScale.x*2f/3f-blackBorder.transform.localScale.x/2f, -Screen.height/2, transform.position.z);
 			else
-				obj.transform.position = new Vector3((transform.position.x)+transform.localScale.x*2f/3f+obj.transform.localScale.x/2f, -Screen.height/2, transform.position.z);
+				blackBorder.transform.position = new Vector3((transform.position.x)+transform.localScale.x*2f/3f+blackBorder.transform.localScale.x/2f, -Screen.height/2, transform.position.z);
 		}
 		
 		lastW = Screen.width;
@@ -166,6 +166,6 @@ public class RectangleScript : MonoBehaviour
 	
 	void OnDestroy()
     {
-		Destroy(obj);
+		Destroy(blackBorder);
     }
 }
