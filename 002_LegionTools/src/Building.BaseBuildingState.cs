@@ -29,10 +29,10 @@ public partial class Building
 		/// <summary>
 		/// A state read back from what Serialize wrote, to be entered.
 		/// </summary>
-		public static BaseBuildingState Restore(Building owner, string s)
+		public static BaseBuildingState Restore(Building owner, string saved)
 		{
-			BaseBuildingState state = BuildingStateMachine.CreateState((BuildingStateID)int.Parse(s.Split('@')[0], CultureInfo.InvariantCulture), owner);
-			state.RestoreValues(s);
+			BaseBuildingState state = BuildingStateMachine.CreateState((BuildingStateID)int.Parse(saved.Split('@')[0], CultureInfo.InvariantCulture), owner);
+			state.RestoreValues(saved);
 			return state;
 		}
 
@@ -40,17 +40,17 @@ public partial class Building
 		public virtual string Serialize()
 		{
 			const char MainSep = '@';
-			StringBuilder s = new StringBuilder(64);
-			s.Append(((int)mBuildingStateID).ToString(CultureInfo.InvariantCulture));
-			s.Append(MainSep);
-			s.Append(mTransitionData.Serialize());
-			return s.ToString();
+			StringBuilder builder = new StringBuilder(64);
+			builder.Append(((int)mBuildingStateID).ToString(CultureInfo.InvariantCulture));
+			builder.Append(MainSep);
+			builder.Append(mTransitionData.Serialize());
+			return builder.ToString();
 		}
 
 		// in: id @ mTransitionData
-		protected virtual void RestoreValues(string s)
+		protected virtual void RestoreValues(string saved)
 		{
-			mTransitionData = (BaseTransitionData)BaseTransitionData.Deserialize(s.Split('@')[1]);
+			mTransitionData = (BaseTransitionData)BaseTransitionData.Deserialize(saved.Split('@')[1]);
 		}
 
 		/// <summary>

@@ -29,21 +29,21 @@ public partial class Building
 		{
 			const char MainSep = '@';
 			// The saved string is base, then the target info, then the timer, joined by '@'.
-			StringBuilder s = new StringBuilder(256); // Size is arbitrary
-			s.Append(base.Serialize());
-			s.Append(MainSep);
-			s.Append(mDestroyedBuildingInfo.Serialize());
-			s.Append(MainSep);
-			s.Append(mDestroyTimer.Serialize());
-			return s.ToString();
+			StringBuilder builder = new StringBuilder(256); // Size is arbitrary
+			builder.Append(base.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mDestroyedBuildingInfo.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mDestroyTimer.Serialize());
+			return builder.ToString();
 		}
 
 		// in: base($) @ mDestroyedBuildingInfo($) @ mDestroyTimer
-		protected override void RestoreValues(string s)
+		protected override void RestoreValues(string saved)
 		{
 			const char MainSep = '@';
-			base.RestoreValues(s);
-			string[] parameters = s.Split(MainSep);
+			base.RestoreValues(saved);
+			string[] parameters = saved.Split(MainSep);
 			// Fields 0 and 1 belong to the base part, so this assumes base.Serialize writes
 			// exactly one '@' and the nested serializers write none.
 			mDestroyedBuildingInfo = (BuildingInfo)BuildingInfo.Deserialize(parameters[2]);

@@ -33,21 +33,21 @@ public partial class Building
 		public override string Serialize()
 		{
 			const char MainSep = '@';
-			StringBuilder s = new StringBuilder(256); // Size is arbitrary
-			s.Append(base.Serialize());
-			s.Append(MainSep);
-			s.Append(mNextBuildingInfo.Serialize());
-			s.Append(MainSep);
-			s.Append(mUpgradeTimer.Serialize());
-			return s.ToString();
+			StringBuilder builder = new StringBuilder(256); // Size is arbitrary
+			builder.Append(base.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mNextBuildingInfo.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mUpgradeTimer.Serialize());
+			return builder.ToString();
 		}
 
 		// in: base($) @ mNextBuildingInfo($) @ mUpgradeTimer
-		protected override void RestoreValues(string s)
+		protected override void RestoreValues(string saved)
 		{
 			const char MainSep = '@';
-			base.RestoreValues(s);
-			string[] parameters = s.Split(MainSep);
+			base.RestoreValues(saved);
+			string[] parameters = saved.Split(MainSep);
 			mNextBuildingInfo = (BuildingInfo)BuildingInfo.Deserialize(parameters[2]);
 			mUpgradeTimer.Deserialize(parameters[3]);
 		}

@@ -24,19 +24,19 @@ public partial class Building
 		public override string Serialize()
 		{
 			const char MainSep = '@';
-			StringBuilder s = new StringBuilder(256); // Size is arbitrary
-			s.Append(base.Serialize());
-			s.Append(MainSep);
-			s.Append(mDiggingTimer.Serialize());
-			return s.ToString();
+			StringBuilder builder = new StringBuilder(256); // Size is arbitrary
+			builder.Append(base.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mDiggingTimer.Serialize());
+			return builder.ToString();
 		}
 
 		// in: base($) @ mDiggingTimer
-		protected override void RestoreValues(string s)
+		protected override void RestoreValues(string saved)
 		{
 			const char MainSep = '@';
-			base.RestoreValues(s);
-			string[] parameters = s.Split(MainSep);
+			base.RestoreValues(saved);
+			string[] parameters = saved.Split(MainSep);
 			mDiggingTimer.Deserialize(parameters[2]);
 		}
 

@@ -43,19 +43,19 @@ public partial class Building
 		public override string Serialize()
 		{
 			const char MainSep = '@';
-			StringBuilder s = new StringBuilder(256);
-			s.Append(base.Serialize());
-			s.Append(MainSep);
-			s.Append(mHarvestTimer.Serialize());
-			return s.ToString();
+			StringBuilder builder = new StringBuilder(256);
+			builder.Append(base.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mHarvestTimer.Serialize());
+			return builder.ToString();
 		}
 
 		// in: base($) @ mHarvestTimer($)
-		protected override void RestoreValues(string s)
+		protected override void RestoreValues(string saved)
 		{
 			const char MainSep = '@';
-			base.RestoreValues(s);
-			string[] parameters = s.Split(MainSep);
+			base.RestoreValues(saved);
+			string[] parameters = saved.Split(MainSep);
 			// Only the timer is saved; the phase and the duration are rebuilt from the timer in
 			// EnterState and UpdateState.
 			mHarvestTimer.Deserialize(parameters[2]);

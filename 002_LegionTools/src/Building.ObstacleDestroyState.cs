@@ -26,20 +26,20 @@ public partial class Building
 		public override string Serialize()
 		{
 			const char MainSep = '@';
-			StringBuilder s = new StringBuilder(256); // Size is arbitrary
-			s.Append(base.Serialize());
-			s.Append(MainSep);
-			s.Append(mDestroyTimer.Serialize());
+			StringBuilder builder = new StringBuilder(256); // Size is arbitrary
+			builder.Append(base.Serialize());
+			builder.Append(MainSep);
+			builder.Append(mDestroyTimer.Serialize());
 
-			return s.ToString();
+			return builder.ToString();
 		}
 
 		// in: base($) @ mDestroyTimer($)
-		protected override void RestoreValues(string s)
+		protected override void RestoreValues(string saved)
 		{
 			const char MainSep = '@';
-			base.RestoreValues(s);
-			string[] parameters = s.Split(MainSep);
+			base.RestoreValues(saved);
+			string[] parameters = saved.Split(MainSep);
 			mDestroyTimer.Deserialize(parameters[2]);
 		}
 
