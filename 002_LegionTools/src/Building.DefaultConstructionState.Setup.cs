@@ -31,8 +31,8 @@ public partial class Building
 		public override void EnterState()
 		{
 			base.EnterState();
-			StandardTransitionData StdTr = mTransitionData as StandardTransitionData;
-			mBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(StdTr.myPendingBuildingInfos);
+			StandardTransitionData standardData = mTransitionData as StandardTransitionData;
+			mBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(standardData.myPendingBuildingInfos);
 			mActionDuration = CharacterManager.Instance().GetCharacterTypeSpeedup() * mBuildingInfo.TimeToBuildInSeconds;
 			if (!mBuildingTimer.IsTimerRunning())
 			{

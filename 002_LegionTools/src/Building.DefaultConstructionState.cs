@@ -27,13 +27,13 @@ public partial class Building
 					mOwner.ChangeBuildingInfos(mBuildingInfo);
 					if (mBuildingInfo.buildingTypeID == BuildingTypeID.Market)
 					{
-						StandardTransitionData StdTr = new StandardTransitionData();
+						StandardTransitionData standardData = new StandardTransitionData();
 						// The sooner the player buys the market, the sooner the trader will come, not a full day later.
-						StdTr.myTransitionTimerActive = true;
+						standardData.myTransitionTimerActive = true;
 						// Starting the trader timer at 90% of TimeBeforeDeal leaves only a tenth
 						// of the wait, e.g. a 100 s deal comes 10 s after the market is built.
-						StdTr.myTransitionTimerValue = ((MarketBuildingInfo)mOwner.mBuildingInfo).TimeBeforeDeal * 0.9f;
-						BuildingStateMachine.SwitchState(BuildingStateFamilyID.Idle, mOwner, StdTr);
+						standardData.myTransitionTimerValue = ((MarketBuildingInfo)mOwner.mBuildingInfo).TimeBeforeDeal * 0.9f;
+						BuildingStateMachine.SwitchState(BuildingStateFamilyID.Idle, mOwner, standardData);
 					}
 					else
 					{

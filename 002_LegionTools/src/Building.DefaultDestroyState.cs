@@ -63,8 +63,8 @@ public partial class Building
 			base.EnterState();
 			if (mTransitionData is StandardTransitionData)
 			{
-				StandardTransitionData StdTr = mTransitionData as StandardTransitionData;
-				mDestroyedBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(StdTr.myPendingBuildingInfos);
+				StandardTransitionData standardData = mTransitionData as StandardTransitionData;
+				mDestroyedBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(standardData.myPendingBuildingInfos);
 
 				// A timer restored from a save is already running, so it is not restarted and the
 				// demolition progress is kept.

@@ -82,16 +82,16 @@ public partial class Building
 			base.EnterState();
 			if (mTransitionData is StandardTransitionData)
 			{
-				StandardTransitionData StdTr = mTransitionData as StandardTransitionData;
-				mNextBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(StdTr.myPendingBuildingInfos);
+				StandardTransitionData standardData = mTransitionData as StandardTransitionData;
+				mNextBuildingInfo = BuildingsInfoLoader.GetBuildingInfo(standardData.myPendingBuildingInfos);
 				mActionDuration = CharacterManager.Instance().GetCharacterTypeSpeedup() * mNextBuildingInfo.TimeToBuildInSeconds;
 
-				if (StdTr.myTransitionTimerActive)
+				if (standardData.myTransitionTimerActive)
 				{
 					mContinuousTimer.startTime();
 					// The rent timer resumes at the time passed in, so the upgrade does not reset
 					// rent already earned.
-					mContinuousTimer.forceTime(StdTr.myTransitionTimerValue);
+					mContinuousTimer.forceTime(standardData.myTransitionTimerValue);
 				}
 
 				if (!mUpgradeTimer.IsTimerRunning())
@@ -139,12 +139,12 @@ public partial class Building
 
 				if (mTransitionData is StandardTransitionData)
 				{
-					StandardTransitionData StdTr = mTransitionData as StandardTransitionData;
-					if (StdTr.myTransitionTimerActive)
+					StandardTransitionData standardData = mTransitionData as StandardTransitionData;
+					if (standardData.myTransitionTimerActive)
 					{
 						// The rent time is written back into the same transition data so Idle
 						// carries on the rent cycle.
-						StdTr.myTransitionTimerValue = mContinuousTimer.getTime();
+						standardData.myTransitionTimerValue = mContinuousTimer.getTime();
 					}
 				}
 

@@ -34,11 +34,11 @@ public partial class Building
 		public override void EnterState()
 		{
 			base.EnterState();
-			StandardTransitionData StdTr = mTransitionData as StandardTransitionData;
-			if (StdTr != null && StdTr.myTransitionTimerActive)
+			StandardTransitionData standardData = mTransitionData as StandardTransitionData;
+			if (standardData != null && standardData.myTransitionTimerActive)
 			{
 				mContinuousTimer.startTime();
-				mContinuousTimer.forceTime(StdTr.myTransitionTimerValue);
+				mContinuousTimer.forceTime(standardData.myTransitionTimerValue);
 			}
 
 			EggFunctionnality egg;
