@@ -42,7 +42,7 @@ public partial class Building
 				}
 				else if (!mBuildingInfo.IsEgg)
 				{
-					float Factor = 0.0f;
+					float Factor;
 					// The ratio is clamped so a late frame cannot push the alpha past 1; if
 					// mActionDuration is zero the division gives infinity or NaN before the clamp.
 					Factor = Mathf.Clamp01(mBuildingTimer.getTime() / mActionDuration);

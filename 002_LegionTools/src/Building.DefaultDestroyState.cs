@@ -143,8 +143,7 @@ public partial class Building
 			}
 			else
 			{
-				float Factor = 0.0f;
-				Factor = Mathf.Clamp01(mDestroyTimer.getTime() / mActionDuration);
+				float Factor = Mathf.Clamp01(mDestroyTimer.getTime() / mActionDuration);
 				mOwner.mConstructingSprite.SetColor(new Color(0, 0, 0, Factor));
 				mOwner.mCurrentSprite.SetColor(new Color(0, 0, 0, Mathf.Clamp01(1.0f - Factor + 0.25f)));
 			}		

@@ -117,7 +117,7 @@ public partial class Building
 				{
 					// The rent speeds up with joy, as 1 plus mRentModifier times the joy fraction,
 					// e.g. joy 50 of max 100 with modifier 0.4 gives 1.2.
-					float Factor = Mathf.Clamp((float)ResourceManager.Instance().GetJoy() / (float)mOwner.mRentModifierMaxJoy, 0.0f, 1.0f) * mOwner.mRentModifier + 1.0f;
+					float Factor = Mathf.Clamp((float)ResourceManager.Instance().GetJoy() / mOwner.mRentModifierMaxJoy, 0.0f, 1.0f) * mOwner.mRentModifier + 1.0f;
 					mContinuousTimer.ChangeScaleFactor(Factor);
 				}
 
@@ -152,8 +152,7 @@ public partial class Building
 			}
 			else
 			{
-				float Factor = 0.0f;
-				Factor = Mathf.Clamp01(mUpgradeTimer.getTime() / mActionDuration);
+				float Factor = Mathf.Clamp01(mUpgradeTimer.getTime() / mActionDuration);
 				mOwner.mConstructingSprite.SetColor(new Color(0, 0, 0, Factor));
 				mOwner.mCurrentSprite.SetColor(new Color(0, 0, 0, Mathf.Clamp01(1.0f - Factor + 0.25f)));
 			}
