@@ -28,7 +28,7 @@ public partial class Building
 		HarvestingInternalState mCurrentInternalState;
 		float mHarvestDuration;
 		Timer mHarvestTimer = new Timer();
-		EggFunctionnality mEggFunctionnnality;
+		EggFunctionnality mEggFunctionnality;
 		#endregion
 
 		#region Constructors
@@ -80,7 +80,7 @@ public partial class Building
 			base.EnterState();
 
 			// Init Data
-			BaseFunctionnality.GetThisFunctionnality<EggFunctionnality>(mOwner.BuildingFunctionnality, out mEggFunctionnnality);
+			BaseFunctionnality.GetThisFunctionnality<EggFunctionnality>(mOwner.BuildingFunctionnality, out mEggFunctionnality);
 
 			mHarvestDuration = mOwner.GetBuildingInfo().TimeToCollectInSeconds * CharacterManager.Instance().GetCharacterTypeSpeedup();
 
@@ -105,39 +105,39 @@ public partial class Building
 			base.ExitState();
 
 			// Reward time !
-			ResourceType Type = ResourceType.None;
-			int Value = 0;
+			ResourceType harvestType = ResourceType.None;
+			int harvestAmount = 0;
 			// The reward is read before the building info is replaced with a build site below.
-			mEggFunctionnnality.GetCurrentHarvest(out Type, out Value);
+			mEggFunctionnality.GetCurrentHarvest(out harvestType, out harvestAmount);
 
 			// mLastValidEggState is never initialized or equal to its default value, i.e. It was never okay to harvest
-			if (mEggFunctionnnality.LastValidEggState == BuildingStateID.Idle_Egg_StartUp)
+			if (mEggFunctionnality.LastValidEggState == BuildingStateID.Idle_Egg_StartUp)
 			{
 				AudioManager.PlaySFX("045_egg_empty");
 				ResourceAddedFeedback.CreateFeedback(mOwner.GetCenterPositionWithOffset2(), "icon_egg_nothing", string.Empty);
 			}
 
 			// Spruce results change all characters and the big cavern instead of paying resources.
-			if (Type == ResourceType.SpruceFirstSet)
+			if (harvestType == ResourceType.SpruceFirstSet)
 			{
 				SpruceUp(SpruceType.SpruceType_FirstSet);
 			}
-			else if (Type == ResourceType.SpruceSecondSet)
+			else if (harvestType == ResourceType.SpruceSecondSet)
 			{
 				SpruceUp(SpruceType.SpruceType_SecondSet);
 			}
 			else
 			{
 				// Any type other than Food is paid as stone.
-				if (Type == ResourceType.Food)
+				if (harvestType == ResourceType.Food)
 				{
-					mOwner.FoodChanged(Value, false);
-					mOwner.Payload = new IncomePayload(Value, 0);
+					mOwner.FoodChanged(harvestAmount, false);
+					mOwner.Payload = new IncomePayload(harvestAmount, 0);
 				}
 				else
 				{
-					mOwner.StoneChanged(Value);
-					mOwner.Payload = new IncomePayload(0, Value);
+					mOwner.StoneChanged(harvestAmount);
+					mOwner.Payload = new IncomePayload(0, harvestAmount);
 				}
 				mOwner.Payload.Apply();
 				mOwner.Payload = null;
@@ -150,17 +150,17 @@ public partial class Building
 				mOwner.mConstructingSprite = null;
 			}
 
-			BuildingInfo DefaultInfo = BuildingsInfoLoader.GetBuildingInfo(BuildingTypeID.BuildSite);
+			BuildingInfo buildSiteInfo = BuildingsInfoLoader.GetBuildingInfo(BuildingTypeID.BuildSite);
 			// The info is switched to a build site before the sprite is built from it, so both
 			// match.
-			mOwner.ChangeBuildingInfos(DefaultInfo);
-			mOwner.InstanciateCurrentSprite(DefaultInfo);
+			mOwner.ChangeBuildingInfos(buildSiteInfo);
+			mOwner.InstanciateCurrentSprite(buildSiteInfo);
 
 			mOwner.StopSmoke();
 
 			ObjectiveEventManager objectiveManager = ObjectiveEventManager.Instance();
 			// The objective event fires even when the harvest was empty.
-			switch (mEggFunctionnnality.EggType)
+			switch (mEggFunctionnality.EggType)
 			{
 				case EggType.FoodEgg:
 					objectiveManager.OnEventFoodEggProduced();
@@ -266,23 +266,23 @@ public partial class Building
 			mCurrentInternalState = NewState;
 		}
 
-		private void SpruceUp(SpruceType Type)
+		private void SpruceUp(SpruceType spruceType)
 		{
-			CharacterManager.Instance().SpruceAllCharacters(Type);
+			CharacterManager.Instance().SpruceAllCharacters(spruceType);
 
 			// The big cavern is assumed to exist; it is used without a null check.
-			Building BigCaverne = BuildingManager.GetBigCavern();
-			if (Type == SpruceType.SpruceType_SecondSet)
+			Building bigCavern = BuildingManager.GetBigCavern();
+			if (spruceType == SpruceType.SpruceType_SecondSet)
 			{
-				BigCaverne.StartTransition("bigcavern_SecondSet", 0.5f);
-				ScenarioManager.SendTrigger(new ScenarioManager.ScenarioTrigger.BuildingActionDone(BigCaverne));
+				bigCavern.StartTransition("bigcavern_SecondSet", 0.5f);
+				ScenarioManager.SendTrigger(new ScenarioManager.ScenarioTrigger.BuildingActionDone(bigCavern));
 				AudioManager.PlaySFX("082_mount_2_completed");
 				ResourceAddedFeedback.CreateFeedback(mOwner.GetCenterPositionWithOffset2(), "top_icon_triceratops", string.Empty);
 			}
-			else if (Type == SpruceType.SpruceType_FirstSet)
+			else if (spruceType == SpruceType.SpruceType_FirstSet)
 			{
-				BigCaverne.StartTransition("bigcavern_FirstSet", 0.5f);
-				ScenarioManager.SendTrigger(new ScenarioManager.ScenarioTrigger.BuildingActionDone(BigCaverne));
+				bigCavern.StartTransition("bigcavern_FirstSet", 0.5f);
+				ScenarioManager.SendTrigger(new ScenarioManager.ScenarioTrigger.BuildingActionDone(bigCavern));
 				AudioManager.PlaySFX("075_mount_1_completed");
 				ResourceAddedFeedback.CreateFeedback(mOwner.GetCenterPositionWithOffset2(), "top_icon_brown_mamoth", string.Empty);
 			}
