@@ -18,7 +18,7 @@ public static class ObjectiveManager
 	/// </summary>
 	public static bool LevelCompleted
 	{
-		get { return mObjectives.Count > 0 && mObjectives.TrueForAll(o => o.IsCompleted()); }
+		get { return mObjectives.Count > 0 && mObjectives.TrueForAll(objective => objective.IsCompleted()); }
 	}
 
 	/// <summary>
