@@ -267,20 +267,20 @@ public class BackgroundBaker : MonoBehaviour
 		return result ;
 	}
 	
-	private static float AlignPoint(float v)
+	private static float AlignPoint(float point)
 	{
 		if(!PlatformConfig.IsHiDef)
 		{
-			v = v * 0.5f ;
+			point = point * 0.5f ;
 		}
 		
-		v = Mathf.Floor(v) ;
+		point = Mathf.Floor(point) ;
 		
 		if(!PlatformConfig.IsHiDef)
 		{
-			v = v * 2 ;
+			point = point * 2 ;
 		}
 		
-		return v ;
+		return point ;
 	}
 }
