@@ -358,9 +358,9 @@ public class SubSprite
             return;
         }
         frameTime += deltaTime;
-        while (playing && pauseTime <= 0f && currentAnim.framerate > 0f && frameTime >= currentAnim.framerate)
+        while (playing && pauseTime <= 0f && currentAnim.frameDuration > 0f && frameTime >= currentAnim.frameDuration)
         {
-            frameTime -= currentAnim.framerate;
+            frameTime -= currentAnim.frameDuration;
             NextFrame();
         }
     }

@@ -21,7 +21,7 @@ public class UVAnimation
     public int minPauseDelay;
     public int maxPauseDelay;
 
-    public float framerate;
+    public float frameDuration;
     protected IList<Spriteoid> frames;
     protected int curFrame;
     protected int stepDir = 1;
@@ -30,13 +30,13 @@ public class UVAnimation
         name = animInfo.Name;
         frames = animInfo.Spriteoids;
 
-        // The flip, pause, delay and framerate settings are read only from the first frame; the
+        // The flip, pause, delay and frame duration settings are read only from the first frame; the
         // other frames' values are ignored. An animation with no frames throws here.
         flipAnimation = frames[0].flip;
         pauseFrame = frames[0].pause;
         minPauseDelay = frames[0].MinPauseDelay;
         maxPauseDelay = frames[0].MaxPauseDelay;
-        framerate = frames[0].duration;
+        frameDuration = frames[0].duration;
     }
 
     public void Reset()
