@@ -202,8 +202,8 @@ public class MetricsManagerScript: MonoBehaviour {
         if(config.ContainsKey("coupons") && !config.ContainsKey("couponFlags")) {
             var couponList = config["coupons"] as List<object>;
             if(couponList != null) {
-                foreach(string code in couponList) {
-                    coupons[code] = 0;
+                foreach(string s in couponList) {
+                    coupons[s] = 0;
                 }
             }
         }
@@ -212,29 +212,29 @@ public class MetricsManagerScript: MonoBehaviour {
             var couponDict = config["couponFlags"] as Dictionary<string, object>;
             if(couponDict != null) {
                 foreach(KeyValuePair<string, object> kvp in couponDict) {
-                    int couponFlag;
+                    int flag;
                     // Flags that do not parse as int are skipped.
-                    if(Int32.TryParse(kvp.Value.ToString(), out couponFlag)) {
-                        coupons[kvp.Key] = couponFlag;
+                    if(Int32.TryParse(kvp.Value.ToString(), out flag)) {
+                        coupons[kvp.Key] = flag;
                     }
                 }
             }
         }
 
         if(config.ContainsKey ("banners")) {
-            var bannerList = config["banners"] as List<object>;
-            if(bannerList != null) {
+            var banner = config["banners"] as List<object>;
+            if(banner != null) {
                 // Every banner must carry all six keys with exactly these types, or the cast
                 // throws.
-                foreach(Dictionary<string,object> bannerData in bannerList) {
-                    var banner = new Banner();
-                    banner.checksum = (string) bannerData["checksum"];
-                    banner.width = (long) bannerData["width"];
-                    banner.height = (long) bannerData["height"];
-                    banner.imageUrl = (string) bannerData["imageUrl"];
-                    banner.targetUrl = (string) bannerData["targetUrl"];
-                    banner.bannerId = (long) bannerData["bannerId"];
-                    banners.Add(banner);
+                foreach(Dictionary<string,object> dict in banner) {
+                    var b = new Banner();
+                    b.checksum = (string) dict["checksum"];
+                    b.width = (long) dict["width"];
+                    b.height = (long) dict["height"];
+                    b.imageUrl = (string) dict["imageUrl"];
+                    b.targetUrl = (string) dict["targetUrl"];
+                    b.bannerId = (long) dict["bannerId"];
+                    banners.Add(b);
                 }
             }
         }
@@ -347,14 +347,14 @@ public class MetricsManagerScript: MonoBehaviour {
     }
 
     public static void RedeemCoupon(string code, Action<string,int> callback, Action<string> errorCallback) {
-        var param = new Dictionary<string, string> {
+        var p = new Dictionary<string, string> {
             {"action", "redeemCoupon"},
             {"device", GUID},
             {"code", code },
-            {"group", Metrics.CurrentGroup.ToString()}
+            {"group", ((int) Metrics.CurrentGroup).ToString()}
         };
 
-        DataEx.SendData<Dictionary<string,object>>(param, response => {
+        DataEx.SendData<Dictionary<string,object>>(p, response => {
             // A missing or empty coupon reports the same error text.
             if(!response.ContainsKey("coupon")) {
                 if(errorCallback != null) {
@@ -362,16 +362,16 @@ public class MetricsManagerScript: MonoBehaviour {
                 }
                 return;
             }
-            var coupon = (string) response["coupon"];
-            if(!String.IsNullOrEmpty(coupon)) {
-                int couponFlag = 0;
+            var c = (string) response["coupon"];
+            if(!String.IsNullOrEmpty(c)) {
+                int f = 0;
                 if(response.ContainsKey("couponFlag")) {
                     // The flag stays 0 if missing or unparsable.
-                    Int32.TryParse(response["couponFlag"].ToString(), out couponFlag);
+                    Int32.TryParse(response["couponFlag"].ToString(), out f);
                 }
-                _instance.coupons[coupon] = couponFlag;
+                _instance.coupons[c] = f;
                 if(callback != null) {
-                    callback(coupon, couponFlag);
+                    callback(c, f);
                 }
             } else {
                 if(errorCallback != null) {

@@ -1415,17 +1415,17 @@ public class MenuManager : MonoBehaviour
         {
             yield return new WaitForSeconds(0.05f);
             ParamsObject paramObject = LoadLevelHelper.ParamObject;
-            int levelToLoad = SaveGameGlobals.Instance.CurrentProfile.GameStateLevelToLoad;
+            int lastLevelPlayed = SaveGameGlobals.Instance.CurrentProfile.GameStateLevelToLoad;
             int saveGameIndex = EpisodesManager.Instance.SelectedContent.SaveGameIndex;
             // The saved level is local to its episode. The global level is that number plus the
             // MaxLevel of every earlier episode in ContentList. For example, level 5 of episode
             // index 1, after an episode of 40 levels, loads level 45.
-            SaveGameGlobals.Instance.CurrentProfile.CurrentEpisode.LastLevelPlayed = levelToLoad;
+            SaveGameGlobals.Instance.CurrentProfile.CurrentEpisode.LastLevelPlayed = lastLevelPlayed;
             for (int i = 0; i < saveGameIndex; i++)
             {
-                levelToLoad += ProgressManager.Episodes[EpisodesManager.Instance.ContentList[i].ProductIdentifier].MaxLevel;
+                lastLevelPlayed += ProgressManager.Episodes[EpisodesManager.Instance.ContentList[i].ProductIdentifier].MaxLevel;
             }
-            paramObject.mLevelToLoad = levelToLoad;
+            paramObject.mLevelToLoad = lastLevelPlayed;
             paramObject.mContinueGame = true;
             LoadLevelHelper.LoadLevel("LevelLoader", new List<LoadingScreenWaitableObject>(), true);
             WorldMapPageHandler.Instance().UpdateCinematicUnlockValue();
@@ -2978,13 +2978,13 @@ public class MenuManager : MonoBehaviour
             if (waitingForResponse)
             {
                 EtceteraWrapper.showActivityView(LocalizationManager.GetLocalizedText("COUPON_VALIDATING").str, deterministic: true);
-                MetricsManagerScript.RedeemCoupon(coupon.ToUpper(), delegate(string config, int couponFlag)
+                MetricsManagerScript.RedeemCoupon(coupon.ToUpper(), delegate(string config, int val)
                 {
                     EtceteraWrapper.hideActivityView();
                     EtceteraWrapper.showAlertWithTitleMessageAndButton(string.Empty, LocalizationManager.GetLocalizedText("COUPON_THANK").str, LocalizationManager.GetLocalizedText("OK").str);
                     // The coupon is applied only after the server accepts it. Errors are logged
                     // only in debug builds.
-                    Coupons.ApplyCoupon(config, couponFlag);
+                    Coupons.ApplyCoupon(config, val);
                 }, delegate(string error)
                 {
                     EtceteraWrapper.hideActivityView();
